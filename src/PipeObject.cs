@@ -1,0 +1,94 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Rotatable pipe tile. isConnected compares the tile's current angle with the angle set in the
+/// scene.
+/// </summary>
+public class PipeObject : MonoBehaviour
+{
+	public enum PipeType
+	{
+		straight,
+		curve
+	}
+
+	public Sprite connected;
+	private Sprite Unconnected;
+	public PipeType type;
+	private Button button;
+	private Vector3 targetRotation;
+
+	public bool isPartOfPath = false;
+	public bool isConnected = false;
+
+	private void Start()
+	{
+		Unconnected = GetComponent<Image>().sprite;
+		// The scene angle is stored as the solution before the random scramble below.
+		targetRotation = transform.localEulerAngles;
+		// Tiles whose name contains "house" stay fixed and are not clickable.
+		if (!gameObject.name.Contains("house"))
+		{
+			transform.localEulerAngles = (float)(Random.Range(0, 4) * 90) * Vector3.forward;
+			button = GetComponent<Button>();
+			if (button)
+			{
+				button.onClick.AddListener(delegate
+				{
+					OnButtonClick();
+				});
+			}
+		}
+		CheckPipeConnected();
+	}
+
+	public void OnButtonClick()
+	{
+		if (FindObjectOfType<handle_Connectivity>() && FindObjectOfType<handle_Connectivity>().tutorialImg.activeInHierarchy)
+		{
+			FindObjectOfType<handle_Connectivity>().tutorialImg.SetActive(false);
+		}
+		StopAllCoroutines();
+		// Each click turns the tile 90 degrees.
+		transform.localEulerAngles += Vector3.forward * 90f;
+		CheckPipeConnected();
+		if (FindObjectOfType<handle_Connectivity>())
+		{
+			FindObjectOfType<handle_Connectivity>().check_houses();
+			FindObjectOfType<handle_Connectivity>().isPuzzleDone();
+		}
+	}
+
+	private IEnumerator RotateButton()
+	{
+		int startangle = Mathf.CeilToInt(transform.localEulerAngles.z / 90f) * 90;
+		int targetAngle = startangle + 90;
+		Quaternion startRotation = Quaternion.Euler(Vector3.forward * startangle);
+		Quaternion targetRotation = Quaternion.Euler(Vector3.forward * targetAngle);
+		float time = 0f;
+		while (time < 1f)
+		{
+			time += Time.deltaTime;
+			Quaternion rotation = Quaternion.Lerp(startRotation, targetRotation, time);
+			transform.rotation = rotation;
+			yield return null;
+		}
+	}
+
+	private void CheckPipeConnected()
+	{
+		if (type == PipeType.straight)
+		{
+			// A straight pipe looks the same at 0 and 180 degrees, so only |cos| is compared.
+			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * (Mathf.PI / 180f))) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * (Mathf.PI / 180f)))) < 0.1f));
+		}
+		else
+		{
+			// A curve must match exactly: 225 is 15 degrees squared. Any Euler wrap difference
+			// such as 0 against 360 counts as a mismatch.
+			isConnected = ((!isPartOfPath) ? true : ((targetRotation - transform.localEulerAngles).sqrMagnitude < 225f));
+		}
+	}
+}
