@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum AnimationType
-{
-	Float,Int,Bool,Trigger
-}
-
 public class HandPosition : MonoBehaviour
 {
 	protected Animator animator;
