@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public static class Engine
+    public static partial class Engine
     {
         internal enum Phase { Immediate, AfterFixed, AfterUpdate, EndOfFrame }
         internal static readonly object NextFrame = new object();
