@@ -285,6 +285,12 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
         }
 
     }
+    // iTween's onupdate callback: places the panel at the tweened position.
+    void MoveGuiElement(Vector2 position)
+    {
+        GetComponent<RectTransform>().anchoredPosition = position;
+    }
+
     public void PlayUIMovement(Vector2 initialPosition2D, Vector2 targetPosition2D)
     {
 
