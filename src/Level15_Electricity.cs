@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Restoring the electricity: using the board opens the connection mini-game (its
+/// PipeTaskCompletion reports the result), and the result completes the task as won or lost.
+/// </summary>
+public class Level15_Electricity : MonoBehaviour
+{
+    /// <summary>
+    /// The mini-game; it turns itself off when it ends.
+    /// </summary>
+    public GameObject MiniGame;
+
+    bool boardOpened;
+
+    /// <summary>
+    /// Called on every Use while this task is present; only the first opens the board.
+    /// </summary>
+    public void OnBoardOpened()
+    {
+        if (boardOpened)
+        {
+            return;
+        }
+
+        boardOpened = true;
+        GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
+        GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
+        // The player stays busy until EndTaskWon or EndTaskLost clears it.
+        MiniGame.SetActive(true);
+        SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
+    }
+
+    public void EndTaskWon()
+    {
+        GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
+        FindObjectOfType<QuestSystem>().TaskComplete(true);
+    }
+
+    public void EndTaskLost()
+    {
+        GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
+        FindObjectOfType<QuestSystem>().TaskComplete(false);
+    }
+}
