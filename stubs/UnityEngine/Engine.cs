@@ -48,6 +48,7 @@ namespace UnityEngine
             Input.Reset();
             SceneManager.current = new Scene("", 0);
             Tapped = null;
+            ResetThirdParty();
         }
 
         // ---- registry of the world ----

@@ -142,7 +142,7 @@ public class iTween : MonoBehaviour
             {
                 GameObject receiver = args["oncompletetarget"] as GameObject ?? gameObject;
                 object parameter = args["oncompleteparams"];
-                if (parameter != null) receiver.SendMessage(onComplete, parameter); else receiver.SendMessage(onComplete);
+                receiver.SendMessage(onComplete, parameter, SendMessageOptions.DontRequireReceiver);
             }
             Destroy(this);
         }
