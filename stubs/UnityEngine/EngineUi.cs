@@ -1,0 +1,44 @@
+// Stand-in for the Unity host: not part of Unity's API. Host hooks for the UI, audio and art parts of
+// the engine stand-in: blank placeholder art, and tapping an on-screen button as a player would.
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static partial class Engine
+    {
+        /// <summary>A blank placeholder sound (missing art), of the given length in seconds.</summary>
+        public static AudioClip Clip(string name, float length = 1f) { return new AudioClip(name, length); }
+
+        /// <summary>A blank placeholder sprite (missing art).</summary>
+        public static Sprite Sprite(string name) { return new Sprite(name); }
+
+        /// <summary>Taps a button as a player would: only a button that is shown (active, on an enabled
+        /// canvas, under no CanvasGroup that blocks it) and interactable is pressed, through
+        /// button.onClick.Invoke(). Says whether it was pressed.</summary>
+        public static bool Click(Button button)
+        {
+            if (button == null || !button.IsActive() || !button.IsInteractable()) return false;
+            for (Transform t = button.transform; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+                    if (g.enabled && !g.blocksRaycasts) return false;
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && !canvas.enabled) return false;
+            }
+            button.onClick.Invoke();
+            return true;
+        }
+
+        /// <summary>The names of the clips an audio source is sounding now: its clip while it plays, and
+        /// the one-shots not yet over.</summary>
+        public static string[] Sounding(AudioSource source)
+        {
+            var names = new List<string>();
+            if (source == null) return names.ToArray();
+            if (source.isPlaying) names.Add(source.clip.name);
+            foreach (var shot in source.oneShots) names.Add(shot.clip.name);
+            return names.ToArray();
+        }
+    }
+}
