@@ -8,10 +8,10 @@ namespace UnityEngine
     public static partial class Engine
     {
         /// <summary>A blank placeholder sound (missing art), of the given length in seconds.</summary>
-        public static AudioClip Clip(string name, float length = 1f) { return new AudioClip(name, length); }
+        public static AudioClip BlankClip(string name, float length = 1f) { return new AudioClip(name, length); }
 
         /// <summary>A blank placeholder sprite (missing art).</summary>
-        public static Sprite Sprite(string name) { return new Sprite(name); }
+        public static Sprite BlankSprite(string name) { return new Sprite(name); }
 
         /// <summary>Taps a button as a player would: only a button that is shown (active, on an enabled
         /// canvas, under no CanvasGroup that blocks it) and interactable is pressed, through

@@ -21,7 +21,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { listeners.Clear(); }
         /// <summary>Calls every listener, in the order they were added.</summary>
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
-        internal int ListenerCount { get { return listeners.Count; } }
     }
 
     [Serializable]
