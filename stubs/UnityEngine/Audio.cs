@@ -16,7 +16,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         float volumeValue = 1f;
-        bool playing, paused, awakePending;
+        bool playing, awakePending;
         float position;
         internal readonly List<(AudioClip clip, float left)> oneShots = new List<(AudioClip, float)>();
 
@@ -28,20 +28,16 @@ namespace UnityEngine
         public float volume { get { return volumeValue; } set { volumeValue = Mathf.Clamp01(value); } }
         /// <summary>True from Play until Stop, until a clip that is not looped has played to its end,
         /// or until the source is disabled.</summary>
-        public bool isPlaying { get { return playing && !paused; } }
-        /// <summary>The playing position in seconds.</summary>
-        public float time { get { return position; } set { position = Mathf.Max(0f, value); } }
+        public bool isPlaying { get { return playing; } }
 
         public void Play()
         {
             awakePending = false;
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             if (clip == null) return;
-            playing = true; paused = false; position = 0f;
+            playing = true; position = 0f;
         }
-        public void Stop() { awakePending = false; playing = false; paused = false; position = 0f; oneShots.Clear(); }
-        public void Pause() { if (playing) paused = true; }
-        public void UnPause() { paused = false; }
+        public void Stop() { awakePending = false; playing = false; position = 0f; oneShots.Clear(); }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
@@ -50,7 +46,7 @@ namespace UnityEngine
         }
 
         internal override void OnEnableInternal() { awakePending = playOnAwake; }
-        internal override void OnDisableInternal() { awakePending = false; playing = false; paused = false; position = 0f; oneShots.Clear(); }
+        internal override void OnDisableInternal() { awakePending = false; playing = false; position = 0f; oneShots.Clear(); }
 
         internal override void EngineUpdate(float dt)
         {
@@ -61,7 +57,7 @@ namespace UnityEngine
                 float left = oneShots[i].left - step;
                 if (left <= 0f) oneShots.RemoveAt(i); else oneShots[i] = (oneShots[i].clip, left);
             }
-            if (!playing || paused) return;
+            if (!playing) return;
             if (clip == null) { playing = false; position = 0f; return; }
             position += step;
             if (position < clip.length) return;

@@ -43,8 +43,6 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         /// <summary>True from Play until Stop, or until a system that does not loop has run its duration.</summary>
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
-        public float time { get { return elapsed; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
