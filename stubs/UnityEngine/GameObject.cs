@@ -15,7 +15,7 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool asset;
         internal bool IsAsset { get { return transform.root.gameObject.asset; } }
-        readonly Transform trans;
+        Transform trans;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -91,7 +91,19 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return trans;
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type.IsInstanceOfType(trans)) return trans;
+                // A RectTransform replaces the plain Transform in place, keeping its hierarchy and values.
+                var t = (Transform)Activator.CreateInstance(type, true);
+                t.Attach(this);
+                components.Remove(t);
+                components[components.IndexOf(trans)] = t;
+                t.TakeOver(trans);
+                trans.destroyed = true;
+                trans = t;
+                return t;
+            }
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))

@@ -113,6 +113,11 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
             var go = new GameObject(source.name, false);
+            if (source.transform.GetType() != typeof(Transform))
+            {
+                go.AddComponent(source.transform.GetType());
+                (go.transform as ICloneHook)?.AfterClone(source.transform);
+            }
             go.activeSelfValue = source == null || source.activeSelf;
             go.tag = source.tag;
             go.layer = source.layer;

@@ -41,6 +41,18 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
+        /// <summary>Takes the place of another transform of the same object (AddComponent of a RectTransform).</summary>
+        internal void TakeOver(Transform old)
+        {
+            localPos = old.localPos; localRot = old.localRot; localScl = old.localScl;
+            parentValue = old.parentValue;
+            if (parentValue != null) parentValue.children[parentValue.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (Transform c in children) c.parentValue = this;
+            old.children.Clear();
+            old.parentValue = null;
+        }
+
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
