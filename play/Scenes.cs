@@ -40,7 +40,7 @@ public static class Scenes
         for (int i = 0; i < names.Length; i++)
         {
             // Missing art: a blank clip named after its sound.
-            manager.clips[i] = AudioClip.Create(names[i], 44100, 1, 44100, false);
+            manager.clips[i] = Engine.BlankClip(names[i]);
         }
         new GameObject("GAManager").AddComponent<GAManager>();
         new GameObject("AdsManager").AddComponent<AdsManager>();
@@ -91,10 +91,8 @@ public static class Scenes
         }
         refs.runButton = refs.buttons[(int)ButtonType.run];
         refs.runButton.SetActive(true);
-        refs.walkSprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-        refs.walkSprite.name = "walk";
-        refs.runSprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-        refs.runSprite.name = "run";
+        refs.walkSprite = Engine.BlankSprite("walk");
+        refs.runSprite = Engine.BlankSprite("run");
         refs.CT2 = Child(refs.GamePlayUI, "CT2");
         Child(refs.CT2, "Swipe").AddComponent<CanvasGroup>();
         Child(refs.GamePlayUI, "Ct1");
