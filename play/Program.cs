@@ -3,7 +3,7 @@
 // on standard input is one input:
 //   axis NAME VALUE    a joystick axis (Horizontal, Vertical)
 //   hold NAME / release NAME   a virtual button (Up, Jump)
-//   button KEY         an on-screen action button (use, pickup, open, talk, help, Run ...)
+//   button KEY         taps a shown on-screen button (use, pickup, open, talk, help, Run ...)
 //   wait SECONDS       runs the game for that long
 //   quit
 using System;
@@ -39,7 +39,7 @@ public static class Program
                 case "axis": Engine.SetAxis(word[1], float.Parse(word[2], CultureInfo.InvariantCulture)); break;
                 case "hold": Engine.SetButton(word[1], true); break;
                 case "release": Engine.SetButton(word[1], false); break;
-                case "button": UnityEngine.Object.FindObjectOfType<MenuItemInteraction>().OnButtonPress(word[1]); break;
+                case "button": if (!Scenes.Tap(word[1])) Console.Error.WriteLine("no button '" + word[1] + "' is shown"); break;
                 case "wait": Engine.Run(float.Parse(word[1], CultureInfo.InvariantCulture)); break;
                 case "quit": return 0;
                 default: Console.Error.WriteLine("unknown input: " + line); break;

@@ -26,6 +26,21 @@ public static class Scenes
         return new QuestSystem.Task { TaskPrefab = prefab, TaskText = text, CamPosition = new List<Transform>() };
     }
 
+    /// <summary>The key each on-screen action button passes to MenuItemInteraction.OnButtonPress.</summary>
+    static readonly Dictionary<ButtonType, string> ActionKeys = new Dictionary<ButtonType, string>
+    {
+        { ButtonType.PickupButton, "pickup" }, { ButtonType.UseButton, "use" }, { ButtonType.OpenButton, "open" },
+        { ButtonType.AttackButton, "attack" }, { ButtonType.TalkButton, "talk" }, { ButtonType.HelpButton, "help" },
+        { ButtonType.run, "Run" }, { ButtonType.ok, "OkButton" }, { ButtonType.Horn, "horn" }, { ButtonType.EnterInCar, "UseCar" },
+    };
+
+    /// <summary>Taps an on-screen button as a player would: only a shown, enabled one is pressed.</summary>
+    public static bool Tap(string name)
+    {
+        GameObject shown = GameObject.Find(name);
+        return shown != null && shown.GetComponent<Button>() != null && Engine.Click(shown.GetComponent<Button>());
+    }
+
     /// <summary>The persistent managers, as the first scene creates them.</summary>
     public static void Boot()
     {
@@ -81,12 +96,17 @@ public static class Scenes
         refs.familyManager = new GameObject("FamilyManager");
         refs.mainCam = main;
         refs.GamePlayUI = Child(ui, "GamePlayUI");
+        var menu = Child(ui, "MenuItemInteraction").AddComponent<MenuItemInteraction>();
         refs.buttons = new GameObject[System.Enum.GetNames(typeof(ButtonType)).Length];
         for (int i = 0; i < refs.buttons.Length; i++)
         {
-            refs.buttons[i] = Child(refs.GamePlayUI, ((ButtonType)i).ToString());
+            // An action button is named after the key it passes to MenuItemInteraction.
+            string key;
+            ActionKeys.TryGetValue((ButtonType)i, out key);
+            refs.buttons[i] = Child(refs.GamePlayUI, key ?? ((ButtonType)i).ToString());
             refs.buttons[i].AddComponent<Image>();
-            refs.buttons[i].AddComponent<Button>();
+            var button = refs.buttons[i].AddComponent<Button>();
+            if (key != null) button.onClick.AddListener(() => menu.OnButtonPress(key));
             refs.buttons[i].SetActive(false);
         }
         refs.runButton = refs.buttons[(int)ButtonType.run];

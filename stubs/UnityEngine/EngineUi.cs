@@ -26,7 +26,9 @@ namespace UnityEngine
                 Canvas canvas = t.GetComponent<Canvas>();
                 if (canvas != null && !canvas.enabled) return false;
             }
-            button.onClick.Invoke();
+            // As in Unity, an exception in a listener is logged and the game goes on.
+            try { button.onClick.Invoke(); }
+            catch (System.Exception e) { ReportException(e, button, "onClick"); }
             return true;
         }
 
