@@ -40,8 +40,9 @@ public class SmoothFollow : MonoBehaviour
         }
         float currentHeight = Mathf.Lerp(transform.position.y, wantedHeight, heightDamping * Time.deltaTime);
         Vector3 wanted = target.position - Quaternion.Euler(0, currentRotationAngle, 0) * Vector3.forward * distance;
-        wanted.y = currentHeight;
-        transform.position = Vector3.Lerp(transform.position, wanted, LerpDistance * Time.deltaTime);
+        Vector3 next = Vector3.Lerp(transform.position, wanted, LerpDistance * Time.deltaTime);
+        next.y = currentHeight;
+        transform.position = next;
         transform.LookAt(target.position + Vector3.up * TargetDistance);
         if (protectFromWall && protectFromWall.enabled)
         {
