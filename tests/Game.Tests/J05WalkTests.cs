@@ -82,6 +82,23 @@ public class J05WalkTests : World
     }
 
     [Fact]
+    public void AWalkOnlyAreaStopsTheRunAndHidesTheRunButtonUntilThePlayerLeaves()
+    {
+        PlayWith(() => Trigger("RunButtonTrigger", new Vector3(0, 0, 10)), StartTasks());
+        Assert.True(Scenes.Tap("Run"));
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => !Refs.runButton.activeSelf, 3));
+        Assert.False(Player.GetComponent<PlayerController>().isRun);
+        Assert.Same(Refs.runSprite, RunButtonSprite);
+        float z = Player.transform.position.z;
+        Engine.Run(1);
+        Assert.Equal(z + 1.5f, Player.transform.position.z, 1);
+        Assert.False(Scenes.Tap("Run"));
+        Assert.True(RunUntil(() => Refs.runButton.activeSelf, 3));
+        Assert.True(Player.transform.position.z > 11.5f);
+    }
+
+    [Fact]
     public void WithoutTheJoystickPanelTheUpButtonWalksAndTheJoystickOnlyTurns()
     {
         Play(StartTasks());
