@@ -141,6 +141,14 @@ public class InteractionManager : MonoBehaviour
            
         }
 
+        if (c.gameObject.CompareTag("NPC"))
+        {
+            talking = true;
+            ToTalk = ToHelp = c.gameObject;
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.TalkButton, true);
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.HelpButton, true);
+        }
+
         if (c.gameObject.CompareTag("UseCarEnter"))
         {
             SingletonForScripts<References>.Instance.CarEnterButton.SetActive(true);
@@ -388,6 +396,8 @@ public class InteractionManager : MonoBehaviour
         if (c.gameObject.CompareTag("NPC"))
         {
             talking = false;
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.TalkButton, false);
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.HelpButton, false);
             ToTalk = null;
             ToHelp = null;
             ToHit = null;

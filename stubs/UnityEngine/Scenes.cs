@@ -43,6 +43,8 @@ namespace UnityEngine
         public TextAsset(string text) { content = text; }
         public string text { get { return content; } }
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
+        /// <summary>The text itself (Dialouges reads the file through ToString).</summary>
+        public override string ToString() { return content; }
     }
 
     public static class Resources

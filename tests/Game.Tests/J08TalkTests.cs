@@ -1,0 +1,69 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J08 talk to an NPC and ask for help: TalkingBehaviour, AnimalBehaviour, LookBehaviour,
+/// ChatManager, ChatPanel, Dialouges.</summary>
+public class J08TalkTests : World
+{
+    /// <summary>The talking level's scene: the chat manager with its bubble prefab and dialogues, the
+    /// player prefab's TalkingBehaviour, and an NPC walking toward the player's place.</summary>
+    static GameObject TalkScene()
+    {
+        Play(StartTasks());
+        Player.AddComponent<TalkingBehaviour>();
+
+        GameObject bubble = Engine.Prefab("ChatBubble");
+        bubble.AddComponent<RectTransform>();
+        bubble.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+        GameObject panel = Scenes.Child(bubble, "Panel");
+        panel.AddComponent<RectTransform>();
+        var chatPanel = panel.AddComponent<ChatPanel>();
+        chatPanel._text = panel.AddComponent<Text>();
+        chatPanel.distance = 2;
+        var chat = new GameObject("ChatManager");
+        chat.AddComponent<ChatManager>().Dialog = bubble;
+        chat.AddComponent<Dialouges>();
+
+        var npc = new GameObject("Neighbour") { tag = "NPC" };
+        npc.transform.position = new Vector3(4, 0, 0);
+        var trigger = npc.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.size = new Vector3(3, 2, 3);
+        npc.AddComponent<Animator>();
+        npc.AddComponent<NavMeshAgent>().speed = 1;
+        npc.AddComponent<LookBehaviour>();
+        var points = new GameObject("Points");
+        Scenes.Child(points, "Point").transform.position = new Vector3(-4, 0, 0);
+        var walker = npc.AddComponent<AnimalBehaviour>();
+        walker.Walking = true;
+        walker.PointsArray = points.transform;
+        return npc;
+    }
+
+    static string[] Bubbles(GameObject speaker)
+    {
+        return Object.FindObjectsOfType<ChatPanel>().Where(p => p._object == speaker.transform).Select(p => p._text.text).ToArray();
+    }
+
+    [Fact]
+    public void TalkingToANearNpcStopsItAndItAnswersInABubble()
+    {
+        GameObject npc = TalkScene();
+        Assert.True(RunUntil(() => Scenes.Tap("talk"), 5));
+        Engine.Step(0.1f);
+        Assert.Empty(Engine.Errors);
+        Assert.Single(Bubbles(Player));
+        Vector3 stoppedAt = npc.transform.position;
+        Engine.Run(3.5f);
+        Assert.Equal(stoppedAt, npc.transform.position);
+        Assert.True(Vector3.Dot(npc.transform.forward, (Player.transform.position - npc.transform.position).normalized) > 0.99f);
+        string reply = Assert.Single(Bubbles(npc));
+        Assert.Contains(reply, new[] { "Hello to you too!", "Good morning to you!", "I am fine, thank you.", "Not now, please.", "I am busy." });
+        Engine.Run(4);
+        Assert.NotEqual(stoppedAt, npc.transform.position);
+        Assert.Empty(Engine.Errors);
+    }
+}
