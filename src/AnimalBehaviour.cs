@@ -18,6 +18,8 @@ public class AnimalBehaviour : MonoBehaviour
     {
         _agent = GetComponent<NavMeshAgent>() as NavMeshAgent;
         _anim = GetComponent<Animator>() as Animator;
+        // The walking Speed is saved so SetWalk can restore it after each pause.
+        initSpeed = _anim.GetFloat("Speed");
         if (Walking)
         {
             SetWalk();
@@ -27,8 +29,6 @@ public class AnimalBehaviour : MonoBehaviour
     }
     public void SetIdel()
     {
-        // The current Speed is saved so SetWalk can restore it after the pause.
-        initSpeed = _anim.GetFloat("Speed");
         _anim.SetFloat("Speed",0);
         if (_agent.isActiveAndEnabled) { _agent.isStopped = true; }
         // Turns to face the player while idle.
@@ -124,6 +124,10 @@ public class AnimalBehaviour : MonoBehaviour
         SetIdel();
         isBusy = true;
         Invoke("ResetBusy", 5);
+    }
+    void ResetBusy()
+    {
+        isBusy = false;
     }
     public void Talk()
     {

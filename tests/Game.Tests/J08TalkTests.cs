@@ -32,7 +32,8 @@ public class J08TalkTests : World
         var trigger = npc.AddComponent<BoxCollider>();
         trigger.isTrigger = true;
         trigger.size = new Vector3(3, 2, 3);
-        npc.AddComponent<Animator>();
+        // The NPC's animator controller holds its walking Speed.
+        npc.AddComponent<Animator>().SetFloat("Speed", 1);
         npc.AddComponent<NavMeshAgent>().speed = 1;
         npc.AddComponent<LookBehaviour>();
         var points = new GameObject("Points");
@@ -48,14 +49,16 @@ public class J08TalkTests : World
         return Object.FindObjectsOfType<ChatPanel>().Where(p => p._object == speaker.transform).Select(p => p._text.text).ToArray();
     }
 
+    static object Speed(GameObject npc) { return Engine.AnimatorParameter(npc.GetComponent<Animator>(), "Speed"); }
+
     [Fact]
     public void TalkingToANearNpcStopsItAndItAnswersInABubble()
     {
         GameObject npc = TalkScene();
         Assert.True(RunUntil(() => Scenes.Tap("talk"), 5));
         Engine.Step(0.1f);
-        Assert.Empty(Engine.Errors);
         Assert.Single(Bubbles(Player));
+        Assert.Equal(0f, Speed(npc));
         Vector3 stoppedAt = npc.transform.position;
         Engine.Run(3.5f);
         Assert.Equal(stoppedAt, npc.transform.position);
@@ -64,6 +67,47 @@ public class J08TalkTests : World
         Assert.Contains(reply, new[] { "Hello to you too!", "Good morning to you!", "I am fine, thank you.", "Not now, please.", "I am busy." });
         Engine.Run(4);
         Assert.NotEqual(stoppedAt, npc.transform.position);
+        Assert.Equal(1f, Speed(npc));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AskingForHelpGivesTheLevelsHelpLinesAndHidesTheHelpButton()
+    {
+        GameObject npc = TalkScene();
+        Assert.True(RunUntil(() => Scenes.Tap("help"), 5));
+        Engine.Step(0.1f);
+        Assert.Null(GameObject.Find("help"));
+        Assert.Equal(new[] { "Could you help me with this, please?" }, Bubbles(Player));
+        Engine.Run(3.5f);
+        Assert.Equal(new[] { "Of course, I will help you." }, Bubbles(npc));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TalkingAgainAsTheChatEndsKeepsTheNpcUntilThatChatEndsToo()
+    {
+        GameObject npc = TalkScene();
+        Assert.True(RunUntil(() => Scenes.Tap("talk"), 5));
+        Vector3 stoppedAt = npc.transform.position;
+        Engine.Run(6.2f);
+        Assert.True(Scenes.Tap("talk"));
+        Engine.Run(6.5f);
+        Assert.Equal(stoppedAt, npc.transform.position);
+        Engine.Run(1.5f);
+        Assert.NotEqual(stoppedAt, npc.transform.position);
+        Assert.Equal(1f, Speed(npc));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheTalkButtonsShowOnlyWhileAnNpcIsNear()
+    {
+        TalkScene();
+        Assert.False(Scenes.Tap("talk"));
+        Assert.True(RunUntil(() => GameObject.Find("talk") != null && GameObject.Find("help") != null, 5));
+        Assert.True(RunUntil(() => GameObject.Find("talk") == null && GameObject.Find("help") == null, 10));
+        Assert.False(Scenes.Tap("talk"));
+        Assert.Empty(Object.FindObjectsOfType<ChatPanel>());
     }
 }
