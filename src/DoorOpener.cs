@@ -204,7 +204,7 @@ public class DoorOpener : MonoBehaviour
                 }
                 if (onDoorOpen != null)
                 {
-                    onDoorOpen(true, TaskName);
+                    onDoorOpen(false, TaskName);
                 }
             }
             else
@@ -222,7 +222,7 @@ public class DoorOpener : MonoBehaviour
                 }
                 if (onDoorOpen != null)
                 {
-                    onDoorOpen(true, TaskName);
+                    onDoorOpen(false, TaskName);
                 }
             }
             
