@@ -25,7 +25,7 @@ public class OpenBehaviour : MonoBehaviour
 
 	public void OpenDoor()
 	{
-		if (!canOpen)
+		if (!canOpen && !open)
 		{
 			if (base.gameObject.transform.GetComponentInParent<FridgeTask>())
 			{
