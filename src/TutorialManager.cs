@@ -134,12 +134,11 @@ public class TutorialManager : SingletonForScripts<TutorialManager>
         Dialog.transform.GetChild(0).gameObject.SetActive(false);
     }
     /// <summary>
-    /// Deactivates Dialog itself, not its child. After this, DialogBox(true, ...) cannot show
-    /// anything until Dialog is activated again.
+    /// Hides the dialog's first child after the delay, as HideDialogBox does.
     /// </summary>
     public IEnumerator HideDialogueBox(float time)
     {
         yield return new WaitForSeconds(time);
-        Dialog.SetActive(false);
+        Dialog.transform.GetChild(0).gameObject.SetActive(false);
     }
 }
