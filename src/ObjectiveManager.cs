@@ -229,10 +229,10 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
             ObjectiveText.text = array[Number];
             Number++;
             // AssignTarget runs after Number is incremented, so it sees the new step count.
-            if (FindObjectOfType<LevelTargets>())
+            if (LevelTargets.Instance)
             {
                 Debug.Log("assignTarget");
-                FindObjectOfType<LevelTargets>().AssignTarget();
+                LevelTargets.Instance.AssignTarget();
             }
             
         }
