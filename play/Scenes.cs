@@ -134,8 +134,9 @@ public static class Scenes
         objectives.Objective = Child(objective, "Objective");
         objectives.ObjectiveText = objectives.Objective.AddComponent<Text>();
 
-        Child(ui, "DirectionArrow").AddComponent<DirectionalArrowController>();
-        Child(Child(ui, "DirectionArrow"), "Arrow");
+        var direction = Child(ui, "DirectionArrow");
+        direction.AddComponent<DirectionalArrowController>();
+        Child(direction, "Arrow");
         var particles = new GameObject("PlayerParticleSystem").AddComponent<PlayerParticleSystem>();
         particles.LevelComplete = Hidden(Child(particles.gameObject, "LevelComplete"));
 
