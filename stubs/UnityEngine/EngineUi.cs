@@ -32,15 +32,5 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The names of the clips an audio source is sounding now: its clip while it plays, and
-        /// the one-shots not yet over.</summary>
-        public static string[] Sounding(AudioSource source)
-        {
-            var names = new List<string>();
-            if (source == null) return names.ToArray();
-            if (source.isPlaying) names.Add(source.clip.name);
-            foreach (var shot in source.oneShots) names.Add(shot.clip.name);
-            return names.ToArray();
-        }
     }
 }

@@ -9,11 +9,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
@@ -57,19 +54,11 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return downNow.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return upNow.Contains(key); }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-        public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
         public static Vector3 mousePosition { get { return mousePositionValue; } }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static bool GetButton(string name) { return buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
-        public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
-        public static int touchCount { get { return touchesValue.Length; } }
         public static Touch[] touches { get { return touchesValue; } }
-        public static Touch GetTouch(int index) { return touchesValue[index]; }
-        public static bool multiTouchEnabled { get; set; }
     }
 }

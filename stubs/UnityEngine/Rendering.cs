@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
         public bool flipY { get; set; }
     }
 
@@ -77,7 +76,6 @@ namespace UnityEngine
             if (index < 0 || index >= points.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
             points[index] = position;
         }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public class MeshFilter : Component { }
@@ -150,11 +148,6 @@ namespace UnityEngine
         public Color GetColor(int nameID) { return colors.TryGetValue(nameID, out Color c) ? c : Color.clear; }
         public void SetFloat(string name, float value) { floats[Shader.PropertyToID(name)] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(Shader.PropertyToID(name), out float f) ? f : 0f; }
-        public bool HasProperty(string name)
-        {
-            int id = Shader.PropertyToID(name);
-            return textures.ContainsKey(id) || colors.ContainsKey(id) || floats.ContainsKey(id) || offsets.ContainsKey(id);
-        }
     }
 
     /// <summary>Gizmos are drawn only in the editor, which is not here: the calls are accepted.</summary>

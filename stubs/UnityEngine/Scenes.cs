@@ -11,10 +11,7 @@ namespace UnityEngine.SceneManagement
         readonly int index;
         internal Scene(string name, int index) { sceneName = name; this.index = index; }
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
@@ -23,20 +20,11 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads at the end of the frame: everything not kept with DontDestroyOnLoad goes, then the scene is built.</summary>
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(Engine.SceneName(sceneBuildIndex)); }
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { LoadScene(sceneBuildIndex); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
     }
 }
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public bool allowSceneActivation { get; set; } = true;
-    }
-
     public class TextAsset : Object
     {
         readonly string content;
@@ -64,6 +52,5 @@ namespace UnityEngine
             return placeholder;
         }
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-        public static void UnloadUnusedAssets() { }
     }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
         Vector2 pivotValue = new Vector2(0.5f, 0.5f);
         Vector2 size = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin { get { return anchorMinValue; } set { Vector2 p = anchoredPosition; anchorMinValue = value; anchoredPosition = p; } }
-        public Vector2 anchorMax { get { return anchorMaxValue; } set { Vector2 p = anchoredPosition; anchorMaxValue = value; anchoredPosition = p; } }
         public Vector2 pivot { get { return pivotValue; } set { pivotValue = value; } }
 
         /// <summary>The size beyond the anchors' span. A root canvas that is not in world space is
@@ -95,8 +93,6 @@ namespace UnityEngine
         Color shown = Color.white;
         public Color GetColor() { return shown; }
         public void SetColor(Color color) { shown = color; }
-        public float GetAlpha() { return shown.a; }
-        public void SetAlpha(float alpha) { shown.a = alpha; }
     }
 }
 
@@ -111,7 +107,6 @@ namespace UnityEngine.UI
         bool fadeUnscaled, fadeAlpha;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
         public CanvasRenderer canvasRenderer
         {
             get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); }
