@@ -231,11 +231,16 @@ public class HandPosition : MonoBehaviour
 				if (FindObjectOfType<Purchasing> ())
 					itemToBePicked.transform.parent = null;
 
+				// An item with an enabled DropTask is put on its drop place instead.
+				if (itemToBePicked.GetComponent<DropTask> () && itemToBePicked.GetComponent<DropTask> ().enabled) {
+					itemToBePicked.GetComponent<DropTask> ().Drop ();
+				} else {
 					// Dropping restores the stored ground position and rotation; the rotation is
 					// set as local, which equals world rotation only because the item was just
 					// unparented.
 					itemToBePicked.transform.position = pis.groundPosition;
 					itemToBePicked.transform.localRotation = pis.groundRotation;
+				}
 				// Clearing these marks that nothing is held; the next PickAnimate will treat the
 				// item as not picked.
 				pis.isPicked = false;

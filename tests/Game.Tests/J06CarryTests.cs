@@ -1,0 +1,112 @@
+using RootMotion.FinalIK;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J06 pick up, carry and drop.</summary>
+public class J06CarryTests : World
+{
+    /// <summary>A task prefab: an item on the floor and the place it goes to, both triggers.</summary>
+    static QuestSystem.Task CarryTask(string item, string tag, float itemZ, float placeZ)
+    {
+        GameObject prefab = Engine.Prefab("Carry" + item);
+        GameObject thing = Scenes.Child(prefab, item);
+        thing.tag = tag;
+        thing.transform.position = new Vector3(0, 0.5f, itemZ);
+        thing.AddComponent<BoxCollider>().isTrigger = true;
+        Scenes.Child(thing, "glow");
+        GameObject place = Scenes.Child(prefab, "DropPlace");
+        place.transform.position = new Vector3(0, 0.5f, placeZ);
+        place.AddComponent<BoxCollider>().isTrigger = true;
+        Scenes.Child(prefab, "CamPosition1").transform.localPosition = new Vector3(0, 5, placeZ - 5);
+        prefab.AddComponent<LevelTargets>().targets = new[] { thing.transform, place.transform };
+        return new QuestSystem.Task { TaskPrefab = prefab, TaskText = "Carry the " + item + ".", CamPosition = new System.Collections.Generic.List<Transform>() };
+    }
+
+    /// <summary>A pickable item with its poses, and a DropTask that puts it on the drop place.</summary>
+    static QuestSystem.Task DropItemTask(string item, float itemZ = 3, float placeZ = 9)
+    {
+        QuestSystem.Task task = CarryTask(item, "PickableItem", itemZ, placeZ);
+        GameObject thing = task.TaskPrefab.transform.Find(item).gameObject;
+        var stats = thing.AddComponent<PickableItemStats>();
+        stats.animationTypeForPickItem = AnimationType.Trigger;
+        stats.animationPickKeyName = "pick";
+        stats.animationTypeForDropItem = AnimationType.Trigger;
+        stats.animationDropKeyName = "drop";
+        stats.handPosition = new Vector3(0.1f, 0, 0);
+        stats.handRotation = Quaternion.identity;
+        stats.groundPosition = thing.transform.position;
+        stats.groundRotation = Quaternion.identity;
+        GameObject place = task.TaskPrefab.transform.Find("DropPlace").gameObject;
+        place.tag = "dropPlace";
+        thing.AddComponent<DropTask>().DropPosition = Scenes.Child(place, "Spot").transform;
+        thing.GetComponent<DropTask>().dropaschild = true;
+        return task;
+    }
+
+    /// <summary>The gameplay scene, with the Inspector's hand and IK set on the Dad prefab.</summary>
+    static void PlayCarry(params QuestSystem.Task[] tasks)
+    {
+        Engine.RegisterScene("MainMenu", () => { });
+        Engine.RegisterScene("Gameplay", () =>
+        {
+            Scenes.Gameplay(tasks);
+            GameObject dad = Object.FindObjectOfType<References>().players[0];
+            dad.GetComponent<HandPosition>().RightHand = Scenes.Child(dad, "RightHand").transform;
+            dad.AddComponent<FullBodyBipedIK>();
+            var grab = dad.AddComponent<GrabObjectWithIK>();
+            grab.animCurve = AnimationCurve.Linear(0, 0, 1, 1);
+            grab.lookRotationSmoothing = 4;
+            grab.grabSmoothing = 2;
+            grab.objectMoveSmoothing = 5;
+            grab.objectGrabedPosition = Scenes.Child(dad, "GrabPosition").transform;
+            grab.objectGrabedPosition.localPosition = new Vector3(0, 1, 0.4f);
+        });
+        Scenes.Boot();
+        Engine.LoadScene("Gameplay");
+        Engine.Run(0.5f);
+    }
+
+    static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
+
+    static bool PickupShown { get { return GameObject.Find("pickup") != null; } }
+
+    /// <summary>Walks forward until the Pickup button shows, then stops.</summary>
+    static bool WalkToPickup()
+    {
+        Engine.SetAxis("Vertical", 1);
+        bool shown = RunUntil(() => PickupShown, 15);
+        Engine.SetAxis("Vertical", 0);
+        Engine.Run(0.2f);
+        return shown;
+    }
+
+    [Fact]
+    public void PickingAnItemAndDroppingItOnItsPlaceCompletesTheTask()
+    {
+        PlayCarry(DropItemTask("Box"), StartTasks()[1]);
+        GameObject box = GameObject.Find("Box");
+        Assert.True(WalkToPickup());
+        Assert.Same(box, Player.GetComponent<InteractionManager>().ToPickUp);
+
+        Assert.True(Scenes.Tap("pickup"));
+        Assert.True(Engine.AnimatorTriggerSet(Player.GetComponent<Animator>(), "pick") || Engine.AnimatorState(Player.GetComponent<Animator>()) == "pick");
+        Engine.Run(0.5f);
+        Player.SendMessage("SetPicked");
+        Engine.Run(0.5f);
+        Player.SendMessage("PickInHand");
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, box.transform.parent);
+        Assert.True(box.GetComponent<PickableItemStats>().isPicked);
+        Assert.False(PickupShown);
+
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(1);
+        Player.SendMessage("PickInHand");
+        Assert.Equal("DropPlace", box.transform.parent.parent.name);
+        Assert.Equal(box.transform.parent.position, box.transform.position);
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(3);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+}
