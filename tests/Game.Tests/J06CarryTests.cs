@@ -109,4 +109,38 @@ public class J06CarryTests : World
         Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void AnIkItemIsGrabbedWithBothHandsAndLetGoAtItsDropPlace()
+    {
+        QuestSystem.Task task = CarryTask("Crate", "IkPick", 3, 9);
+        GameObject crate = task.TaskPrefab.transform.Find("Crate").gameObject;
+        var stats = crate.AddComponent<IkPickUpObjectStats>();
+        stats.leftHandTarget = Scenes.Child(crate, "LHand").transform;
+        stats.rightHandTarget = Scenes.Child(crate, "RHand").transform;
+        task.TaskPrefab.transform.Find("DropPlace").tag = "IkDrop";
+        PlayCarry(task, StartTasks()[1]);
+        crate = GameObject.Find("Crate");
+        GameObject place = GameObject.Find("DropPlace");
+        FullBodyBipedIK ik = Player.GetComponent<FullBodyBipedIK>();
+
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(3);
+        Assert.True(crate.GetComponent<IkPickUpObjectStats>().isPicked);
+        Assert.Same(Player.transform, crate.transform.parent);
+        Assert.Equal(1f, ik.solver.rightHandEffector.positionWeight);
+        Assert.Equal(crate.transform.Find("LHand").position, ik.solver.leftHandEffector.position);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+
+        Assert.True(WalkToPickup());
+        Assert.Same(place, Player.GetComponent<InteractionManager>().ToPickUp);
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(4);
+        Assert.False(crate.GetComponent<IkPickUpObjectStats>().isPicked);
+        Assert.NotSame(Player.transform, crate.transform.parent);
+        Assert.True(Vector3.Distance(place.transform.position, crate.transform.position) < 0.1f);
+        Assert.Equal(0f, ik.solver.rightHandEffector.positionWeight);
+        Assert.Empty(Engine.Errors);
+    }
 }
