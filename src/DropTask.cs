@@ -85,15 +85,11 @@ public class DropTask : MonoBehaviour
                 GameObject.FindWithTag("Player").transform.position = dadPos.position;
                 GameObject.FindWithTag("Player").transform.localEulerAngles = dadPos.localEulerAngles;
                 FindObjectOfType<SmoothFollow>().target = GameObject.Find("PlantingCam").transform;
-                // The delayed EndTask scheduled here is scheduled again at the bottom, so
-                // TaskComplete can fire twice for this drop.
-                Invoke(nameof(EndTask), 2);
             }
             else if (gameObject.name == "Seeds")
             {
                 transform.localScale = new Vector3(7, 5, 0.01f);
                 GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
-                Invoke(nameof(EndTask), 2);
             }
             else
             {
@@ -159,7 +155,6 @@ public class DropTask : MonoBehaviour
                 else if (FindObjectOfType<SocksTask>())
                 {
                     SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Thanks Honey!");
-                    Invoke("EndTask", 2);
                 }
                 else if (FindObjectOfType<DustbinTask>())
                 {
@@ -202,15 +197,11 @@ public class DropTask : MonoBehaviour
                 {
                     transform.localPosition = new Vector3(0.192f, -0.37f, 0);
                     transform.localEulerAngles = new Vector3(0, 270, 0);
-                    // Completes the task immediately, and the shared EndTask at the bottom
-                    // completes it again two seconds later.
-                    FindObjectOfType<QuestSystem>().TaskComplete();
                 }
                 else if (gameObject.name == "TeddySitting")
                 {
                     transform.localPosition = new Vector3(-0.02300309f, 0.02399105f, 0.09499984f);
                     transform.localEulerAngles = new Vector3(64.79866f, 291.8709f, 118.6323f);
-                    FindObjectOfType<QuestSystem>().TaskComplete();
                 }
                 else if (FindObjectOfType<StainTask>())
                 {
@@ -324,9 +315,6 @@ public class DropTask : MonoBehaviour
                         transform.localPosition = new Vector3(-0.45f, 0.6f, -0.3f);
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
-                        // Together with the shared Invoke at the bottom, this schedules EndTask
-                        // twice.
-                        Invoke(nameof(EndTask), 2);
                     }
                 }
             }

@@ -300,6 +300,9 @@ public class HandPosition : MonoBehaviour
 					pis.isPicked = true;
 				}
 
+				if (onPickItem != null)
+					onPickItem (itemToBePicked.name);
+
 				if (FindObjectOfType<MakeCake> ()) {
 					FindObjectOfType<MakeCake> ().SetDepan ();
 				}

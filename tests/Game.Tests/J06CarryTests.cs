@@ -143,4 +143,114 @@ public class J06CarryTests : World
         Assert.Equal(0f, ik.solver.rightHandEffector.positionWeight);
         Assert.Empty(Engine.Errors);
     }
+
+    /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
+    static void PickUp()
+    {
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(0.5f);
+        Player.SendMessage("SetPicked");
+        Engine.Run(0.5f);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
+    static void DropAtPlace()
+    {
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(1);
+        Player.SendMessage("PickInHand");
+    }
+
+    [Fact]
+    public void PickingTheShovelHandsItToThePlantingTask()
+    {
+        QuestSystem.Task task = DropItemTask("Shovel");
+        var planting = task.TaskPrefab.AddComponent<Level4_Planting>();
+        planting.shovelPickPosition = Scenes.Child(task.TaskPrefab, "ShovelPickPosition").transform;
+        planting.shovelPickPosition.position = new Vector3(1, 0, 2.5f);
+        planting.handTarget = Scenes.Child(task.TaskPrefab, "HandTarget").transform;
+        PlayCarry(task, StartTasks()[1]);
+        PickUp();
+        CharacterIK ik = Player.GetComponent<CharacterIK>();
+        Assert.True(ik.isActiveIK);
+        Assert.Same(GameObject.Find("HandTarget").transform, ik.Hand_Target_R);
+        Assert.Equal(new Vector3(1, 0, 2.5f), Player.transform.position);
+    }
+
+    [Fact]
+    public void ATableItemIsRefusedAtTheRacksAndDroppedOnTheTable()
+    {
+        QuestSystem.Task task = DropItemTask("plate_Table", 3, 13);
+        task.TaskPrefab.transform.Find("DropPlace").name = "Table";
+        GameObject racks = Scenes.Child(task.TaskPrefab, "Racks");
+        racks.tag = "dropPlace";
+        racks.transform.position = new Vector3(0, 0.5f, 7);
+        racks.AddComponent<BoxCollider>().isTrigger = true;
+        PlayCarry(task, StartTasks()[1]);
+        GameObject plate = GameObject.Find("plate_Table");
+        PickUp();
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => Player.transform.position.z > 7, 10));
+        Assert.False(PickupShown);
+        DropAtPlace();
+        Assert.Equal("Table", plate.transform.parent.parent.name);
+    }
+
+    [Fact]
+    public void AnItemWhoseDropTaskIsOffGoesBackToTheGround()
+    {
+        QuestSystem.Task task = DropItemTask("Baby");
+        task.TaskPrefab.transform.Find("Baby").GetComponent<DropTask>().enabled = false;
+        PlayCarry(task, StartTasks()[1]);
+        GameObject baby = GameObject.Find("Baby");
+        PickUp();
+        DropAtPlace();
+        Assert.Null(baby.transform.parent);
+        Assert.Equal(new Vector3(0, 0.5f, 3), baby.transform.position);
+        Assert.False(baby.GetComponent<PickableItemStats>().isPicked);
+        Engine.Run(3);
+        Assert.Equal("CarryBaby(Clone)", CurrentTask);
+    }
+
+    /// <summary>A pick-and-drop task, then another: each drop branch completes its task once, so the
+    /// second task is not skipped.</summary>
+    [Theory]
+    [InlineData("Seeds")]
+    [InlineData("TeddySitting")]
+    [InlineData("Deco6")]
+    [InlineData("Socks")]
+    [InlineData("SnowBaby")]
+    [InlineData("Baby")]
+    public void EachDropBranchCompletesItsTaskOnce(string item)
+    {
+        QuestSystem.Task task = DropItemTask(item);
+        GameObject prefab = task.TaskPrefab;
+        if (item == "Deco6")
+        {
+            var targets = Scenes.Child(prefab, "Positions").AddComponent<DropPlaceTargets>();
+            targets.glow6 = Scenes.Child(targets.gameObject, "Glow6");
+        }
+        if (item == "Socks") prefab.AddComponent<SocksTask>();
+        if (item == "SnowBaby")
+        {
+            prefab.transform.Find("DropPlace/Spot").name = "SnowSpot";
+            Scenes.Child(prefab.transform.Find("DropPlace/SnowSpot").gameObject, "Mark");
+            Scenes.Child(prefab, "PlantingPos").transform.position = new Vector3(0, 0, 9);
+            Scenes.Child(prefab, "PlantingCam");
+        }
+        if (item == "Baby")
+        {
+            prefab.AddComponent<BabyBehavior>();
+        }
+        PlayCarry(task, StartTasks()[1]);
+        PickUp();
+        DropAtPlace();
+        Engine.Run(5);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.DoesNotContain("Level 29 complete", Engine.Log);
+        Assert.Empty(Engine.Errors);
+    }
 }
