@@ -29,9 +29,9 @@ public class J06CarryTests : World
         GameObject thing = task.TaskPrefab.transform.Find(item).gameObject;
         var stats = thing.AddComponent<PickableItemStats>();
         stats.animationTypeForPickItem = AnimationType.Trigger;
-        stats.animationPickKeyName = "pick";
+        stats.animationPickKeyName = "PickAndHoldItem";
         stats.animationTypeForDropItem = AnimationType.Trigger;
-        stats.animationDropKeyName = "drop";
+        stats.animationDropKeyName = "PickAndHoldIteRev";
         stats.handPosition = new Vector3(0.1f, 0, 0);
         stats.handRotation = Quaternion.identity;
         stats.groundPosition = thing.transform.position;
@@ -85,15 +85,20 @@ public class J06CarryTests : World
     {
         PlayCarry(DropItemTask("Box"), StartTasks()[1]);
         GameObject box = GameObject.Find("Box");
+        Animator animator = Player.GetComponent<Animator>();
+        var holdItem = new PickGroundObjects();
+        Engine.AddStateBehaviour(animator, "PickAndHoldItem", holdItem);
+        Engine.AddStateBehaviour(animator, "PickAndHoldIteRev", holdItem);
         Assert.True(WalkToPickup());
         Assert.Same(box, Player.GetComponent<InteractionManager>().ToPickUp);
 
         Assert.True(Scenes.Tap("pickup"));
-        Assert.True(Engine.AnimatorTriggerSet(Player.GetComponent<Animator>(), "pick") || Engine.AnimatorState(Player.GetComponent<Animator>()) == "pick");
         Engine.Run(0.5f);
         Player.SendMessage("SetPicked");
         Engine.Run(0.5f);
         Player.SendMessage("PickInHand");
+        Assert.Equal("PickAndHoldItem", Engine.AnimatorState(animator));
+        Assert.Equal(true, Engine.AnimatorParameter(animator, "HoldItem"));
         Assert.Same(Player.GetComponent<HandPosition>().RightHand, box.transform.parent);
         Assert.True(box.GetComponent<PickableItemStats>().isPicked);
         Assert.False(PickupShown);
@@ -104,6 +109,7 @@ public class J06CarryTests : World
         Player.SendMessage("PickInHand");
         Assert.Equal("DropPlace", box.transform.parent.parent.name);
         Assert.Equal(box.transform.parent.position, box.transform.position);
+        Assert.Equal(false, Engine.AnimatorParameter(animator, "HoldItem"));
         Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Engine.Run(3);
         Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
@@ -178,6 +184,10 @@ public class J06CarryTests : World
         Assert.True(ik.isActiveIK);
         Assert.Same(GameObject.Find("HandTarget").transform, ik.Hand_Target_R);
         Assert.Equal(new Vector3(1, 0, 2.5f), Player.transform.position);
+        Engine.Run(0.2f);
+        var goal = Engine.AnimatorIKGoal(Player.GetComponent<Animator>(), AvatarIKGoal.RightHand);
+        Assert.Equal(GameObject.Find("HandTarget").transform.position, goal.position);
+        Assert.True(goal.positionWeight > 0);
     }
 
     [Fact]
