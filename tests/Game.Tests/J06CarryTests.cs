@@ -80,6 +80,26 @@ public class J06CarryTests : World
         return shown;
     }
 
+    /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
+    static void PickUp()
+    {
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(0.5f);
+        Player.SendMessage("SetPicked");
+        Engine.Run(0.5f);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
+    static void DropAtPlace()
+    {
+        Assert.True(WalkToPickup());
+        Assert.True(Scenes.Tap("pickup"));
+        Engine.Run(1);
+        Player.SendMessage("PickInHand");
+    }
+
     [Fact]
     public void PickingAnItemAndDroppingItOnItsPlaceCompletesTheTask()
     {
@@ -89,24 +109,15 @@ public class J06CarryTests : World
         var holdItem = new PickGroundObjects();
         Engine.AddStateBehaviour(animator, "PickAndHoldItem", holdItem);
         Engine.AddStateBehaviour(animator, "PickAndHoldIteRev", holdItem);
-        Assert.True(WalkToPickup());
+        PickUp();
         Assert.Same(box, Player.GetComponent<InteractionManager>().ToPickUp);
-
-        Assert.True(Scenes.Tap("pickup"));
-        Engine.Run(0.5f);
-        Player.SendMessage("SetPicked");
-        Engine.Run(0.5f);
-        Player.SendMessage("PickInHand");
         Assert.Equal("PickAndHoldItem", Engine.AnimatorState(animator));
         Assert.Equal(true, Engine.AnimatorParameter(animator, "HoldItem"));
         Assert.Same(Player.GetComponent<HandPosition>().RightHand, box.transform.parent);
         Assert.True(box.GetComponent<PickableItemStats>().isPicked);
         Assert.False(PickupShown);
 
-        Assert.True(WalkToPickup());
-        Assert.True(Scenes.Tap("pickup"));
-        Engine.Run(1);
-        Player.SendMessage("PickInHand");
+        DropAtPlace();
         Assert.Equal("DropPlace", box.transform.parent.parent.name);
         Assert.Equal(box.transform.parent.position, box.transform.position);
         Assert.Equal(false, Engine.AnimatorParameter(animator, "HoldItem"));
@@ -148,26 +159,6 @@ public class J06CarryTests : World
         Assert.True(Vector3.Distance(place.transform.position, crate.transform.position) < 0.1f);
         Assert.Equal(0f, ik.solver.rightHandEffector.positionWeight);
         Assert.Empty(Engine.Errors);
-    }
-
-    /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
-    static void PickUp()
-    {
-        Assert.True(WalkToPickup());
-        Assert.True(Scenes.Tap("pickup"));
-        Engine.Run(0.5f);
-        Player.SendMessage("SetPicked");
-        Engine.Run(0.5f);
-        Player.SendMessage("PickInHand");
-    }
-
-    /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
-    static void DropAtPlace()
-    {
-        Assert.True(WalkToPickup());
-        Assert.True(Scenes.Tap("pickup"));
-        Engine.Run(1);
-        Player.SendMessage("PickInHand");
     }
 
     [Fact]
