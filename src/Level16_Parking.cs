@@ -40,6 +40,11 @@ public class Level16_Parking : MonoBehaviour
     void Start()
     {
         horizontalTut = false;
+        HideBoards();
+    }
+
+    void HideBoards()
+    {
         difficultPuzzle.SetActive(false);
         easyPuzzle.SetActive(false);
         DiffSwipeTutHorizontal.SetActive(false);
@@ -90,12 +95,7 @@ public class Level16_Parking : MonoBehaviour
         }
 
         puzzleDone = true;
-        difficultPuzzle.SetActive(false);
-        easyPuzzle.SetActive(false);
-        DiffSwipeTutHorizontal.SetActive(false);
-        DiffSwipeTutVertical.SetActive(false);
-        EasySwipeTutHorizontal.SetActive(false);
-        EasySwipeTutVertical.SetActive(false);
+        HideBoards();
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
         SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
     }
