@@ -96,13 +96,11 @@ namespace UnityEngine
                 waitingFor = y ?? Engine.NextFrame;
                 if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
                 waitStartFrame = Time.frameCount;
-                waitPhase = phase;
                 return;
             }
         }
 
         int waitStartFrame;
-        Engine.Phase waitPhase;
 
         bool Ready(Engine.Phase phase)
         {

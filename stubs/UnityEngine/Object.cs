@@ -117,7 +117,7 @@ namespace UnityEngine
                 go.AddComponent(source.transform.GetType());
                 (go.transform as ICloneHook)?.AfterClone(source.transform);
             }
-            go.activeSelfValue = source == null || source.activeSelf;
+            go.activeSelfValue = source.activeSelf;
             go.tag = source.tag;
             go.layer = source.layer;
             map[source] = go;
@@ -167,7 +167,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) list.Add(Remap(item, map, depth + 1));
                 return list;
             }
-            if (t.IsClass && t.IsSerializable && !(value is string) && !(value is Delegate) && t.GetConstructor(Type.EmptyTypes) != null)
+            if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !(value is string) && !(value is Delegate) && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 object copy = Activator.CreateInstance(t);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
