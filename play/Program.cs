@@ -20,9 +20,7 @@ public static class Program
             Console.Error.WriteLine("Only level " + Scenes.StartLevel + " is built by the start.");
             return 2;
         }
-        Scenes.RegisterGameplay(
-            Scenes.Task("GoToLake", "Go to the lake for fishing.", new Vector3(0, 0, 10), typeof(GoToTask)),
-            Scenes.Task("GoToTennisCourt", "Lets go to the tennis court.", new Vector3(0, 0, 20), typeof(LevelEndTigger)));
+        Scenes.RegisterGameplay(Scenes.StartTasks());
         Scenes.Boot();
         Debug.Log("[host] levels unlocked: " + UserPrefs.unlockedLevels);
         Constants.selectedLevel = level;

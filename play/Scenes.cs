@@ -41,6 +41,16 @@ public static class Scenes
         return shown != null && shown.GetComponent<Button>() != null && Engine.Click(shown.GetComponent<Button>());
     }
 
+    /// <summary>The start's level: go to the lake, then to the tennis court.</summary>
+    public static QuestSystem.Task[] StartTasks()
+    {
+        return new[]
+        {
+            Task("GoToLake", "Go to the lake for fishing.", new Vector3(0, 0, 10), typeof(GoToTask)),
+            Task("GoToTennisCourt", "Lets go to the tennis court.", new Vector3(0, 0, 20), typeof(LevelEndTigger)),
+        };
+    }
+
     /// <summary>The persistent managers, as the first scene creates them.</summary>
     public static void Boot()
     {

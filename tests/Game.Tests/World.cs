@@ -27,14 +27,7 @@ public abstract class World : IDisposable
     }
 
     /// <summary>The start's level: go to the lake, then to the tennis court.</summary>
-    protected static QuestSystem.Task[] StartTasks()
-    {
-        return new[]
-        {
-            Scenes.Task("GoToLake", "Go to the lake for fishing.", new Vector3(0, 0, 10), typeof(GoToTask)),
-            Scenes.Task("GoToTennisCourt", "Lets go to the tennis court.", new Vector3(0, 0, 20), typeof(LevelEndTigger)),
-        };
-    }
+    protected static QuestSystem.Task[] StartTasks() { return Scenes.StartTasks(); }
 
     /// <summary>Boots the managers and loads the gameplay scene with these tasks.</summary>
     protected static void Play(params QuestSystem.Task[] tasks)
