@@ -270,6 +270,7 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<FixPipe>().OnFixedPipeUsed((gameObject.name).ToString());
                     Destroy(gameObject);
+                    return;
                 }
                 else if (FindObjectOfType<Level9Manager>())
                 {

@@ -7,7 +7,8 @@ using UnityEngine;
 public class Level15_Electricity : MonoBehaviour
 {
     /// <summary>
-    /// The mini-game; it turns itself off when it ends.
+    /// The mini-game when the board is in the scene; it turns itself off when it ends. Left unset
+    /// when trigger_arrow brings the board (Games/NewElectricity) after opening the main supply.
     /// </summary>
     public GameObject MiniGame;
 
@@ -27,7 +28,10 @@ public class Level15_Electricity : MonoBehaviour
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
         // The player stays busy until EndTaskWon or EndTaskLost clears it.
-        MiniGame.SetActive(true);
+        if (MiniGame)
+        {
+            MiniGame.SetActive(true);
+        }
         SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
     }
 
