@@ -153,7 +153,7 @@ public class HandPosition : MonoBehaviour
 		GetComponent<InteractionManager> ().isBussyinPicking = true;
 		SingletonForScripts<References>.Instance.ShowHideButton (ButtonType.PickupButton,false);
 
-		// While an IK grab is held the character does not auto-turn toward the item.
+		// While a pickup item is held the character does not auto-turn toward the drop place.
 		if(!Grabed)		lookRotate = true;
 
 		SingletonForScripts<References>.Instance.ShowHideButton (ButtonType.walk,false);
@@ -195,6 +195,11 @@ public class HandPosition : MonoBehaviour
 		else if(itemToBePicked.CompareTag("IkDrop")){
 			grabWithIK.UnGrabObject ();
 			FindObjectOfType<LevelTargets> ().AssignTarget ();
+		}
+		else if(itemToBePicked.CompareTag("PickupItem")){
+			// A pickup item has no stats of its own: the ground pick clip lifts it and its reverse
+			// puts it down; PickInHand does the move.
+			animator.SetTrigger (Grabed ? "PickAndHoldIteRev" : "PickAndHoldItem");
 		}
 
 			// Runs for every tag, including items that are neither pickable nor IK objects.
@@ -337,6 +342,23 @@ public class HandPosition : MonoBehaviour
 			}
 			if(FindObjectOfType<GoHome>()){
 				FindObjectOfType<GoHome> ().transform.Find ("CarTarget").gameObject.SetActive (true);
+			}
+		} else if (itemToBePicked && itemToBePicked.CompareTag ("PickupItem")) {
+			// Grabed marks a pickup item in the hand; the next press at a drop place puts it down.
+			if (!Grabed) {
+				itemToBePicked.transform.parent = RightHand;
+				PositionRotationBaseOnName (itemToBePicked);
+				Grabed = true;
+				if (onPickItem != null)
+					onPickItem (itemToBePicked.name);
+				if (FindObjectOfType<Level11bManager> ())
+					FindObjectOfType<Level11bManager> ().ItemPicked ();
+			} else {
+				itemToBePicked.transform.parent = null;
+				Grabed = false;
+				if (itemToBePicked.GetComponent<DropTask> () && itemToBePicked.GetComponent<DropTask> ().enabled)
+					itemToBePicked.GetComponent<DropTask> ().Drop ();
+				itemToBePicked = null;
 			}
 		}
 

@@ -128,6 +128,29 @@ public class J06CarryTests : World
     }
 
     [Fact]
+    public void APickupItemIsHeldUntilItsDropPlaceAndThenDropped()
+    {
+        QuestSystem.Task task = CarryTask("Candles", "PickupItem", 3, 9);
+        GameObject candles = task.TaskPrefab.transform.Find("Candles").gameObject;
+        task.TaskPrefab.transform.Find("DropPlace").tag = "dropPlace";
+        candles.AddComponent<DropTask>().DropPosition = task.TaskPrefab.transform.Find("DropPlace");
+        candles.GetComponent<DropTask>().dropaschild = true;
+        PlayCarry(task, StartTasks()[1]);
+        candles = GameObject.Find("Candles");
+        PickUp();
+        Assert.Equal("PickAndHoldItem", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, candles.transform.parent);
+        Assert.NotEqual(Vector3.zero, candles.transform.localPosition);
+
+        DropAtPlace();
+        Assert.Equal("PickAndHoldIteRev", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.Equal("DropPlace", candles.transform.parent.name);
+        Assert.False(Player.GetComponent<HandPosition>().Grabed);
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AnIkItemIsGrabbedWithBothHandsAndLetGoAtItsDropPlace()
     {
         QuestSystem.Task task = CarryTask("Crate", "IkPick", 3, 9);
