@@ -54,10 +54,11 @@ public class Level10Manager : MonoBehaviour
         if (fireMoving)
         {
             // Reaching within 1 unit of the target lights the second fire and counts as a loss two
-            // seconds later.
+            // seconds later; the main fire's spray point stays shut.
             if (Vector3.Distance(MovingFire.transform.position, target.position) < 1)
             {
                 fireMoving = false;
+                once = true;
                 fire2.SetActive(true);
                 Invoke("EndLost", 2f);
             }

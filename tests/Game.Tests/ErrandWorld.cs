@@ -7,14 +7,19 @@ using Xunit;
 public abstract class ErrandWorld : World
 {
     /// <summary>The gameplay scene, with the right hand the Inspector sets on the Dad prefab.</summary>
-    protected static void PlayErrand(params QuestSystem.Task[] tasks)
+    protected static void PlayErrand(params QuestSystem.Task[] tasks) { PlayErrand(null, tasks); }
+
+    /// <summary>The same, with more fields of References set as the job's scene has them.</summary>
+    protected static void PlayErrand(System.Action<References> inspector, params QuestSystem.Task[] tasks)
     {
         Scenes.RegisterGameplay(tasks);
         Engine.RegisterScene("Gameplay", () =>
         {
             Scenes.Gameplay(tasks);
-            GameObject dad = Object.FindObjectOfType<References>().players[0];
+            References refs = Object.FindObjectOfType<References>();
+            GameObject dad = refs.players[0];
             dad.GetComponent<HandPosition>().RightHand = Scenes.Child(dad, "RightHand").transform;
+            inspector?.Invoke(refs);
         });
         Scenes.Boot();
         Engine.LoadScene("Gameplay");

@@ -1,0 +1,152 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J33 fire (FireTask; Level10Manager with MovingFireCollision) and J34 insects (IxnofenController,
+/// KillInsects, AntInfestation, AntAI).</summary>
+public class J33J34SprayTests : ErrandWorld
+{
+    /// <summary>The gameplay scene with the spray bars the Inspector sets on References.</summary>
+    static void PlaySpray(params QuestSystem.Task[] tasks)
+    {
+        PlayErrand(refs =>
+        {
+            refs.emptyBar = Scenes.Child(refs.GamePlayUI, "EmptyBar");
+            refs.insects = Scenes.Child(refs.emptyBar, "Insects");
+            refs.insectsFill = Scenes.Child(refs.emptyBar, "InsectsFill");
+            refs.insectsFill.AddComponent<Image>();
+            refs.fire = Scenes.Child(refs.emptyBar, "Fire");
+            refs.fireFill = Scenes.Child(refs.emptyBar, "FireFill");
+            refs.fireFill.AddComponent<Image>();
+            foreach (Transform bar in refs.emptyBar.transform) bar.gameObject.SetActive(false);
+            refs.emptyBar.SetActive(false);
+        }, tasks);
+    }
+
+    /// <summary>A spray can to pick up, whose nozzle sprays forward, and the IxnofenController using it.</summary>
+    static IxnofenController Can(GameObject prefab, string name, Vector3 place)
+    {
+        GameObject can = Spot(prefab, name, place, "PickupItem", 1);
+        var spray = Scenes.Child(can, "Nozzle").AddComponent<ParticleSystem>();
+        // The spray clip turns the can a quarter to the left in the hand (HandPosition.SetPosition).
+        spray.transform.localEulerAngles = new Vector3(0, 90, 0);
+        spray.playOnAwake = false;
+        var collision = spray.collision;
+        collision.enabled = true;
+        collision.sendCollisionMessages = true;
+        var ixnofen = Scenes.Child(prefab, "Ixnofen").AddComponent<IxnofenController>();
+        ixnofen.spray = spray;
+        return ixnofen;
+    }
+
+    /// <summary>A solid thing the spray can hit.</summary>
+    static GameObject Target(GameObject parent, string name, Vector3 place)
+    {
+        GameObject target = Scenes.Child(parent, name);
+        target.transform.position = place;
+        target.AddComponent<BoxCollider>();
+        return target;
+    }
+
+    static readonly Vector3 CanPlace = new Vector3(0, 0.5f, 3);
+    static readonly Vector3 Hall = new Vector3(0, 0, 6);
+    static readonly Vector3 Kitchen = new Vector3(6, 0, 7);
+
+    /// <summary>The level 10 fire: a fire walking down the hall to the gas, and the main fire east of the kitchen.</summary>
+    static QuestSystem.Task Fires()
+    {
+        QuestSystem.Task task = Errand("Fires", out GameObject prefab);
+        IxnofenController ixnofen = Can(prefab, "Spray_Ext", CanPlace);
+        Spot(prefab, "Hall", Hall, "SprayPoint");
+        GameObject main = Target(prefab, "MainFire", new Vector3(10, 0.5f, 7));
+        var manager = main.AddComponent<Level10Manager>();
+        manager.ixnofen = ixnofen;
+        manager.fire = Scenes.Child(main, "Flames").AddComponent<ParticleSystem>();
+        manager.fire2 = Scenes.Child(prefab, "GasFire");
+        manager.fire2.SetActive(false);
+        manager.SprayPoint = Spot(prefab, "Kitchen", Kitchen, "SprayPoint").GetComponent<BoxCollider>();
+        manager.SprayPoint.enabled = false;
+        manager.target = Scenes.Child(prefab, "Gas").transform;
+        manager.target.position = new Vector3(0, 0, 25);
+        manager.finalCam = Scenes.Child(prefab, "FinalCam").transform;
+        manager.finalCamPos = Scenes.Child(prefab, "FinalCamPos").transform;
+        manager.finalCamPos.position = new Vector3(0, 9, 20);
+        GameObject moving = Target(prefab, "MovingFire", new Vector3(0, 0.5f, 9));
+        manager.MovingFire = moving.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        manager.MovingFire.speed = 0.5f;
+        var collision = moving.AddComponent<MovingFireCollision>();
+        collision.fire = manager;
+        collision.fireParticle = Scenes.Child(moving, "Flames").AddComponent<ParticleSystem>();
+        return task;
+    }
+
+    /// <summary>Presses Use at the spray point, lets the spray clip run for the time, and sends its end event.</summary>
+    static void Spray(Vector3 point, float seconds)
+    {
+        Use(point);
+        Player.SendMessage("SetPosition", "Spray1");
+        Engine.Run(seconds);
+        Player.SendMessage("SetPosition", "Spray2");
+    }
+
+    [Fact]
+    public void SprayingTheWalkingFireThenTheMainFireWinsOnce()
+    {
+        PlaySpray(Fires(), StartTasks()[1]);
+        PickUp(CanPlace);
+        Spray(Hall, 2);
+        Assert.False(GameObject.Find("MovingFire"));
+        Assert.True(Object.FindObjectOfType<Level10Manager>().SprayPoint.enabled);
+        Spray(Kitchen, 4);
+        Assert.False(GameObject.Find("Flames").GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(25);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.False(GameObject.Find("GasFire"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheFireReachingTheGasLosesOnce()
+    {
+        PlaySpray(Fires());
+        Assert.True(RunUntil(() => GameObject.Find("GasFire"), 40));
+        Engine.Run(1);
+        Assert.False(Object.FindObjectOfType<Level10Manager>().SprayPoint.enabled);
+        Engine.Run(7);
+        Assert.Equal(new Vector3(0, 9, 20), Object.FindObjectOfType<Level10Manager>().finalCam.position);
+        Assert.Equal(1, LevelEnds("failed"));
+        Assert.Equal(0, LevelEnds("complete"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheExtinguisherUsedOnTheKitchenFirePutsItOutAndCompletesTheTaskOnce()
+    {
+        QuestSystem.Task task = Errand("KitchenFire", out GameObject prefab);
+        Scenes.Child(Spot(prefab, "fireextinguisher", CanPlace, "PickupItem", 1), "Foam").SetActive(false);
+        var fire = Spot(prefab, "Stove", Hall).AddComponent<FireTask>();
+        fire.fire = Scenes.Child(fire.gameObject, "Flames");
+        fire.finalposition = Scenes.Child(fire.gameObject, "Stand").transform;
+        fire.finalposition.position = new Vector3(0, 0, 5.5f);
+        fire.slidingDoor = Scenes.Child(prefab, "KitchenDoor");
+        var door = fire.slidingDoor.AddComponent<OpenBehaviour>();
+        door.Object = Scenes.Child(fire.slidingDoor, "Panel").transform;
+        door.Target = Scenes.Child(fire.slidingDoor, "Opened").transform;
+        door.Target.position = new Vector3(2, 0, 0);
+        PlayErrand(task, StartTasks()[1]);
+        Assert.True(GameObject.Find("Panel").transform.position.x > 1);
+        PickUp(CanPlace);
+        Use(Hall);
+        Assert.Equal(new Vector3(0, 0, 5.5f), Player.transform.position);
+        Assert.True(GameObject.Find("Foam"));
+        Engine.Run(6.5f);
+        Assert.False(GameObject.Find("Flames"));
+        Assert.False(GameObject.Find("Foam"));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(5);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+}
