@@ -24,12 +24,12 @@ public class J33J34SprayTests : ErrandWorld
     }
 
     /// <summary>A spray can to pick up, whose nozzle sprays forward, and the IxnofenController using it.</summary>
-    static IxnofenController Can(GameObject prefab, string name, Vector3 place)
+    static IxnofenController Can(GameObject prefab, string name, Vector3 place, Vector3 nozzle)
     {
         GameObject can = Spot(prefab, name, place, "PickupItem", 1);
         var spray = Scenes.Child(can, "Nozzle").AddComponent<ParticleSystem>();
-        // The spray clip turns the can a quarter to the left in the hand (HandPosition.SetPosition).
-        spray.transform.localEulerAngles = new Vector3(0, 90, 0);
+        // Turned against the pose the spray clip gives the can in the hand (HandPosition.SetPosition).
+        spray.transform.localEulerAngles = nozzle;
         spray.playOnAwake = false;
         var collision = spray.collision;
         collision.enabled = true;
@@ -56,7 +56,7 @@ public class J33J34SprayTests : ErrandWorld
     static QuestSystem.Task Fires()
     {
         QuestSystem.Task task = Errand("Fires", out GameObject prefab);
-        IxnofenController ixnofen = Can(prefab, "Spray_Ext", CanPlace);
+        IxnofenController ixnofen = Can(prefab, "Spray_Ext", CanPlace, new Vector3(0, 90, 0));
         Spot(prefab, "Hall", Hall, "SprayPoint");
         GameObject main = Target(prefab, "MainFire", new Vector3(10, 0.5f, 7));
         var manager = main.AddComponent<Level10Manager>();
@@ -145,6 +145,77 @@ public class J33J34SprayTests : ErrandWorld
         Assert.False(GameObject.Find("Foam"));
         Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(5);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>Two insect groups side by side at the end of the hall, and an ant walking in front of them.</summary>
+    [Fact]
+    public void SprayingBothInsectGroupsAndTheAntCleansTheHouseOnce()
+    {
+        QuestSystem.Task task = Errand("Insects", out GameObject prefab);
+        IxnofenController ixnofen = Can(prefab, "Spray", CanPlace, new Vector3(-90, 0, 0));
+        ixnofen.isInsectsLevel = true;
+        Spot(prefab, "Hall", Hall, "SprayPoint");
+        var groups = new KillInsects[2];
+        for (int i = 0; i < 2; i++)
+        {
+            groups[i] = Target(prefab, "Insects" + i, new Vector3(1.2f * i - 0.6f, 0.5f, 11)).AddComponent<KillInsects>();
+            groups[i].fly = Scenes.Child(groups[i].gameObject, "Flies").AddComponent<ParticleSystem>();
+            groups[i].cockroch = Scenes.Child(groups[i].gameObject, "Roaches").AddComponent<ParticleSystem>();
+            groups[i].glow = Scenes.Child(groups[i].gameObject, "glow" + i);
+            groups[i].ixnofen = ixnofen;
+        }
+        groups[0].Insects = groups[1];
+        groups[1].Insects = groups[0];
+        var ant = Target(prefab, "Ant", new Vector3(-1, 0.5f, 9)).AddComponent<AntAI>();
+        ant.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        ant.startPoint = ant.transform;
+        ant.endPoint = Scenes.Child(prefab, "AntEnd").transform;
+        ant.endPoint.position = new Vector3(1, 0.5f, 9);
+        PlaySpray(task, StartTasks()[1]);
+        Assert.True(GameObject.Find("InsectsFill"));
+        PickUp(CanPlace);
+        Assert.True(GameObject.Find("Ant").transform.position.x > -1);
+        Spray(Hall, 5);
+        Assert.False(GameObject.Find("Ant"));
+        Assert.False(GameObject.Find("glow0") || GameObject.Find("glow1"));
+        Assert.False(GameObject.Find("Flies").GetComponent<ParticleSystem>().isPlaying);
+        Assert.Equal(1f, Object.FindObjectOfType<References>().insectsFill.GetComponent<Image>().fillAmount);
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(5);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheBugSprayOnThreeAntNestsCompletesTheTaskOnceAndEmptyHandsGetAHint()
+    {
+        QuestSystem.Task task = Errand("Ants", out GameObject prefab);
+        prefab.AddComponent<AntInfestation>();
+        Spot(prefab, "BugKillerSpray", CanPlace, "PickupItem", 1);
+        Vector3[] nests = { new Vector3(-4, 0, 6), Hall, new Vector3(4, 0, 6) };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject nest = Spot(prefab, "AntsPosition" + i, nests[i]);
+            for (int c = 0; c < 4; c++) Scenes.Child(nest, "Ant" + c);
+            nest.transform.GetChild(3).gameObject.AddComponent<ParticleSystem>();
+        }
+        PlayErrand(task, StartTasks()[1]);
+        Use(Hall);
+        Assert.Equal("Find the bug spray first.", Dialog);
+        Engine.Run(3);
+        Assert.True(GameObject.Find("AntsPosition1"));
+        PickUp(CanPlace);
+        for (int i = 0; i < 3; i++)
+        {
+            Use(nests[i]);
+            Assert.Equal(Color.red, GameObject.Find("AntsPosition" + i).transform.GetChild(3).GetComponent<ParticleSystem>().startColor);
+            Engine.Run(2.5f);
+            Assert.False(GameObject.Find("AntsPosition" + i));
+        }
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Engine.Run(5);
         Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
