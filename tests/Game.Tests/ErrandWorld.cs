@@ -99,6 +99,14 @@ public abstract class ErrandWorld : World
         Assert.True(Scenes.Tap("use"));
     }
 
+    /// <summary>Runs until the start's second task is on, then a while more: the job's task completed exactly once.</summary>
+    protected static void AdvancedOnce(float after = 5)
+    {
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(after);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+    }
+
     protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     protected static string Dialog { get { return SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text; } }

@@ -48,10 +48,8 @@ public class J32PosterTests : ErrandWorld
         Engine.Run(0.1f);
         Assert.False(GameObject.Find("Poster"));
         Assert.False(GameObject.Find("GamePlayUI"));
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        AdvancedOnce();
         Assert.True(GameObject.Find("GamePlayUI"));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
 }

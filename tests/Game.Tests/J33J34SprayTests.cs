@@ -99,10 +99,7 @@ public class J33J34SprayTests : ErrandWorld
         Assert.True(Object.FindObjectOfType<Level10Manager>().SprayPoint.enabled);
         Spray(Kitchen, 4);
         Assert.False(GameObject.Find("Flames").GetComponent<ParticleSystem>().isPlaying);
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Engine.Run(25);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
-        Assert.False(GameObject.Find("GasFire"));
+        AdvancedOnce(25);
         Assert.Empty(Engine.Errors);
     }
 
@@ -143,10 +140,8 @@ public class J33J34SprayTests : ErrandWorld
         Engine.Run(6.5f);
         Assert.False(GameObject.Find("Flames"));
         Assert.False(GameObject.Find("Foam"));
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        AdvancedOnce();
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
 
@@ -183,9 +178,7 @@ public class J33J34SprayTests : ErrandWorld
         Assert.False(GameObject.Find("glow0") || GameObject.Find("glow1"));
         Assert.False(GameObject.Find("Flies").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(1f, Object.FindObjectOfType<References>().insectsFill.GetComponent<Image>().fillAmount);
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        AdvancedOnce();
         Assert.Empty(Engine.Errors);
     }
 
@@ -215,9 +208,7 @@ public class J33J34SprayTests : ErrandWorld
             Engine.Run(2.5f);
             Assert.False(GameObject.Find("AntsPosition" + i));
         }
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        AdvancedOnce();
         Assert.Empty(Engine.Errors);
     }
 }

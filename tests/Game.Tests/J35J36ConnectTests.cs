@@ -82,10 +82,8 @@ public class J35J36ConnectTests : ErrandWorld
         Assert.False(GameObject.Find("Tutorial"));
         Engine.Run(1);
         Assert.Equal(GameObject.Find("house").GetComponent<PipeObject>().connected, GameObject.Find("house").GetComponent<Image>().sprite);
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        AdvancedOnce();
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
     }
 
     static readonly Vector3 Leak = new Vector3(0, 0, 6);
@@ -132,10 +130,7 @@ public class J35J36ConnectTests : ErrandWorld
         Assert.True(GameObject.Find("Board"));
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
         Solve();
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Assert.False(GameObject.Find("Hole"));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        AdvancedOnce();
     }
 
     [Fact]

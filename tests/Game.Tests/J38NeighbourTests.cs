@@ -39,9 +39,7 @@ public class J38NeighbourTests : ErrandWorld
         PlayErrand(Errands(), StartTasks()[1]);
         Serve(true);
         Assert.Equal("Thanks a lot Sir...", Dialog);
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        AdvancedOnce();
         Assert.Empty(Engine.Errors);
     }
 
@@ -74,9 +72,7 @@ public class J38NeighbourTests : ErrandWorld
         Assert.True(WalkTo(Door, 2));
         Assert.Equal("Neighbour", GameObject.Find("Toolbox").transform.parent.parent.name);
         Assert.Equal(neighbourClass == typeof(NeighbourTask) ? "Pick" : "pick", Engine.AnimatorState(GameObject.Find("Neighbour").GetComponent<Animator>()));
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
-        Engine.Run(5);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        AdvancedOnce();
         Assert.Empty(Engine.Errors);
     }
 }
