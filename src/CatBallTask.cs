@@ -14,10 +14,6 @@ public class CatBallTask : MonoBehaviour
     /// </summary>
     public Transform holdPoint;
     public float reach = 0.8f;
-    /// <summary>
-    /// Used only when the fetcher has no NavMeshAgent.
-    /// </summary>
-    public float speed = 3f;
 
     NavMeshAgent agent;
     Animator anim;
@@ -95,20 +91,8 @@ public class CatBallTask : MonoBehaviour
         {
             anim.SetBool("Walk", true);
         }
-        if (agent && agent.enabled)
-        {
-            agent.isStopped = false;
-            agent.SetDestination(target);
-        }
-        else
-        {
-            Vector3 flatTarget = new Vector3(target.x, transform.position.y, target.z);
-            transform.position = Vector3.MoveTowards(transform.position, flatTarget, speed * Time.deltaTime);
-            if (flatTarget != transform.position)
-            {
-                transform.LookAt(flatTarget);
-            }
-        }
+        agent.isStopped = false;
+        agent.SetDestination(target);
     }
 
     void StopHere()
@@ -118,10 +102,7 @@ public class CatBallTask : MonoBehaviour
         {
             anim.SetBool("Walk", false);
         }
-        if (agent && agent.enabled)
-        {
-            agent.isStopped = true;
-        }
+        agent.isStopped = true;
     }
 
     float FlatDistance(Vector3 point)

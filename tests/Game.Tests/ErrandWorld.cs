@@ -48,9 +48,14 @@ public abstract class ErrandWorld : World
     }
 
     /// <summary>An item the player picks up and carries in the right hand (its first child is its glow).</summary>
-    protected static PickableItemStats Item(GameObject parent, string name, Vector3 place)
+    protected static PickableItemStats Item(GameObject parent, string name, Vector3 place, bool rolls = false)
     {
-        GameObject item = Spot(parent, name, place, "PickableItem", 1);
+        GameObject item = Scenes.Child(parent, name);
+        // A ball's solid body comes first: it stays on in the hand, where the pickup trigger is off.
+        if (rolls) item.AddComponent<SphereCollider>().radius = 0.2f;
+        item.tag = "PickableItem";
+        item.transform.position = place;
+        item.AddComponent<BoxCollider>().isTrigger = true;
         Scenes.Child(item, "glow");
         var stats = item.AddComponent<PickableItemStats>();
         stats.animationTypeForPickItem = AnimationType.Trigger;
