@@ -7,7 +7,7 @@ using Xunit;
 /// RingJump, FindDogTask, DogWalk.</summary>
 public class J37PetTests : ErrandWorld
 {
-    /// <summary>An animal that walks on the NavMesh, with a solid body.</summary>
+    /// <summary>An animal that walks on the NavMesh, with a kinematic body.</summary>
     static GameObject Animal(GameObject parent, string name, Vector3 place, float speed = 3)
     {
         GameObject animal = Scenes.Child(parent, name);
@@ -15,6 +15,7 @@ public class J37PetTests : ErrandWorld
         animal.AddComponent<Animator>();
         animal.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
         animal.AddComponent<NavMeshAgent>().speed = speed;
+        animal.AddComponent<Rigidbody>().isKinematic = true;
         return animal;
     }
 
@@ -47,6 +48,96 @@ public class J37PetTests : ErrandWorld
         Assert.True(RunUntil(() => !GameObject.Find("Cat").GetComponent<CatBallTask>().active, 10));
         Assert.True(Vector3.Distance(GameObject.Find("Cat").transform.position, Player.transform.position) < 2);
         AdvancedOnce();
+        Assert.Empty(Engine.Errors);
+    }
+
+    static readonly string[] Pets = { "Dog", "Cat", "Rabbit" };
+
+    /// <summary>Pets shown one at a time, as children of the object.</summary>
+    static GameObject[] PetModels(GameObject parent)
+    {
+        var pets = new GameObject[3];
+        for (int i = 0; i < 3; i++) (pets[i] = Scenes.Child(parent, Pets[i])).SetActive(false);
+        return pets;
+    }
+
+    [Fact]
+    public void ThePetChosenAndConfirmedIsSavedAndShownInTheNextTask()
+    {
+        QuestSystem.Task task = Errand("PetSelect", out GameObject prefab);
+        var select = prefab.AddComponent<PetSelect>();
+        select.petCam = Scenes.Child(prefab, "PetCam");
+        GameObject canvas = Scenes.Child(prefab, "PetCanvas");
+        canvas.AddComponent<Canvas>();
+        select.canvasGroup = canvas.AddComponent<CanvasGroup>();
+        select.canvasGroup.blocksRaycasts = false;
+        select.pets = PetModels(prefab);
+        select.selectionSprite = new GameObject[3];
+        for (int i = 0; i < 4; i++)
+        {
+            int pet = i;
+            GameObject button = Scenes.Child(canvas, i < 3 ? "Pick" + Pets[i] : "Confirm");
+            button.AddComponent<Image>();
+            button.AddComponent<Button>().onClick.AddListener(() =>
+            {
+                if (pet < 3) Object.FindObjectOfType<PetSelect>().SelectPet(pet);
+                else Object.FindObjectOfType<PetSelect>().ConformPet();
+            });
+            if (i < 3) (select.selectionSprite[i] = Scenes.Child(button, "Selected")).SetActive(false);
+        }
+        QuestSystem.Task next = StartTasks()[1];
+        next.TaskPrefab.AddComponent<SelectedPet>().pets = PetModels(next.TaskPrefab);
+        PlayErrand(refs =>
+        {
+            Scenes.Child(GameObject.FindWithTag("MenuBar"), "Pause");
+            refs.players[0].GetComponent<PlayerController>().arrowMesh = Scenes.Child(refs.players[0], "ArrowMesh");
+        }, task, next);
+        Assert.False(Camera.main.enabled);
+        Assert.False(Scenes.Tap("PickCat"));
+        Assert.True(GameObject.Find("Dog"));
+        Engine.Run(4);
+        Assert.True(Scenes.Tap("PickCat"));
+        Assert.False(GameObject.Find("Dog"));
+        Assert.True(GameObject.Find("Cat"));
+        Assert.True(Scenes.Tap("Confirm"));
+        AdvancedOnce();
+        Assert.Equal(1, PlayerPrefs.GetInt("SelectedPet"));
+        Assert.True(Camera.main.enabled);
+        Assert.True(GameObject.Find("Pause"));
+        Assert.Equal("GoToTennisCourt(Clone)", GameObject.Find("Cat").transform.parent.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AtTheDogShowTheDogRunsThroughTheRingsAndTheLastOneCompletesTheTaskOnce()
+    {
+        QuestSystem.Task task = Errand("DogShow", out GameObject prefab);
+        var show = Spot(prefab, "ShowSpot", new Vector3(0, 0, 5), "Untagged").AddComponent<PetShowTask>();
+        show.Dog = Animal(prefab, "Dog", new Vector3(-5, 0, 0));
+        show.Dog.AddComponent<DogWalk>();
+        show.DogPos = Scenes.Child(prefab, "DogPos").transform;
+        show.DogPos.localPosition = new Vector3(3, 0, 8);
+        show.DogEnd = Scenes.Child(prefab, "DogEnd").transform;
+        show.DogEnd.position = new Vector3(3, 0, 16);
+        show.David = Scenes.Child(prefab, "David");
+        show.DogCamNew = Scenes.Child(prefab, "DogCam").transform;
+        foreach (var (name, z) in new[] { ("Ring1", 11f), ("RingEnd", 14f) })
+        {
+            var ring = Spot(prefab, name, new Vector3(3, 0, z), "Untagged", 1).AddComponent<RingJump>();
+            ring.Dog = show.Dog;
+            ring.pet = show;
+        }
+        show.ring1 = prefab.transform.Find("Ring1");
+        PlayErrand(task, StartTasks()[1]);
+        Assert.True(WalkTo(new Vector3(0, 0, 5), 1));
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Assert.Equal(new Vector3(0, 0, 6), GameObject.Find("David").transform.position);
+        Assert.Same(GameObject.Find("DogCam").transform, Camera.main.GetComponent<SmoothFollow>().target);
+        Animator dog = GameObject.Find("Dog").GetComponent<Animator>();
+        Assert.True(RunUntil(() => Engine.AnimatorState(dog) == "dogJump", 10));
+        Assert.True(GameObject.Find("Dog").transform.position.z < 13);
+        AdvancedOnce();
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.Empty(Engine.Errors);
     }
 }
