@@ -140,4 +140,51 @@ public class J37PetTests : ErrandWorld
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void TheDogFoundAtTheMeatWithThePlayerNearCompletesTheTaskOnce()
+    {
+        QuestSystem.Task task = Errand("FindDog", out GameObject prefab);
+        var find = Scenes.Child(prefab, "MeatPlace").AddComponent<FindDogTask>();
+        find.transform.position = new Vector3(0, 0, 9);
+        find.meat = find.transform;
+        find.Dog = Animal(prefab, "Dog", new Vector3(-8, 0, 9), 0.5f);
+        PlayErrand(task, StartTasks()[1]);
+        Assert.True(WalkTo(new Vector3(0, 0, 6)));
+        Engine.Run(2);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Assert.True(RunUntil(() => Player.GetComponent<PlayerController>().isBusy, 10));
+        Assert.True(Vector3.Distance(GameObject.Find("Dog").transform.position, find.transform.position) < 2);
+        AdvancedOnce();
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheDogUsedWalksWithThePlayerAndAfterTheWalkTheEndIsOpened()
+    {
+        QuestSystem.Task task = Errand("DogWalk", out GameObject prefab);
+        GameObject dog = Spot(prefab, "Dog", new Vector3(0, 0, 5));
+        dog.AddComponent<Animator>();
+        dog.AddComponent<NavMeshAgent>().speed = 1.5f;
+        dog.AddComponent<Rigidbody>().isKinematic = true;
+        var walk = dog.AddComponent<DogWalk>();
+        walk.glow = Scenes.Child(dog, "Ring");
+        walk.endTrigger = Spot(prefab, "WalkEnd", new Vector3(0, 0, 12), "Untagged");
+        walk.endTrigger.AddComponent<GoToTask>();
+        Scenes.Child(walk.endTrigger, "Marker");
+        walk.endTrigger.SetActive(false);
+        PlayErrand(refs => Scenes.Child(refs.players[0], "DogFollowPoint").transform.localPosition = new Vector3(1, 0, -1), task, StartTasks()[1]);
+        Use(new Vector3(0, 0, 5));
+        Assert.Equal("Untagged", GameObject.Find("Dog").tag);
+        Assert.False(GameObject.Find("Ring"));
+        Assert.True(WalkTo(new Vector3(-4, 0, 8)));
+        Engine.Run(3);
+        Vector3 follow = Player.transform.Find("DogFollowPoint").position;
+        Assert.True(Vector3.Distance(GameObject.Find("Dog").transform.position, follow) < 0.5f);
+        Assert.False(GameObject.Find("WalkEnd"));
+        Engine.Run(12);
+        Assert.True(WalkTo(new Vector3(0, 0, 12)));
+        AdvancedOnce();
+        Assert.Empty(Engine.Errors);
+    }
 }
