@@ -133,6 +133,7 @@ public class PlayerSelectionMenu : MonoBehaviour
 		{
 			Instantiate(Resources.Load("ui_winterStory/unlock_level_winterstory"));
 		}
+		SingletonForScripts<AdsManager>.Instance.ShowRewardedVideo(reward => UnlockedSelectedPlayer());
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelection:VideoBtnClick:"+ (currentPlayer + 1));
 	}
 
