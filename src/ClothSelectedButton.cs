@@ -25,7 +25,7 @@ public class ClothSelectedButton : MonoBehaviour
             {
                 selectedSprite.SetActive(true);
                 lockedSprite.SetActive(false);
-                mat.SetTexture(0, tex);
+                mat.mainTexture = tex;
             }
         }
         else
@@ -34,7 +34,7 @@ public class ClothSelectedButton : MonoBehaviour
             {
                 lockedSprite.SetActive(false);
                 selectedSprite.SetActive(true);
-                mat.SetTexture(0, tex);
+                mat.mainTexture = tex;
             }
         }
     }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The dress-up pop-up: it holds the top and bottom cloth buttons, and the select and unlock
-/// buttons that ClothSelectedButton switches. A locked cloth is remembered in SelectedCloth until
-/// the unlock button is pressed.
+/// buttons that ClothSelectedButton switches. A locked cloth is remembered in SelectedCloth for
+/// the unlock button.
 /// </summary>
 public class PopUp : MonoBehaviour
 {
@@ -19,13 +19,15 @@ public class PopUp : MonoBehaviour
     public ClothSelectedButton SelectedCloth;
 
     /// <summary>
-    /// The unlock button's handler: unlocks the cloth that armed it and wears it.
+    /// The unlock button's handler: shows a rewarded video, whose reward unlocks the cloth that armed
+    /// it and wears it.
     /// </summary>
     public void UnlockSelectedCloth()
     {
-        if (SelectedCloth)
+        ClothSelectedButton cloth = SelectedCloth;
+        if (cloth)
         {
-            SelectedCloth.UnlockedDress();
+            SingletonForScripts<AdsManager>.Instance.ShowRewardedVideo(reward => cloth.UnlockedDress());
         }
     }
 }

@@ -38,7 +38,7 @@ public class J09PlayerSelectionTests : World
         return menu;
     }
 
-    static GameObject Button(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
+    internal static GameObject Button(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
     {
         GameObject go = Scenes.Child(parent, name);
         go.AddComponent<Button>().onClick.AddListener(onClick);
