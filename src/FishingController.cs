@@ -49,8 +49,7 @@ public class FishingController : MonoBehaviour {
         SingletonForScripts<References>.Instance.ShoHideMiniMap(false);
         SingletonForScripts<References>.Instance.GamePlayUI.SetActive(false);
         cg.SetActive(true);
-        // The timer gets 90 seconds; a timeout is expected to be reported from the Timer side,
-        // since this class only ends the game on eight catches or the back button.
+        // The timer gets 90 seconds; when it runs out it calls WinLoseCheck, a loss.
         GetComponent<Timer>().startTimer(90);
         // Only this access is null-checked; the calls above already dereference the same instance
         // and would throw first if it were missing.
@@ -186,5 +185,11 @@ public class FishingController : MonoBehaviour {
     {
         // With a zero delay, leaving the game counts as a loss.
         StartCoroutine(WinLose(false,0));
+    }
+
+    // called by the Timer when the time runs out before eight catches
+    public void WinLoseCheck()
+    {
+        StartCoroutine(WinLose(false));
     }
 }

@@ -154,6 +154,9 @@ namespace UnityEngine
         {
             if (value == null || depth > 8) return value;
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+            // A listener set on a prefab's button calls the clone's component, as a persistent listener does.
+            if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out Object clone))
+                return Delegate.CreateDelegate(value.GetType(), clone, d.Method);
             Type t = value.GetType();
             if (value is Array arr && !t.GetElementType().IsPrimitive)
             {
