@@ -36,6 +36,11 @@ public class PianoTask : MonoBehaviour
 
     public void EndPianoPlay()
     {
+        // Back during the wait after the last key ends the play first; the wait then ends nothing.
+        if (!isPlayingPiano)
+        {
+            return;
+        }
         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
         FindObjectOfType<MenuItemInteraction>().PianoUi.SetActive(false);
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetTrigger("stoppiano");
