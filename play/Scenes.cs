@@ -97,6 +97,7 @@ public static class Scenes
         var menuBar = Child(ui, "MenuBar");
         menuBar.tag = "MenuBar";
         menuBar.AddComponent<CanvasGroup>();
+        Child(menuBar, "MenuPanel");
 
         var refs = new GameObject("References").AddComponent<References>();
         refs.players = new GameObject[4];
@@ -178,6 +179,7 @@ public static class Scenes
         controller.CamFollow = Child(player, "CameraFollow").transform;
         controller.CamFollow.localPosition = new Vector3(0, 1.5f, 0);
         Child(player, "CameraHit");
+        controller.arrowMesh = Child(player, "ArrowMesh");
         return player;
     }
 
