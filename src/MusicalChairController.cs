@@ -168,8 +168,9 @@ public class MusicalChairController : MonoBehaviour
 	public void OnBackBtnClick()
 	{
 		// CancelInvoke drops any pending StartRound, StopRound or DisableSitBtn so no round
-		// restarts after exit.
+		// restarts after exit; it drops ReActivePlayer too, so the player is shown here.
 		CancelInvoke();
+		ReActivePlayer();
 		ResetCharacters();
 		StopOrMoveCharacters(false);
 		SoundManager.Instance.GetComponent<AudioSource>().volume = 1f;

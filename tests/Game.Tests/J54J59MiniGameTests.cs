@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Utility;
+using Xunit;
+
+/// <summary>J54-J59 mini-games: musical chairs, feeding the baby, homework, the police puzzle, parking, RC race.</summary>
+public class J54J59MiniGameTests : World
+{
+    /// <summary>The gameplay scene whose one task is this prefab; the player prefabs get the arrow mesh and the
+    /// menu bar its panel, as the Inspector sets them.</summary>
+    static GameObject PlayGame(GameObject prefab)
+    {
+        Scenes.Child(prefab, "CamPosition1");
+        prefab.AddComponent<LevelTargets>().targets = new Transform[0];
+        Engine.RegisterScene("MainMenu", () => { });
+        Engine.RegisterScene("Gameplay", () =>
+        {
+            Scenes.Gameplay(new[] { new QuestSystem.Task { TaskPrefab = prefab, TaskText = "Play.", CamPosition = new List<Transform>() } });
+            Scenes.Child(GameObject.FindWithTag("MenuBar"), "Panel");
+            foreach (GameObject p in Object.FindObjectOfType<References>().players)
+                p.GetComponent<PlayerController>().arrowMesh = Scenes.Child(p, "Arrow");
+        });
+        Scenes.Boot();
+        Engine.LoadScene("Gameplay");
+        GameObject player = null;
+        RunUntil(() => (player = Player) != null, 1);
+        Engine.Run(0.5f);
+        return player;
+    }
+
+    /// <summary>Runs until the level's result shows: true for complete, false for failed.</summary>
+    static bool Result(float seconds)
+    {
+        Assert.True(RunUntil(() => Engine.Log.Exists(l => l.StartsWith("Level 29 ")), seconds));
+        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+        return Engine.Log.Contains("Level 29 complete");
+    }
+
+    /// <summary>A UI button on the prefab that calls this action on the spawned task.</summary>
+    static GameObject UiButton(GameObject parent, string name)
+    {
+        GameObject button = Scenes.Child(parent, name);
+        button.AddComponent<Image>();
+        button.AddComponent<Button>();
+        return button;
+    }
+
+    static T Spawned<T>() where T : Component { return Object.FindObjectOfType<T>(); }
+
+    static Animator Character(GameObject parent, string name)
+    {
+        GameObject body = Scenes.Child(Scenes.Child(parent, name), "Body");
+        Scenes.Child(body, "Chair");
+        Scenes.Child(body, "Head");
+        return body.transform.parent.gameObject.AddComponent<Animator>();
+    }
+
+    static GameObject MusicalChairs()
+    {
+        GameObject prefab = Engine.Prefab("MusicalChairs");
+        var game = prefab.AddComponent<MusicalChairController>();
+        prefab.AddComponent<Timer>();
+        game.movingCharacters = Scenes.Child(prefab, "Circle").AddComponent<AutoMoveAndRotate>();
+        game.movingCharacters.rotateDegreesPerSecond = new Vector3(0, 30, 0);
+        game.babySitter = Character(game.movingCharacters.gameObject, "BabySitter").transform;
+        game.kidGirl = Character(game.movingCharacters.gameObject, "KidGirl").transform;
+        game.kidGirl.localPosition = new Vector3(1, 0, 0);
+        GameObject ui = Scenes.Child(prefab, "UI");
+        game.canvasGroup = ui.AddComponent<CanvasGroup>();
+        game.sitBtn = UiButton(ui, "Sit");
+        game.sitBtn.SetActive(false);
+        game.scoreText = Scenes.Child(ui, "Score").AddComponent<Text>();
+        UiButton(ui, "Back");
+        game.musicalChairCam = Scenes.Child(prefab, "MusicalChairCam");
+        return prefab;
+    }
+
+    [Theory]
+    [InlineData(3, true)]
+    [InlineData(2, false)]
+    public void MusicalChairsIsWonWithThreeSitsWhenTheTimeRunsOut(int sits, bool won)
+    {
+        GameObject player = PlayGame(MusicalChairs());
+        var game = Spawned<MusicalChairController>();
+        game.sitBtn.GetComponent<Button>().onClick.AddListener(game.Sit);
+        Assert.False(player.activeSelf);
+        for (int i = 0; i < sits; i++)
+        {
+            Assert.True(RunUntil(() => Scenes.Tap("Sit"), 20));
+            Assert.Equal(string.Format("Score: {0:00}", i + 1), game.scoreText.text);
+            Assert.Equal(new Vector3(0, 0, 0.5f), game.babySitter.GetChild(0).localPosition);
+        }
+        Assert.Equal(won, Result(70));
+        Assert.True(player.activeSelf);
+        Assert.True(Object.FindObjectOfType<References>().mainCam.GetComponent<Camera>().enabled);
+    }
+
+    [Fact]
+    public void MusicalChairsBackButtonLosesAndALateSitIsMissedByTheKid()
+    {
+        GameObject player = PlayGame(MusicalChairs());
+        var game = Spawned<MusicalChairController>();
+        game.sitBtn.GetComponent<Button>().onClick.AddListener(game.Sit);
+        GameObject.Find("Back").GetComponent<Button>().onClick.AddListener(game.OnBackBtnClick);
+        Assert.True(RunUntil(() => game.sitBtn.activeSelf, 20));
+        Engine.Run(1.1f);
+        Assert.False(Scenes.Tap("Sit"));
+        Assert.Equal(true, Engine.AnimatorParameter(game.kidGirl.GetComponent<Animator>(), "Sit"));
+        Assert.True(Scenes.Tap("Back"));
+        Assert.False(Result(6));
+        Engine.Run(15);
+        Assert.False(game.movingCharacters.enabled);
+        Assert.True(player.activeSelf);
+    }
+}
