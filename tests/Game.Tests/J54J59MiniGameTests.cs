@@ -113,4 +113,58 @@ public class J54J59MiniGameTests : World
         Assert.False(game.movingCharacters.enabled);
         Assert.True(player.activeSelf);
     }
+
+    static FeedBabyController FeedBaby()
+    {
+        GameObject prefab = Engine.Prefab("FeedBaby");
+        var game = prefab.AddComponent<FeedBabyController>();
+        prefab.AddComponent<Timer>();
+        game.babyAnime = Scenes.Child(prefab, "Baby").AddComponent<Animator>();
+        game.feedingHand = Scenes.Child(prefab, "Hand").transform;
+        game.feedingCam = Scenes.Child(prefab, "FeedingCam");
+        GameObject ui = Scenes.Child(prefab, "UI");
+        game.canvasGroup = ui.AddComponent<CanvasGroup>();
+        game.scoreText = Scenes.Child(ui, "Score").AddComponent<Text>();
+        UiButton(ui, "Feed");
+        UiButton(ui, "Back");
+        PlayGame(prefab);
+        game = Spawned<FeedBabyController>();
+        GameObject.Find("Feed").GetComponent<Button>().onClick.AddListener(game.FeedBaby);
+        GameObject.Find("Back").GetComponent<Button>().onClick.AddListener(game.OnBackBtnClick);
+        return game;
+    }
+
+    static bool HandAt(FeedBabyController game, float from, float to)
+    {
+        return RunUntil(() => game.feedingHand.localPosition.x >= from && game.feedingHand.localPosition.x <= to, 12);
+    }
+
+    [Fact]
+    public void FeedingTheBabyThreeTimesInTheBandWinsWhenTheTimeRunsOut()
+    {
+        FeedBabyController game = FeedBaby();
+        for (int i = 1; i <= 3; i++)
+        {
+            Assert.True(HandAt(game, 0, 0.04f));
+            Assert.True(Scenes.Tap("Feed"));
+            Engine.Run(3.6f);
+            Assert.Equal(string.Format("Score: {0:00}", i), game.scoreText.text);
+        }
+        Assert.True(Result(50));
+        Assert.False(game.feedingCam.activeSelf);
+    }
+
+    [Fact]
+    public void AMissMakesTheBabyCryAndTheBackButtonLoses()
+    {
+        FeedBabyController game = FeedBaby();
+        Assert.True(HandAt(game, 0.1f, 0.15f));
+        Assert.True(Scenes.Tap("Feed"));
+        Engine.Run(0.2f);
+        Assert.Equal("BABYCRYING", SingeltonBase<SoundManager>.Instance.soundSource.clip.name);
+        Engine.Run(1.5f);
+        Assert.Equal("", game.scoreText.text ?? "");
+        Assert.True(Scenes.Tap("Back"));
+        Assert.False(Result(6));
+    }
 }
