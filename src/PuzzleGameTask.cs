@@ -37,6 +37,7 @@ public class PuzzleGameTask : MonoBehaviour
 
     void PlayGame()
     {
+        SingletonForScripts<TutorialManager>.Instance.DialogBox(false, string.Empty);
         // Loaded by path from a Resources folder. A missing prefab makes Instantiate throw.
         Instantiate(Resources.Load("Games/PuzzleGame"));
         SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.PUZZLEGAMESOUND);
@@ -52,6 +53,7 @@ public class PuzzleGameTask : MonoBehaviour
 
     void EndTask()
     {
+        SingletonForScripts<TutorialManager>.Instance.DialogBox(false, string.Empty);
         FindObjectOfType<QuestSystem>().TaskComplete();
     }
 }

@@ -18,6 +18,7 @@ public class J54J59MiniGameTests : World
         {
             Scenes.Gameplay(new[] { new QuestSystem.Task { TaskPrefab = prefab, TaskText = "Play.", CamPosition = new List<Transform>() } });
             Scenes.Child(GameObject.FindWithTag("MenuBar"), "Panel");
+            Scenes.Child(GameObject.Find("GamePlayUI"), "Pause").tag = "PauseButton";
             foreach (GameObject p in Object.FindObjectOfType<References>().players)
                 p.GetComponent<PlayerController>().arrowMesh = Scenes.Child(p, "Arrow");
         });
@@ -166,5 +167,117 @@ public class J54J59MiniGameTests : World
         Assert.Equal("", game.scoreText.text ?? "");
         Assert.True(Scenes.Tap("Back"));
         Assert.False(Result(6));
+    }
+
+    /// <summary>A task prefab with a use item three steps ahead of the player.</summary>
+    static GameObject UseItem(string name, out GameObject item)
+    {
+        GameObject prefab = Engine.Prefab(name + "Task");
+        item = Scenes.Child(prefab, name);
+        item.tag = "UseItem";
+        item.transform.position = new Vector3(0, 0.5f, 3);
+        item.AddComponent<BoxCollider>().isTrigger = true;
+        return prefab;
+    }
+
+    /// <summary>Walks forward until the Use button shows, then taps it.</summary>
+    static void WalkAndUse()
+    {
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("use") != null, 10));
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(Scenes.Tap("use"));
+        Engine.Run(0.1f);
+    }
+
+    static GameObject DialogBox { get { return Object.FindObjectOfType<TutorialManager>().Dialog.transform.GetChild(0).gameObject; } }
+
+    [Fact]
+    public void UsingTheHomeworkOpensTheOutdoorGame()
+    {
+        GameObject item;
+        Engine.RegisterPrefab("VDAD2/outdoor_game", Engine.Prefab("outdoor_game"));
+        PlayGame(UseItem("homework", out item));
+        WalkAndUse();
+        Assert.Equal("HEY DAD! PLEASE HELP ME IN MY HOMEWORK", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Engine.Run(2.1f);
+        Assert.False(DialogBox.activeSelf);
+        Assert.Null(GameObject.Find("GamePlayUI"));
+        Assert.NotNull(GameObject.Find("outdoor_game(Clone)"));
+    }
+
+    [Fact]
+    public void TheSolarSystemHomeworkIsDoneWhenAllFivePlanetsAreOnTheirOutlines()
+    {
+        GameObject item;
+        GameObject prefab = UseItem("Kid", out item);
+        item.AddComponent<SolarSystemTask>().Glow = Scenes.Child(item, "Glow");
+        GameObject games = Engine.Prefab("SolarSystem");
+        var game = games.AddComponent<SolarSystem>();
+        game.HandIndication = Scenes.Child(games, "Hand");
+        string[] names = { "venus", "mars", "jupiter", "saturn", "neptune" };
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject planet = Scenes.Child(games, names[i]);
+            planet.transform.position = new Vector3(100 * i, 100, 0);
+            GameObject target = Scenes.Child(games, names[i] + "Target");
+            target.transform.position = new Vector3(100 * i, 400, 0);
+            target.AddComponent<Image>().enabled = false;
+            Scenes.Set(game, names[i], planet);
+            Scenes.Set(game, names[i] + "Target", target);
+        }
+        Engine.RegisterPrefab("Games/SolarSystem", games);
+        PlayGame(prefab);
+        WalkAndUse();
+        Assert.Equal("Please help me with my science homework. ", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Engine.Run(7.1f);
+        game = Spawned<SolarSystem>();
+        Assert.False(DialogBox.activeSelf);
+
+        game.PlanetSelected("Venus");
+        Engine.SetMousePosition(new Vector3(300, 380, 0));
+        Engine.Run(0.1f);
+        game.PlanetDeselected();
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(0, 100, 0), GameObject.Find("venus").transform.position);
+        string[] labels = { "Venus", "Mars", "Jupiter", "Saturn", "Naptune" };
+        for (int i = 0; i < 5; i++)
+        {
+            game.PlanetSelected(labels[i]);
+            Engine.SetMousePosition(new Vector3(100 * i + 20, 380, 0));
+            Engine.Run(0.1f);
+            game.PlanetDeselected();
+            Engine.Run(0.1f);
+            Assert.Null(GameObject.Find(names[i]));
+            Assert.True(GameObject.Find(names[i] + "Target").GetComponent<Image>().enabled);
+        }
+        Engine.Run(1.6f);
+        Assert.Equal("Thankyou so much.", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Assert.True(Result(12));
+        Assert.False(DialogBox.activeSelf);
+    }
+
+    [Fact]
+    public void ThePoliceCallEndsWhenThePuzzleIsSolvedAndItsDialogCloses()
+    {
+        GameObject item;
+        GameObject prefab = UseItem("Phone", out item);
+        item.AddComponent<PuzzleGameTask>();
+        GameObject puzzle = Engine.Prefab("PuzzleGame");
+        UiButton(puzzle, "Solved");
+        Engine.RegisterPrefab("Games/PuzzleGame", puzzle);
+        PlayGame(prefab);
+        WalkAndUse();
+        Assert.False(GameObject.Find("Pause"));
+        Engine.Run(4);
+        Assert.Equal("Yes, that's me. Can I know whom I'm talking to?", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Engine.Run(3.1f);
+        Assert.False(DialogBox.activeSelf);
+        GameObject.Find("Solved").GetComponent<Button>().onClick.AddListener(Spawned<PuzzleGameTask>().EndGame);
+        Assert.True(Scenes.Tap("Solved"));
+        Engine.Run(4);
+        Assert.Equal("I wanted to talk to you regarding the robbery you reported. ", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Assert.True(Result(12));
+        Assert.False(DialogBox.activeSelf);
     }
 }
