@@ -280,4 +280,75 @@ public class J54J59MiniGameTests : World
         Assert.True(Result(12));
         Assert.False(DialogBox.activeSelf);
     }
+
+    static GameObject Trigger(GameObject parent, string name, Vector3 at)
+    {
+        GameObject point = Scenes.Child(parent, name);
+        point.transform.position = at;
+        point.AddComponent<BoxCollider>().isTrigger = true;
+        return point;
+    }
+
+    [Theory]
+    [InlineData(0, "difficult")]
+    [InlineData(1, "easy")]
+    public void TheParkingPuzzleFreesTheCarAndDrivingOutCompletesTheTask(int restarts, string layout)
+    {
+        GameObject prefab = Engine.Prefab("Parking");
+        var parking = prefab.AddComponent<Level16_Parking>();
+        foreach (string field in new[] { "difficult", "easy" })
+        {
+            GameObject board = Scenes.Child(prefab, field + "Puzzle");
+            Scenes.Set(parking, field + "Puzzle", board);
+            Scenes.Set(parking, field, Scenes.Child(board, "Done").AddComponent<ParticleSystem>());
+            GameObject playerCar = Scenes.Child(board, "PlayerCar");
+            playerCar.AddComponent<Rigidbody2D>();
+            playerCar.AddComponent<BoxCollider2D>();
+            playerCar.AddComponent<MoveCarPuzzle_Level16>();
+            GameObject exit = Scenes.Child(board, "Exit");
+            exit.transform.localPosition = new Vector3(0, 60, 0);
+            exit.AddComponent<BoxCollider2D>().isTrigger = true;
+            exit.AddComponent<CarReachedPuzzle_Level16>();
+        }
+        parking.DiffSwipeTutHorizontal = Scenes.Child(prefab, "DH");
+        parking.DiffSwipeTutVertical = Scenes.Child(prefab, "DV");
+        parking.EasySwipeTutHorizontal = Scenes.Child(prefab, "EH");
+        parking.EasySwipeTutVertical = Scenes.Child(prefab, "EV");
+        Trigger(prefab, "Cube", new Vector3(0, 0.5f, 3)).AddComponent<EndPointReached_Level8>();
+        Trigger(prefab, "ParkingEnd", new Vector3(10, 0.5f, 0)).AddComponent<EndPointReached_Level8>();
+        PlayGame(prefab);
+        UserPrefs.restartedCarPuzzle = restarts;
+        GameObject driven = Trigger(new GameObject("Street"), "player_car", new Vector3(5, 0.5f, 0));
+        driven.GetComponent<BoxCollider>().isTrigger = false;
+        driven.AddComponent<Rigidbody>().useGravity = false;
+
+        Engine.SetAxis("Vertical", 1);
+        GameObject puzzle = null;
+        Assert.True(RunUntil(() => (puzzle = GameObject.Find(layout + "Puzzle")) != null, 10));
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        string hint = layout == "easy" ? "E" : "D";
+        Assert.True(GameObject.Find(hint + "V"));
+        var car = puzzle.GetComponentInChildren<MoveCarPuzzle_Level16>();
+        for (int drag = 0; drag < 2; drag++)
+        {
+            Engine.SetMousePosition(Vector3.zero);
+            car.ImageMouseDown();
+            Assert.False(GameObject.Find(hint + "V") || GameObject.Find(hint + "H"));
+            Engine.SetMousePosition(new Vector3(0, 100, 0));
+            car.ImageMouseDrag();
+            Engine.Run(drag == 0 ? 0.2f : 1);
+            car.ImageMouseUp();
+            Engine.Run(0.5f);
+            Assert.Equal(drag == 1, car.isReached);
+            Assert.Equal(drag == 0, GameObject.Find(hint + "H") != null);
+        }
+        Assert.InRange(car.transform.localPosition.y, 59, 61);
+        Assert.True(puzzle.GetComponentInChildren<ParticleSystem>().isPlaying);
+        Engine.Run(6);
+        Assert.Null(GameObject.Find(layout + "Puzzle"));
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+
+        driven.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
+        Assert.True(RunUntil(() => Engine.Log.Contains("Level 29 complete"), 8));
+    }
 }
