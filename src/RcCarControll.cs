@@ -235,7 +235,8 @@ public class RcCarControll : MonoBehaviour
             else
             {
                 //make sure it is 0:00
-                timerText.text = string.Format("Timer:{0:00}:{1:00}", 0, 0);
+                timerText.text = string.Format("Timer: {0:00}:{1:00}", 0, 0);
+                callOnce = false;
                 SingeltonBase<SoundManager>.Instance.StopSoundLoop();
                 carContCanvas.SetActive(false);
                 smoothFollow.enabled = false;

@@ -351,4 +351,72 @@ public class J54J59MiniGameTests : World
         driven.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
         Assert.True(RunUntil(() => Engine.Log.Contains("Level 29 complete"), 8));
     }
+
+    /// <summary>The RC car on the start place, facing the FallDown edge ten steps ahead; the lap line is
+    /// on the circle it drives when steered right.</summary>
+    static RcCarControll RcRace()
+    {
+        GameObject prefab = Engine.Prefab("RcRace");
+        GameObject car = Scenes.Child(prefab, "RcCar");
+        car.transform.position = new Vector3(0, 0.3f, 0);
+        car.AddComponent<Rigidbody>().drag = 1;
+        car.AddComponent<BoxCollider>().size = new Vector3(1, 0.5f, 2);
+        var race = car.AddComponent<RcCarControll>();
+        race.wheels = new WheelCollider[4];
+        race.wheelMeshes = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            race.wheels[i] = Scenes.Child(car, "Wheel" + i).AddComponent<WheelCollider>();
+            race.wheels[i].transform.localPosition = new Vector3(i % 2 - 0.5f, -0.1f, i < 2 ? 1 : -1);
+            race.wheelMeshes[i] = Scenes.Child(car, "Mesh" + i).transform;
+        }
+        race.camFollow = Scenes.Child(car, "CamFollow").transform;
+        car.AddComponent<AudioSource>();
+        var sound = car.AddComponent<RcSound>();
+        sound.maxSpeed = 10;
+        sound.minPitch = 1;
+        sound.maxPitch = 2;
+        race.carContCanvas = Scenes.Child(prefab, "CarUI");
+        race.cg = race.carContCanvas.AddComponent<CanvasGroup>();
+        race.lapText = Scenes.Child(race.carContCanvas, "Lap").AddComponent<Text>();
+        race.timerText = Scenes.Child(race.carContCanvas, "Timer").AddComponent<Text>();
+        PlayGame(prefab);
+        GameObject track = new GameObject("Track");
+        Trigger(track, "FallDown", new Vector3(0, 0.5f, 10));
+        Trigger(track, "LapTrack", new Vector3(5.7f, 0.5f, 0)).GetComponent<BoxCollider>().size = new Vector3(3, 2, 3);
+        return Spawned<RcCarControll>();
+    }
+
+    [Fact]
+    public void ThreeLapCrossingsInTimeWinTheRcRace()
+    {
+        RcCarControll race = RcRace();
+        Assert.Same(race.camFollow, Object.FindObjectOfType<SmoothFollow>().target);
+        Engine.SetButton("Race", true);
+        Engine.SetButton("Right", true);
+        Engine.Run(3);
+        Assert.True(race.GetComponent<Rigidbody>().velocity.magnitude > 3);
+        Assert.False(race.GetComponent<AudioSource>().mute);
+        Assert.True(race.GetComponent<AudioSource>().pitch > 1.3f);
+        Assert.True(Vector3.Distance(race.transform.position, new Vector3(2.86f, 0.3f, 0)) < 3.5f);
+        Assert.True(RunUntil(() => race.lapText.text == "Lap: 2/2", 15));
+        Assert.True(Result(15));
+        Assert.False(race.carContCanvas.activeSelf);
+        Assert.StartsWith("Timer: 01:", race.timerText.text);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FallingOffOrRunningOutOfTimeLosesTheRcRaceOnce(bool timeOut)
+    {
+        RcCarControll race = RcRace();
+        if (timeOut) Engine.Run(97);
+        Assert.Equal(timeOut ? "Timer: 00:00" : "", race.timerText.text ?? "");
+        Engine.SetButton("Race", true);
+        Engine.Run(6);
+        Assert.True(race.transform.position.z > 9);
+        Assert.False(Result(6));
+        Assert.Single(Engine.Log.FindAll(l => l.StartsWith("Level 29 ")));
+    }
 }
