@@ -121,6 +121,8 @@ public static class Scenes
         }
         refs.runButton = refs.buttons[(int)ButtonType.run];
         refs.runButton.SetActive(true);
+        refs.CarEnterButton = refs.buttons[(int)ButtonType.EnterInCar];
+        refs.dadCar = new GameObject("DadCar");
         refs.walkSprite = Engine.BlankSprite("walk");
         refs.runSprite = Engine.BlankSprite("run");
         refs.CT2 = Child(refs.GamePlayUI, "CT2");
