@@ -151,6 +151,8 @@ public class DropTask : MonoBehaviour
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     DropPosition.parent.GetComponent<CookingTask>().PanPlaced();
+                    // The stove's Use ends the task (CookingTask.CompleteTask).
+                    return;
                 }
                 else if (FindObjectOfType<SocksTask>())
                 {
@@ -177,6 +179,8 @@ public class DropTask : MonoBehaviour
                 else if (DropPosition.GetComponent<MakeTableTask>())
                 {
                     DropPosition.GetComponent<MakeTableTask>().PlaceSpoonFork();
+                    // The table ends the task once every spot is laid.
+                    return;
                 }
                 else if (FindObjectOfType<Level12aManager>())
                 {

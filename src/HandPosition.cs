@@ -389,6 +389,10 @@ public class HandPosition : MonoBehaviour
 				GetComponent<InteractionManager> ().ToPickUp.GetComponent<FindTask> ().Picked ();
 			}
 
+			if (GetComponent<InteractionManager> ().ToPickUp.GetComponent<PickPlate> ()) {
+				GetComponent<InteractionManager> ().ToPickUp.GetComponent<PickPlate> ().PlatePicked ();
+			}
+
 			if(GetComponent<InteractionManager>().ToPickUp.GetComponent<ThrowBall>()){
 				GetComponent<InteractionManager>().ToPickUp.GetComponent<ThrowBall>().Throw();
 			}
