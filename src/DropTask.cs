@@ -110,6 +110,8 @@ public class DropTask : MonoBehaviour
                     FindObjectOfType<BBQTask>().HaveMeat = true;
                     FindObjectOfType<BBQTask>().tc.enabled = true;
                     FindObjectOfType<BBQTask>().ShowUseButton();
+                    // The grill's Use ends the task (BBQTask.EndTask).
+                    return;
                 }
                 else if (gameObject.name == "PaintBucketGreen")
                 {

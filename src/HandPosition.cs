@@ -449,6 +449,7 @@ public class HandPosition : MonoBehaviour
 				g.transform.localEulerAngles = new Vector3 (0, 90, 90);
 			}
 		} else if (g.name == "PlateBBQ") {
+			FindObjectOfType<FindPetFood> ().hasPlate = true;
 			g.transform.localPosition = new Vector3 (-0.08f, 0.175f, -0.09f);
 			g.transform.localEulerAngles = new Vector3 (0, -30, 0);
 			SingletonForScripts<ObjectiveManager>.Instance.NextObjective ();

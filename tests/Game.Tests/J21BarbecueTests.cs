@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J21 barbecue: meat on the grill, then (FindPetFood) the grilled meat onto three plates.</summary>
+public class J21BarbecueTests : Kitchen
+{
+    /// <summary>The meat on the floor and the grill with its meat spot and its Use trigger (off).</summary>
+    static GameObject Grill(GameObject prefab)
+    {
+        GameObject grill = Spot(prefab, "Grill", "UseItem", 9);
+        grill.GetComponent<Collider>().enabled = false;
+        grill.AddComponent<AudioSource>();
+        Pickable(prefab, "Meat", 3, Spot(grill, "MeatSpot", "dropPlace", 9).transform);
+        Scenes.Child(grill, "smoke").SetActive(false);
+        Scenes.Child(grill, "FinalPosition").transform.position = new Vector3(0, 0, 8);
+        return grill;
+    }
+
+    static void MeatOnTheGrill()
+    {
+        PickUp();
+        DropAtPlace();
+        Engine.Run(6);
+        Assert.Equal("BBQ(Clone)", CurrentTask);
+        Use();
+        Assert.NotNull(GameObject.Find("smoke"));
+    }
+
+    [Fact]
+    public void TheMeatDroppedOnTheGrillIsGrilledWhenTheGrillIsUsed()
+    {
+        GameObject prefab = Engine.Prefab("BBQ");
+        GameObject grill = Grill(prefab);
+        var bbq = grill.AddComponent<BBQTask>();
+        bbq.tc = grill.GetComponent<Collider>();
+        bbq.smoke = grill.transform.Find("smoke").gameObject;
+        bbq.finalposition = grill.transform.Find("FinalPosition");
+        PlayKitchen(prefab);
+        MeatOnTheGrill();
+        AssertMovedOnOnce();
+    }
+
+    [Fact]
+    public void TheGrilledMeatGoesOnThreePlatesOnceThePlateIsPicked()
+    {
+        GameObject prefab = Engine.Prefab("BBQ");
+        GameObject grill = Grill(prefab);
+        var food = grill.AddComponent<FindPetFood>();
+        food.tc = grill.GetComponent<Collider>();
+        food.smoke = grill.transform.Find("smoke").gameObject;
+        food.finalposition = grill.transform.Find("FinalPosition");
+        food.meat = prefab.transform.Find("Meat").gameObject;
+        food.BBQPlate = Spot(prefab, "PlateBBQ", "PickupItem", 11);
+        food.BBQPlate.SetActive(false);
+        var drops = new DropMeat[3];
+        for (int i = 0; i < 3; i++)
+        {
+            drops[i] = Spot(prefab, "Drop" + i, "UseItem", 13 + 2 * i).AddComponent<DropMeat>();
+            drops[i].meat = Scenes.Child(drops[i].gameObject, "GrilledMeat");
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            drops[i].drop1 = drops[(i + 1) % 3];
+            drops[i].drop2 = drops[(i + 2) % 3];
+        }
+        PlayKitchen(prefab);
+        MeatOnTheGrill();
+        Assert.True(RunUntil(() => GameObject.Find("PlateBBQ") != null, 4));
+        PickUp();
+        for (int i = 0; i < 3; i++)
+        {
+            Use();
+            Engine.Run(3);
+        }
+        Assert.Null(GameObject.Find("PlateBBQ"));
+        Assert.Equal(2, GameObject.Find("Drop2").transform.childCount);
+        AssertMovedOnOnce();
+    }
+}
