@@ -4,15 +4,22 @@ using Xunit;
 /// <summary>J21 barbecue: meat on the grill, then (FindPetFood) the grilled meat onto three plates.</summary>
 public class J21BarbecueTests : Kitchen
 {
-    /// <summary>The meat on the floor and the grill with its meat spot and its Use trigger (off).</summary>
-    static GameObject Grill(GameObject prefab)
+    /// <summary>The meat on the floor and the grill (BBQTask or FindPetFood, whose fields match)
+    /// with its meat spot, smoke and its Use trigger (off).</summary>
+    static GameObject Grill(GameObject prefab, System.Type task)
     {
         GameObject grill = Spot(prefab, "Grill", "UseItem", 9);
         grill.GetComponent<Collider>().enabled = false;
         grill.AddComponent<AudioSource>();
         Pickable(prefab, "Meat", 3, Spot(grill, "MeatSpot", "dropPlace", 9).transform);
-        Scenes.Child(grill, "smoke").SetActive(false);
-        Scenes.Child(grill, "FinalPosition").transform.position = new Vector3(0, 0, 8);
+        Component c = grill.AddComponent(task);
+        GameObject smoke = Scenes.Child(grill, "smoke");
+        smoke.SetActive(false);
+        Transform final = Scenes.Child(grill, "FinalPosition").transform;
+        final.position = new Vector3(0, 0, 8);
+        Scenes.Set(c, "tc", grill.GetComponent<Collider>());
+        Scenes.Set(c, "smoke", smoke);
+        Scenes.Set(c, "finalposition", final);
         return grill;
     }
 
@@ -30,11 +37,7 @@ public class J21BarbecueTests : Kitchen
     public void TheMeatDroppedOnTheGrillIsGrilledWhenTheGrillIsUsed()
     {
         GameObject prefab = Engine.Prefab("BBQ");
-        GameObject grill = Grill(prefab);
-        var bbq = grill.AddComponent<BBQTask>();
-        bbq.tc = grill.GetComponent<Collider>();
-        bbq.smoke = grill.transform.Find("smoke").gameObject;
-        bbq.finalposition = grill.transform.Find("FinalPosition");
+        Grill(prefab, typeof(BBQTask));
         PlayKitchen(prefab);
         MeatOnTheGrill();
         AssertMovedOnOnce();
@@ -44,11 +47,7 @@ public class J21BarbecueTests : Kitchen
     public void TheGrilledMeatGoesOnThreePlatesOnceThePlateIsPicked()
     {
         GameObject prefab = Engine.Prefab("BBQ");
-        GameObject grill = Grill(prefab);
-        var food = grill.AddComponent<FindPetFood>();
-        food.tc = grill.GetComponent<Collider>();
-        food.smoke = grill.transform.Find("smoke").gameObject;
-        food.finalposition = grill.transform.Find("FinalPosition");
+        var food = Grill(prefab, typeof(FindPetFood)).GetComponent<FindPetFood>();
         food.meat = prefab.transform.Find("Meat").gameObject;
         food.BBQPlate = Spot(prefab, "PlateBBQ", "PickupItem", 11);
         food.BBQPlate.SetActive(false);
