@@ -136,9 +136,9 @@ public class DropTask : MonoBehaviour
                     transform.localEulerAngles = DropPosition.localEulerAngles;
                     FindObjectOfType<WashTask>().hasCloths = true;
                     SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, true);
-                    // The two-second delay lets the item stay visible until the shared EndTask
-                    // timer has also run.
                     Destroy(gameObject, 2);
+                    // WashTask completes the task when the machine is used.
+                    return;
                 }
                 else if (FindObjectOfType<DropPlantTask>())
                 {
@@ -207,6 +207,8 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<StainTask>().Wash();
                     Destroy(gameObject, 2);
+                    // StainTask completes the task when the machine is started.
+                    return;
                 }
                 else if (FindObjectOfType<MakeFoodTask>())
                 {

@@ -28,8 +28,8 @@ public class StainTask : MonoBehaviour
         hasCloths = false;
         hasMaterial = false;
         Washing = false;
-        // Integer Random.Range excludes 3, so stainType is 1 or 2.
-        stainType = Random.Range(1, 3);
+        // One of the three stains: 1 water, 2 vinegar, 3 detergent (see TouchListener).
+        stainType = Random.Range(1, 4);
     }
 
     public void Wash()

@@ -34,6 +34,44 @@ public class J26J31HomeTasksTests : World
         return shown && Scenes.Tap(button);
     }
 
+    /// <summary>The gameplay scene, with the hand the Inspector sets on the player.</summary>
+    static void PlayHome(params QuestSystem.Task[] tasks)
+    {
+        Play(tasks);
+        Player.GetComponent<HandPosition>().RightHand = Scenes.Child(Player, "RightHand").transform;
+    }
+
+    /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
+    static void PickUp(float axis = 1)
+    {
+        Assert.True(WalkAndTap("pickup", axis));
+        Engine.Run(0.5f);
+        Player.SendMessage("SetPicked");
+        Engine.Run(0.5f);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
+    static void DropAtPlace(float axis = 1)
+    {
+        Assert.True(WalkAndTap("pickup", axis));
+        Engine.Run(1);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>A laundry task: the machine at z=3 (Use, with the job's component), its drop place,
+    /// and the clothes at z=7 to carry into it.</summary>
+    static QuestSystem.Task Laundry<T>() where T : Component
+    {
+        QuestSystem.Task task = HomeTask("Laundry", 3);
+        Place<T>(task.TaskPrefab, "Machine", "UseItem", 3).gameObject.AddComponent<AudioSource>();
+        GameObject door = Place<Transform>(task.TaskPrefab, "MachineDoor", "dropPlace", 3).gameObject;
+        DropTask clothes = Place<DropTask>(task.TaskPrefab, "Cloths", "PickupItem", 7);
+        clothes.DropPosition = door.transform;
+        clothes.dropaschild = true;
+        return task;
+    }
+
     static QuestSystem Quest { get { return Object.FindObjectOfType<QuestSystem>(); } }
 
     /// <summary>The task completed once: the next (last) task runs and the level is not complete.</summary>
@@ -86,5 +124,87 @@ public class J26J31HomeTasksTests : World
         Assert.True(WalkAndTap("use"));
         Assert.Null(GameObject.Find("Screen"));
         AssertNextTaskOnce();
+    }
+
+    /// <summary>J28: Use on the machine without clothes only asks for them; the clothes carried into
+    /// it and Use start the wash, which completes the task.</summary>
+    [Fact]
+    public void WashingTheClothesCompletesTheTaskOnce()
+    {
+        PlayHome(Laundry<WashTask>(), StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal("place Cloths in side Machine", DialogText);
+        PickUp();
+        DropAtPlace(-1);
+        Assert.True(Scenes.Tap("use"));
+        Engine.Step();
+        Assert.Equal("cooking", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>Taps an object on the screen with the mouse, then waits for the bottle's pour.</summary>
+    static void TapBottle(string name)
+    {
+        Engine.SetMousePosition(Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position));
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Engine.Run(5.5f);
+    }
+
+    static readonly string[] Bottles = { "WaterBottle", "VinegarBottle", "DetergentBottle" };
+
+    /// <summary>J28: with the clothes in the machine, a bottle that does not match the stain is
+    /// refused, the matching one is poured, and Use starts the wash.</summary>
+    [Fact]
+    public void TheBottleMatchingTheStainWashesItAndAWrongOneIsRefused()
+    {
+        QuestSystem.Task task = Laundry<StainTask>();
+        StainTask machine = task.TaskPrefab.transform.Find("Machine").GetComponent<StainTask>();
+        machine.tag = "Untagged";
+        var found = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            found[i] = Place<Animator>(task.TaskPrefab, Bottles[i], "Untagged", -3).gameObject;
+            found[i].transform.position = new Vector3(2.5f + 0.5f * i, 2.5f, -3);
+            found[i].GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
+            found[i].GetComponent<BoxCollider>().enabled = false;
+        }
+        machine.aa = found[0];
+        machine.bb = found[1];
+        machine.cc = found[2];
+        machine.finalposition = Scenes.Child(task.TaskPrefab, "MomSpot").transform;
+        machine.finalposition.position = new Vector3(0, 0, -3);
+        machine.bottleCam = Scenes.Child(task.TaskPrefab, "BottleCam");
+        machine.bottleCam.transform.position = new Vector3(3, 1, -3);
+        machine.touch = machine.gameObject.AddComponent<TouchListener>();
+        machine.touch.machine = machine.gameObject;
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        DropAtPlace(-1);
+        Assert.Equal(new Vector3(0, 0, -3), Player.transform.position);
+        Engine.Run(2);
+        int stain = Object.FindObjectOfType<StainTask>().stainType;
+        TapBottle(Bottles[stain % 3]);
+        Assert.Equal("Wrong material, Choose another one...", DialogText);
+        Assert.False(Object.FindObjectOfType<StainTask>().hasMaterial);
+        TapBottle(Bottles[stain - 1]);
+        Assert.True(Object.FindObjectOfType<StainTask>().hasMaterial);
+        Assert.True(RunUntil(() => Scenes.Tap("use"), 2));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J28: the machine draws each of its three stains, the detergent one too.</summary>
+    [Fact]
+    public void TheMachineDrawsEachOfTheThreeStains()
+    {
+        var drawn = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 40; i++)
+        {
+            StainTask machine = new GameObject("Machine").AddComponent<StainTask>();
+            Engine.Step();
+            drawn.Add(machine.stainType);
+        }
+        Assert.True(drawn.SetEquals(new[] { 1, 2, 3 }));
     }
 }
