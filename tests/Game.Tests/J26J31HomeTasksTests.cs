@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 /// <summary>J26-J31 home tasks: baby care, lunch, laundry, TV, cleaning, painting.</summary>
@@ -206,5 +207,37 @@ public class J26J31HomeTasksTests : World
             drawn.Add(machine.stainType);
         }
         Assert.True(drawn.SetEquals(new[] { 1, 2, 3 }));
+    }
+
+    /// <summary>J27: the school bag carried to the child and handed over with Use goes into the
+    /// bag's place, the child thanks and follows, and the objective moves on once.</summary>
+    [Fact]
+    public void HandingTheSchoolBagToTheChildMakesHerFollow()
+    {
+        Constants.selectedLevel = 10;
+        QuestSystem.Task task = HomeTask("Lunch", 7);
+        Scenes.Child(task.TaskPrefab, "Traffic").AddComponent<ITSCarSpawnerController>();
+        Place<Transform>(task.TaskPrefab, "SchoolBag", "PickupItem", 3);
+        var lunch = Place<GiveLunchToChildren>(task.TaskPrefab, "KidTrigger", "UseItem", 7);
+        lunch.bag = task.TaskPrefab.transform.Find("SchoolBag").gameObject;
+        lunch.bagPosition = Scenes.Child(task.TaskPrefab, "BagPosition");
+        lunch.bagPosition.transform.position = new Vector3(2, 0, 9);
+        lunch.endGlow = Scenes.Child(task.TaskPrefab, "EndGlow");
+        lunch.endGlow.SetActive(false);
+        GameObject kid = Scenes.Child(task.TaskPrefab, "Kid");
+        kid.transform.position = new Vector3(2, 0, 9);
+        kid.AddComponent<NavMeshAgent>().enabled = false;
+        kid.AddComponent<NPCFollow>();
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal(new Vector3(2, 0, 9), GameObject.Find("SchoolBag").transform.position);
+        Assert.Equal("Thanks Mom!\nYou are the best.", DialogText);
+        Assert.True(GameObject.Find("EndGlow") != null);
+        Vector3 playerAt = Player.transform.position;
+        Engine.Run(3);
+        Assert.True(Vector3.Distance(GameObject.Find("Kid").transform.position, playerAt) < 0.5f);
+        Assert.Equal("Take him to the baby pool.", Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text);
+        Assert.Empty(Engine.Errors);
     }
 }
