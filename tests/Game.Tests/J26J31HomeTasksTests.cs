@@ -1,0 +1,243 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+/// <summary>J26-J31 home tasks: baby care, lunch, laundry, TV, cleaning, painting.</summary>
+public class J26J31HomeTasksTests : World
+{
+    /// <summary>A task prefab whose target is at z; the job's objects are added to it.</summary>
+    static QuestSystem.Task HomeTask(string name, float z)
+    {
+        GameObject prefab = Engine.Prefab(name);
+        Scenes.Child(prefab, "Target").transform.position = new Vector3(0, 0, z);
+        Scenes.Child(prefab, "CamPosition1").transform.position = new Vector3(0, 5, z - 5);
+        prefab.AddComponent<LevelTargets>().targets = new[] { prefab.transform.Find("Target") };
+        return new QuestSystem.Task { TaskPrefab = prefab, TaskText = name, CamPosition = new System.Collections.Generic.List<Transform>() };
+    }
+
+    /// <summary>A trigger at z under the parent, with the given tag and the job's component.</summary>
+    static T Place<T>(GameObject parent, string name, string tag, float z) where T : Component
+    {
+        GameObject go = Scenes.Child(parent, name);
+        go.tag = tag;
+        go.transform.position = new Vector3(0, 0.5f, z);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Walks forward until the on-screen button shows, stops and taps it.</summary>
+    static bool WalkAndTap(string button, float axis = 1)
+    {
+        Engine.SetAxis("Vertical", axis);
+        bool shown = RunUntil(() => GameObject.Find(button) != null, 15);
+        Engine.SetAxis("Vertical", 0);
+        Engine.Run(0.2f);
+        return shown && Scenes.Tap(button);
+    }
+
+    /// <summary>The gameplay scene, with the hand the Inspector sets on the player.</summary>
+    static void PlayHome(params QuestSystem.Task[] tasks)
+    {
+        Play(tasks);
+        Player.GetComponent<HandPosition>().RightHand = Scenes.Child(Player, "RightHand").transform;
+    }
+
+    /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
+    static void PickUp(float axis = 1)
+    {
+        Assert.True(WalkAndTap("pickup", axis));
+        Engine.Run(0.5f);
+        Player.SendMessage("SetPicked");
+        Engine.Run(0.5f);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
+    static void DropAtPlace(float axis = 1)
+    {
+        Assert.True(WalkAndTap("pickup", axis));
+        Engine.Run(1);
+        Player.SendMessage("PickInHand");
+    }
+
+    /// <summary>A laundry task: the machine at z=3 (Use, with the job's component), its drop place,
+    /// and the clothes at z=7 to carry into it.</summary>
+    static QuestSystem.Task Laundry<T>() where T : Component
+    {
+        QuestSystem.Task task = HomeTask("Laundry", 3);
+        Place<T>(task.TaskPrefab, "Machine", "UseItem", 3).gameObject.AddComponent<AudioSource>();
+        GameObject door = Place<Transform>(task.TaskPrefab, "MachineDoor", "dropPlace", 3).gameObject;
+        DropTask clothes = Place<DropTask>(task.TaskPrefab, "Cloths", "PickupItem", 7);
+        clothes.DropPosition = door.transform;
+        clothes.dropaschild = true;
+        return task;
+    }
+
+    static QuestSystem Quest { get { return Object.FindObjectOfType<QuestSystem>(); } }
+
+    /// <summary>The task completed once: the next (last) task runs and the level is not complete.</summary>
+    static void AssertNextTaskOnce(string next = "GoToTennisCourt(Clone)")
+    {
+        Assert.True(RunUntil(() => Quest.currentTask.name == next, 15));
+        Engine.Run(4);
+        Assert.Equal(next, Quest.currentTask.name);
+        Assert.False(Quest.isMissionCompleted);
+        Assert.Empty(Engine.Errors);
+    }
+
+    static string DialogText { get { return Object.FindObjectOfType<TutorialManager>().Dialog_Text.text; } }
+
+    /// <summary>J29: Use on the sofa with the TV off only reminds to switch it on; Use on the TV
+    /// switches it on, and then Use on the sofa sits down to watch.</summary>
+    [Fact]
+    public void WatchingTvNeedsTheTvSwitchedOn()
+    {
+        QuestSystem.Task task = HomeTask("WatchTv", 3);
+        WatchTask sofa = Place<WatchTask>(task.TaskPrefab, "Sofa", "UseItem", 3);
+        sofa.finalposition = Scenes.Child(sofa.gameObject, "Seat").transform;
+        sofa.finalposition.localPosition = new Vector3(0, 0, -1);
+        TvTask tv = Place<TvTask>(task.TaskPrefab, "TV", "UseItem", 6);
+        tv.gameObject.AddComponent<AudioSource>();
+        tv.TvImage = Scenes.Child(tv.gameObject, "Screen");
+        tv.TvImage.SetActive(false);
+        Play(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal("Switch on Tv", DialogText);
+        Assert.True(WalkAndTap("use"));
+        Assert.True(GameObject.Find("Screen") != null);
+        Assert.True(WalkAndTap("use", -1));
+        Engine.Run(1);
+        Assert.Equal(new Vector3(0, 0.5f, 2), Player.transform.position);
+        Assert.Equal("sit", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J29: a TV playing when the task starts is switched off with Use.</summary>
+    [Fact]
+    public void SwitchingOffThePlayingTvCompletesTheTask()
+    {
+        QuestSystem.Task task = HomeTask("TvOff", 3);
+        TVTurnOn tv = Place<TVTurnOn>(task.TaskPrefab, "TV", "UseItem", 3);
+        tv.screen = Scenes.Child(tv.gameObject, "Screen");
+        tv.screen.SetActive(false);
+        Play(task, StartTasks()[1]);
+        Assert.True(GameObject.Find("Screen") != null);
+        Assert.True(WalkAndTap("use"));
+        Assert.Null(GameObject.Find("Screen"));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J28: Use on the machine without clothes only asks for them; the clothes carried into
+    /// it and Use start the wash, which completes the task.</summary>
+    [Fact]
+    public void WashingTheClothesCompletesTheTaskOnce()
+    {
+        PlayHome(Laundry<WashTask>(), StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal("place Cloths in side Machine", DialogText);
+        PickUp();
+        DropAtPlace(-1);
+        Assert.True(Scenes.Tap("use"));
+        Engine.Step();
+        Assert.Equal("cooking", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>Taps an object on the screen with the mouse, then waits for the bottle's pour.</summary>
+    static void TapBottle(string name)
+    {
+        Engine.SetMousePosition(Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position));
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Engine.Run(5.5f);
+    }
+
+    static readonly string[] Bottles = { "WaterBottle", "VinegarBottle", "DetergentBottle" };
+
+    /// <summary>J28: with the clothes in the machine, a bottle that does not match the stain is
+    /// refused, the matching one is poured, and Use starts the wash.</summary>
+    [Fact]
+    public void TheBottleMatchingTheStainWashesItAndAWrongOneIsRefused()
+    {
+        QuestSystem.Task task = Laundry<StainTask>();
+        StainTask machine = task.TaskPrefab.transform.Find("Machine").GetComponent<StainTask>();
+        machine.tag = "Untagged";
+        var found = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            found[i] = Place<Animator>(task.TaskPrefab, Bottles[i], "Untagged", -3).gameObject;
+            found[i].transform.position = new Vector3(2.5f + 0.5f * i, 2.5f, -3);
+            found[i].GetComponent<BoxCollider>().size = Vector3.one * 0.3f;
+            found[i].GetComponent<BoxCollider>().enabled = false;
+        }
+        machine.aa = found[0];
+        machine.bb = found[1];
+        machine.cc = found[2];
+        machine.finalposition = Scenes.Child(task.TaskPrefab, "MomSpot").transform;
+        machine.finalposition.position = new Vector3(0, 0, -3);
+        machine.bottleCam = Scenes.Child(task.TaskPrefab, "BottleCam");
+        machine.bottleCam.transform.position = new Vector3(3, 1, -3);
+        machine.touch = machine.gameObject.AddComponent<TouchListener>();
+        machine.touch.machine = machine.gameObject;
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        DropAtPlace(-1);
+        Assert.Equal(new Vector3(0, 0, -3), Player.transform.position);
+        Engine.Run(2);
+        int stain = Object.FindObjectOfType<StainTask>().stainType;
+        TapBottle(Bottles[stain % 3]);
+        Assert.Equal("Wrong material, Choose another one...", DialogText);
+        Assert.False(Object.FindObjectOfType<StainTask>().hasMaterial);
+        TapBottle(Bottles[stain - 1]);
+        Assert.True(Object.FindObjectOfType<StainTask>().hasMaterial);
+        Assert.True(RunUntil(() => Scenes.Tap("use"), 2));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J28: the machine draws each of its three stains, the detergent one too.</summary>
+    [Fact]
+    public void TheMachineDrawsEachOfTheThreeStains()
+    {
+        var drawn = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 40; i++)
+        {
+            StainTask machine = new GameObject("Machine").AddComponent<StainTask>();
+            Engine.Step();
+            drawn.Add(machine.stainType);
+        }
+        Assert.True(drawn.SetEquals(new[] { 1, 2, 3 }));
+    }
+
+    /// <summary>J27: the school bag carried to the child and handed over with Use goes into the
+    /// bag's place, the child thanks and follows, and the objective moves on once.</summary>
+    [Fact]
+    public void HandingTheSchoolBagToTheChildMakesHerFollow()
+    {
+        Constants.selectedLevel = 10;
+        QuestSystem.Task task = HomeTask("Lunch", 7);
+        Scenes.Child(task.TaskPrefab, "Traffic").AddComponent<ITSCarSpawnerController>();
+        Place<Transform>(task.TaskPrefab, "SchoolBag", "PickupItem", 3);
+        var lunch = Place<GiveLunchToChildren>(task.TaskPrefab, "KidTrigger", "UseItem", 7);
+        lunch.bag = task.TaskPrefab.transform.Find("SchoolBag").gameObject;
+        lunch.bagPosition = Scenes.Child(task.TaskPrefab, "BagPosition");
+        lunch.bagPosition.transform.position = new Vector3(2, 0, 9);
+        lunch.endGlow = Scenes.Child(task.TaskPrefab, "EndGlow");
+        lunch.endGlow.SetActive(false);
+        GameObject kid = Scenes.Child(task.TaskPrefab, "Kid");
+        kid.transform.position = new Vector3(2, 0, 9);
+        kid.AddComponent<NavMeshAgent>().enabled = false;
+        kid.AddComponent<NPCFollow>();
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal(new Vector3(2, 0, 9), GameObject.Find("SchoolBag").transform.position);
+        Assert.Equal("Thanks Mom!\nYou are the best.", DialogText);
+        Assert.True(GameObject.Find("EndGlow") != null);
+        Vector3 playerAt = Player.transform.position;
+        Engine.Run(3);
+        Assert.True(Vector3.Distance(GameObject.Find("Kid").transform.position, playerAt) < 0.5f);
+        Assert.Equal("Take him to the baby pool.", Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text);
+        Assert.Empty(Engine.Errors);
+    }
+}
