@@ -151,6 +151,8 @@ public class DropTask : MonoBehaviour
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     DropPosition.parent.GetComponent<CookingTask>().PanPlaced();
+                    // The stove's Use ends the task (CookingTask.CompleteTask).
+                    return;
                 }
                 else if (FindObjectOfType<SocksTask>())
                 {

@@ -44,7 +44,7 @@ public class J06CarryTests : World
     }
 
     /// <summary>The gameplay scene, with the Inspector's hand and IK set on the Dad prefab.</summary>
-    static void PlayCarry(params QuestSystem.Task[] tasks)
+    internal static void PlayCarry(params QuestSystem.Task[] tasks)
     {
         Engine.RegisterScene("MainMenu", () => { });
         Engine.RegisterScene("Gameplay", () =>
@@ -66,12 +66,12 @@ public class J06CarryTests : World
         Engine.Run(0.5f);
     }
 
-    static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
+    internal static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     static bool PickupShown { get { return GameObject.Find("pickup") != null; } }
 
     /// <summary>Walks forward until the Pickup button shows, then stops.</summary>
-    static bool WalkToPickup()
+    internal static bool WalkToPickup()
     {
         Engine.SetAxis("Vertical", 1);
         bool shown = RunUntil(() => PickupShown, 15);
@@ -81,7 +81,7 @@ public class J06CarryTests : World
     }
 
     /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
-    static void PickUp()
+    internal static void PickUp()
     {
         Assert.True(WalkToPickup());
         Assert.True(Scenes.Tap("pickup"));
@@ -92,7 +92,7 @@ public class J06CarryTests : World
     }
 
     /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
-    static void DropAtPlace()
+    internal static void DropAtPlace()
     {
         Assert.True(WalkToPickup());
         Assert.True(Scenes.Tap("pickup"));
