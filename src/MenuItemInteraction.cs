@@ -250,10 +250,9 @@ public class MenuItemInteraction : MonoBehaviour
             FindObjectOfType<Level6_FixCar>().OpenCloseTrunk();
         }
 
-        // Because of operator precedence, a lowercase "antenna" name matches even when
-        // Level3_FixAntenna is missing. Then ToUse is destroyed and the method returns before any
+        // With Level3_FixAntenna present, ToUse is destroyed and the method returns before any
         // other branch runs.
-        if ((FindObjectOfType<Level3_FixAntenna>() && ItManager.ToUse.name.Contains("Antenna") || ItManager.ToUse.name.Contains("antenna")))
+        if (FindObjectOfType<Level3_FixAntenna>() && (ItManager.ToUse.name.Contains("Antenna") || ItManager.ToUse.name.Contains("antenna")))
         {
             FindObjectOfType<Level3_FixAntenna>().PlayerReached();
             Destroy(ItManager.ToUse);

@@ -1,0 +1,93 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J43 Level 12: persuade a parent to go out (Level12aManager, Level12bManager).</summary>
+public class J43PersuadeTests : World
+{
+    /// <summary>An empty task prefab, as QuestSystem needs it.</summary>
+    internal static QuestSystem.Task TaskPrefab(string name)
+    {
+        GameObject prefab = Engine.Prefab(name);
+        Scenes.Child(prefab, "CamPosition1");
+        prefab.AddComponent<LevelTargets>().targets = new Transform[0];
+        return new QuestSystem.Task { TaskPrefab = prefab, TaskText = name, CamPosition = new System.Collections.Generic.List<Transform>() };
+    }
+
+    /// <summary>An object the Use button acts on, a trigger on the player's way.</summary>
+    internal static GameObject UseItem(GameObject parent, string name, float z)
+    {
+        GameObject item = parent != null ? Scenes.Child(parent, name) : new GameObject(name);
+        item.tag = "UseItem";
+        item.transform.position = new Vector3(0, 0.5f, z);
+        item.AddComponent<BoxCollider>().isTrigger = true;
+        return item;
+    }
+
+    /// <summary>Walks forward until the Use button shows, then taps it.</summary>
+    internal static void WalkAndUse()
+    {
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("use") != null, 15));
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(Scenes.Tap("use"));
+    }
+
+    static string Task { get { var task = Object.FindObjectOfType<QuestSystem>().currentTask; return task ? task.name : null; } }
+
+    static string Said { get { return Object.FindObjectOfType<TutorialManager>().Dialog_Text.text; } }
+
+    [Theory]
+    [InlineData(true, "Alright, let's go...")]
+    [InlineData(false, "Not now! Can't you see I'm watching TV. ")]
+    public void DadGoesOutOnlyOnceTheAntennaIsDown(bool antennaFirst, string answer)
+    {
+        QuestSystem.Task task = TaskPrefab("PersuadeDad");
+        var manager = task.TaskPrefab.AddComponent<Level12bManager>();
+        manager.Dad = UseItem(task.TaskPrefab, "DAD", antennaFirst ? 6 : 3).AddComponent<Animator>();
+        manager.Antenna = UseItem(task.TaskPrefab, "tv_antenna", antennaFirst ? 3 : 6).AddComponent<Animator>();
+        manager.Antenna.enabled = false;
+        manager.TV = Scenes.Child(task.TaskPrefab, "TV");
+        Play(task, StartTasks()[1]);
+        WalkAndUse();
+        if (antennaFirst)
+        {
+            Assert.False(GameObject.Find("TV"));
+            Assert.True(GameObject.Find("tv_antenna").GetComponent<Animator>().enabled);
+            Engine.Run(2);
+            WalkAndUse();
+        }
+        Engine.Run(2.5f);
+        Assert.Equal(answer, Said);
+        Engine.Run(10);
+        Assert.Equal(antennaFirst ? "GoToTennisCourt(Clone)" : "PersuadeDad(Clone)", Task);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MomGoesOutOnceHerBookIsHidden()
+    {
+        QuestSystem.Task hide = TaskPrefab("HideBook");
+        GameObject book = Scenes.Child(hide.TaskPrefab, "Book");
+        book.tag = "PickupItem";
+        book.transform.position = new Vector3(0, 0.5f, 3);
+        book.AddComponent<BoxCollider>().isTrigger = true;
+        GameObject place = Scenes.Child(hide.TaskPrefab, "HidingPlace");
+        place.tag = "dropPlace";
+        place.transform.position = new Vector3(0, 0.5f, 6);
+        place.AddComponent<BoxCollider>().isTrigger = true;
+        book.AddComponent<DropTask>().DropPosition = place.transform;
+        J06CarryTests.PlayCarry(hide, TaskPrefab("AskMom"), StartTasks()[1]);
+        var manager = new GameObject("Level12").AddComponent<Level12aManager>();
+        manager.Mom = UseItem(null, "Mom", 9).AddComponent<Animator>();
+        manager.book = Scenes.Child(manager.gameObject, "BookOnShelf");
+        manager.bookInHand = Scenes.Child(manager.gameObject, "BookInHand");
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(RunUntil(() => Task == "AskMom(Clone)", 10));
+        WalkAndUse();
+        Engine.Run(2.5f);
+        Assert.Equal("Oh alright, Let's go... ", Said);
+        Assert.True(RunUntil(() => Task == "GoToTennisCourt(Clone)", 10));
+        Assert.Empty(Engine.Errors);
+    }
+}
