@@ -80,7 +80,7 @@ public class Level3_FixAntenna : MonoBehaviour
             SingletonForScripts<ObjectiveManager>.Instance.Objective.SetActive(false);
             reached = true;
             // The CharacterController is turned off so the teleport and the root-motion climb are
-            // not undone by collision; nothing in this class turns it back on.
+            // not undone by collision; EndTask turns it back on.
             GameObject.FindWithTag("Player").GetComponent<CharacterController>().enabled = false;
             GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
             GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
@@ -229,6 +229,8 @@ public class Level3_FixAntenna : MonoBehaviour
         SingletonForScripts<ObjectiveManager>.Instance.Objective.SetActive(true);
         GameObject.FindWithTag("Player").GetComponent<Animator>().applyRootMotion = false;
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetBool("ClimbDown", false);
+        GameObject.FindWithTag("Player").GetComponent<CharacterController>().enabled = true;
+        GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
         FindObjectOfType<QuestSystem>().TaskComplete(true);
     }
 }
