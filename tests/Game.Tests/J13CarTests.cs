@@ -34,7 +34,7 @@ public class J13CarTests : World
             refs.exitBtn = J09PlayerSelectionTests.Button(refs.CarUI, "Exit", carUI.ExitFromCar);
             refs.CarUI.SetActive(false);
 
-            GameObject car = refs.dadCar = new GameObject("DadCar");
+            GameObject car = refs.dadCar;
             car.transform.position = new Vector3(1.5f, 0.5f, 3);
             car.AddComponent<BoxCollider>().size = new Vector3(1.8f, 1, 4);
             car.AddComponent<Rigidbody>().isKinematic = true;
