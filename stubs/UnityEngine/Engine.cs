@@ -48,6 +48,7 @@ namespace UnityEngine
             Input.Reset();
             SceneManager.current = new Scene("", 0);
             Tapped = null;
+            SystemInfo.memoryOverride = null;
             ResetThirdParty();
         }
 
@@ -224,5 +225,7 @@ namespace UnityEngine
         public static void SetButton(string name, bool down) { Input.SetButton(name, down); }
         /// <summary>Taps an object on the screen.</summary>
         public static void Tap(GameObject target) { Tapped?.Invoke(target); }
+        /// <summary>Makes SystemInfo report this memory size in MB (null: this machine's).</summary>
+        public static void SetMemorySize(int? megabytes) { SystemInfo.memoryOverride = megabytes; }
     }
 }

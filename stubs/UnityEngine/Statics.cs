@@ -118,7 +118,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        /// <summary>This machine's memory in MB.</summary>
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
+        internal static int? memoryOverride;
+        /// <summary>This machine's memory in MB, unless the host set another.</summary>
+        public static int systemMemorySize { get { return memoryOverride ?? (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
     }
 }
