@@ -38,7 +38,7 @@ public class J54J59MiniGameTests : World
         return Engine.Log.Contains("Level 29 complete");
     }
 
-    /// <summary>A UI button on the prefab that calls this action on the spawned task.</summary>
+    /// <summary>A UI button on the prefab; its onClick is set on the spawned copy, as the Inspector links it.</summary>
     static GameObject UiButton(GameObject parent, string name)
     {
         GameObject button = Scenes.Child(parent, name);

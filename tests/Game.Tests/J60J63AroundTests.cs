@@ -110,6 +110,14 @@ public class J60J63AroundTests : World
         hand.position = new Vector3(1, 2, 3);
         go.AddComponent<Dem>().Hand_Target = hand;
         go.GetComponent<Dem>().Hand_Hint = hand;
+        var demo = go.AddComponent<DemoID>();
+        demo.Target = hand;
+        demo.player_animator = new GameObject("Arm").AddComponent<Animator>();
+        var curve = go.AddComponent<BuizerCurve>();
+        curve.start = curve.mid = go.transform;
+        curve.end = new GameObject("End").transform;
+        curve.end.position = new Vector3(4, 0, 0);
+        curve.Target = new GameObject("OnCurve");
         go.SetActive(true);
         Engine.SetIKPass(go.GetComponent<Animator>(), 0, true);
         Assert.False(shown.activeSelf);
@@ -129,6 +137,10 @@ public class J60J63AroundTests : World
         var goal = Engine.AnimatorIKGoal(go.GetComponent<Animator>(), AvatarIKGoal.RightHand);
         Assert.Equal(hand.position, goal.position);
         Assert.InRange(goal.positionWeight, 0.2f, 0.35f);
+        Assert.Equal((hand.position, 1f), (Engine.AnimatorIKGoal(demo.player_animator, AvatarIKGoal.RightHand).position, Engine.AnimatorIKGoal(demo.player_animator, AvatarIKGoal.RightHand).positionWeight));
+        Engine.Step(0.5f);
+        go.SendMessage("OnDrawGizmos");
+        Assert.Equal(new Vector3(1, 0, 0), curve.Target.transform.position);
     }
 
     [Fact]
