@@ -7,14 +7,19 @@ using Xunit;
 public abstract class ErrandWorld : World
 {
     /// <summary>The gameplay scene, with the right hand the Inspector sets on the Dad prefab.</summary>
-    protected static void PlayErrand(params QuestSystem.Task[] tasks)
+    protected static void PlayErrand(params QuestSystem.Task[] tasks) { PlayErrand(null, tasks); }
+
+    /// <summary>The same, with more fields of References set as the job's scene has them.</summary>
+    protected static void PlayErrand(System.Action<References> inspector, params QuestSystem.Task[] tasks)
     {
         Scenes.RegisterGameplay(tasks);
         Engine.RegisterScene("Gameplay", () =>
         {
             Scenes.Gameplay(tasks);
-            GameObject dad = Object.FindObjectOfType<References>().players[0];
+            References refs = Object.FindObjectOfType<References>();
+            GameObject dad = refs.players[0];
             dad.GetComponent<HandPosition>().RightHand = Scenes.Child(dad, "RightHand").transform;
+            inspector?.Invoke(refs);
         });
         Scenes.Boot();
         Engine.LoadScene("Gameplay");
@@ -92,6 +97,14 @@ public abstract class ErrandWorld : World
     {
         Assert.True(WalkTo(place));
         Assert.True(Scenes.Tap("use"));
+    }
+
+    /// <summary>Runs until the start's second task is on, then a while more: the job's task completed exactly once.</summary>
+    protected static void AdvancedOnce(float after = 5)
+    {
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(after);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
     }
 
     protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
