@@ -30,9 +30,8 @@ public class BagBookBallDrop : MonoBehaviour
             if (count == 3)
             {
                 check = true;
-                // Whichever of this and ChipsPlace finishes last ends the task, since each only
-                // checks the other's flag.
-                if (chips.check)
+                // Whichever of this, the other and a PillowDrop in the scene finishes last ends the task.
+                if (chips.check && (!FindObjectOfType<PillowDrop>() || FindObjectOfType<PillowDrop>().check))
                 {
                     Invoke("EndTask", 2);
                 }

@@ -27,8 +27,8 @@ public class ChipsPlace : MonoBehaviour
             if (chipsPlaced == 2)
             {
                 check = true;
-                // Whichever of this and BagBookBallDrop finishes last ends the task.
-                if (bDrop.check)
+                // Whichever of this, the other and a PillowDrop in the scene finishes last ends the task.
+                if (bDrop.check && (!FindObjectOfType<PillowDrop>() || FindObjectOfType<PillowDrop>().check))
                 {
                     Invoke("EndTask", 2);
                 }

@@ -145,6 +145,7 @@ public class DropTask : MonoBehaviour
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     FindObjectOfType<DropPlantTask>().Droped();
+                    return;
                 }
                 else if (DropPosition.parent.GetComponent<CookingTask>())
                 {
@@ -160,10 +161,12 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<DustbinTask>().throwPaperBall();
                     Destroy(gameObject);
+                    return;
                 }
                 else if (DropPosition.GetComponent<ChipsPlace>() && !DropPosition.GetComponent<ChipsPlace>().check)
                 {
                     DropPosition.GetComponent<ChipsPlace>().PlaceChips();
+                    return;
                 }
                 else if (DropPosition.GetComponent<BagBookBallDrop>())
                 {
@@ -173,6 +176,12 @@ public class DropTask : MonoBehaviour
                         transform.localRotation = Quaternion.identity;
                     }
                     DropPosition.GetComponent<BagBookBallDrop>().PlaceObject();
+                    return;
+                }
+                else if (DropPosition.GetComponent<PillowDrop>())
+                {
+                    DropPosition.GetComponent<PillowDrop>().PlacePillow();
+                    return;
                 }
                 else if (DropPosition.GetComponent<MakeTableTask>())
                 {
@@ -316,6 +325,8 @@ public class DropTask : MonoBehaviour
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
                     }
+                    // Only the last decoration ends the task.
+                    if (gameObject.name != "Deco6") return;
                 }
             }
 
