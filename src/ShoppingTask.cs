@@ -34,6 +34,12 @@ public class ShoppingTask : MonoBehaviour
 
     void Update()
     {
+        // Dad reaching pos2 ends his walk: the last lines play, and from then on he follows.
+        if (!followMan && pos2.activeSelf && Vector3.Distance(Dad.transform.position, pos2.transform.position) < checkingDistance)
+        {
+            followMan = true;
+            StartCoroutine(StartFinalBehavior());
+        }
         if (followMan)
         {
             // The walk animation follows the agent's actual speed, and the agent re-aims at the
