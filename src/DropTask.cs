@@ -147,6 +147,7 @@ public class DropTask : MonoBehaviour
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     FindObjectOfType<DropPlantTask>().Droped();
+                    return;
                 }
                 else if (DropPosition.parent.GetComponent<CookingTask>())
                 {
@@ -164,10 +165,12 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<DustbinTask>().throwPaperBall();
                     Destroy(gameObject);
+                    return;
                 }
                 else if (DropPosition.GetComponent<ChipsPlace>() && !DropPosition.GetComponent<ChipsPlace>().check)
                 {
                     DropPosition.GetComponent<ChipsPlace>().PlaceChips();
+                    return;
                 }
                 else if (DropPosition.GetComponent<BagBookBallDrop>())
                 {
@@ -177,6 +180,12 @@ public class DropTask : MonoBehaviour
                         transform.localRotation = Quaternion.identity;
                     }
                     DropPosition.GetComponent<BagBookBallDrop>().PlaceObject();
+                    return;
+                }
+                else if (DropPosition.GetComponent<PillowDrop>())
+                {
+                    DropPosition.GetComponent<PillowDrop>().PlacePillow();
+                    return;
                 }
                 else if (DropPosition.GetComponent<MakeTableTask>())
                 {
@@ -327,6 +336,8 @@ public class DropTask : MonoBehaviour
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
                     }
+                    // Only the last decoration ends the task.
+                    if (gameObject.name != "Deco6") return;
                 }
             }
 
