@@ -192,6 +192,8 @@ public class DropTask : MonoBehaviour
                 else if (DropPosition.GetComponent<ServeDesert>())
                 {
                     DropPosition.GetComponent<ServeDesert>().DesertServed();
+                    // The served dish ends the task (ServeDesert.EndTaskWon/Lost).
+                    return;
                 }
                 else if (FindObjectOfType<BabyBehavior>() && gameObject.name != "Baby")
                 {
@@ -218,6 +220,8 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<MakeFoodTask>().addItemsInPan((gameObject.name).ToString());
                     Destroy(gameObject);
+                    // The item is gone, so no EndTask of its own would free the player.
+                    return;
                 }
                 else if (FindObjectOfType<MakeCake>())
                 {

@@ -48,20 +48,20 @@ public abstract class Kitchen : World
     protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     /// <summary>Turns to the path (+z) as a player steers, walks until the button shows, then stops.</summary>
-    protected static void WalkTo(string button)
+    protected static void WalkTo(string button, bool back = false)
     {
-        Player.transform.rotation = Quaternion.identity;
+        Player.transform.rotation = Quaternion.Euler(0, back ? 180 : 0, 0);
         Engine.SetAxis("Vertical", 1);
         bool shown = RunUntil(() => GameObject.Find(button) != null, 15);
         Engine.SetAxis("Vertical", 0);
         Engine.Run(0.2f);
-        Assert.True(shown, button + Player.transform.position);
+        Assert.True(shown, button + " not shown at " + Player.transform.position);
     }
 
     /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
-    protected static void PickUp()
+    protected static void PickUp(bool back = false)
     {
-        WalkTo("pickup");
+        WalkTo("pickup", back);
         Assert.True(Scenes.Tap("pickup"));
         Engine.Run(0.5f);
         Player.SendMessage("SetPicked");
@@ -69,18 +69,18 @@ public abstract class Kitchen : World
     }
 
     /// <summary>Walks to the drop place, presses Pickup and sends the drop clip's event.</summary>
-    protected static void DropAtPlace()
+    protected static void DropAtPlace(bool back = false)
     {
-        WalkTo("pickup");
+        WalkTo("pickup", back);
         Assert.True(Scenes.Tap("pickup"));
         Engine.Run(0.5f);
         Player.SendMessage("PickInHand");
     }
 
     /// <summary>Walks until the Use button shows and presses it.</summary>
-    protected static void Use()
+    protected static void Use(bool back = false)
     {
-        WalkTo("use");
+        WalkTo("use", back);
         Assert.True(Scenes.Tap("use"));
     }
 
