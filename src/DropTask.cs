@@ -201,6 +201,8 @@ public class DropTask : MonoBehaviour
                 else if (DropPosition.GetComponent<ServeDesert>())
                 {
                     DropPosition.GetComponent<ServeDesert>().DesertServed();
+                    // The served dish ends the task (ServeDesert.EndTaskWon/Lost).
+                    return;
                 }
                 else if (FindObjectOfType<BabyBehavior>() && gameObject.name != "Baby")
                 {
@@ -229,6 +231,8 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<MakeFoodTask>().addItemsInPan((gameObject.name).ToString());
                     Destroy(gameObject);
+                    // The item is gone, so no EndTask of its own would free the player.
+                    return;
                 }
                 else if (FindObjectOfType<MakeCake>())
                 {
