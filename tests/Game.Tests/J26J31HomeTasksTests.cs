@@ -143,14 +143,14 @@ public class J26J31HomeTasksTests : World
         AssertNextTaskOnce();
     }
 
-    /// <summary>Taps an object on the screen with the mouse, then waits for the bottle's pour.</summary>
-    static void TapBottle(string name)
+    /// <summary>Taps an object on the screen with the mouse, then waits the given time.</summary>
+    static void Click(string name, float wait)
     {
         Engine.SetMousePosition(Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position));
         Engine.SetMouseButton(0, true);
         Engine.Step();
         Engine.SetMouseButton(0, false);
-        Engine.Run(5.5f);
+        Engine.Run(wait);
     }
 
     static readonly string[] Bottles = { "WaterBottle", "VinegarBottle", "DetergentBottle" };
@@ -186,10 +186,10 @@ public class J26J31HomeTasksTests : World
         Assert.Equal(new Vector3(0, 0, -3), Player.transform.position);
         Engine.Run(2);
         int stain = Object.FindObjectOfType<StainTask>().stainType;
-        TapBottle(Bottles[stain % 3]);
+        Click(Bottles[stain % 3], 5.5f);
         Assert.Equal("Wrong material, Choose another one...", DialogText);
         Assert.False(Object.FindObjectOfType<StainTask>().hasMaterial);
-        TapBottle(Bottles[stain - 1]);
+        Click(Bottles[stain - 1], 5.5f);
         Assert.True(Object.FindObjectOfType<StainTask>().hasMaterial);
         Assert.True(RunUntil(() => Scenes.Tap("use"), 2));
         AssertNextTaskOnce();
@@ -239,5 +239,76 @@ public class J26J31HomeTasksTests : World
         Assert.True(Vector3.Distance(GameObject.Find("Kid").transform.position, playerAt) < 0.5f);
         Assert.Equal("Take him to the baby pool.", Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text);
         Assert.Empty(Engine.Errors);
+    }
+
+    static string Objective { get { return Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text; } }
+
+    /// <summary>A paint bucket at x=3 in front of the mixing view, with its pour effect.</summary>
+    static GameObject Bucket(GameObject parent, string name, float x)
+    {
+        GameObject bucket = Place<Animator>(parent, name, "Untagged", 2).gameObject;
+        bucket.transform.position = new Vector3(x, 1, 2);
+        bucket.GetComponent<BoxCollider>().size = Vector3.one * 0.4f;
+        Scenes.Child(bucket, "Pour").AddComponent<ParticleSystem>();
+        return bucket;
+    }
+
+    /// <summary>J31: Use at the paints, tap the blue and the yellow bucket: the green one can be
+    /// picked; carried to its place, it makes the brush pickable and completes the task once.</summary>
+    [Fact]
+    public void MixingGreenPaintAndPlacingTheBucketCompletesTheTask()
+    {
+        Constants.selectedLevel = 25;
+        QuestSystem.Task task = HomeTask("MixPaint", 3);
+        PaintTask paint = Place<PaintTask>(task.TaskPrefab, "Paints", "UseItem", 3);
+        paint.camPos = Scenes.Child(task.TaskPrefab, "PaintCam");
+        paint.camPos.transform.position = new Vector3(3, 1, 0);
+        paint.blueBucket = Bucket(task.TaskPrefab, "PaintBucketBlue", 2.7f);
+        paint.yellowBucket = Bucket(task.TaskPrefab, "PaintBucketYellow", 3.3f);
+        DropTask green = Place<DropTask>(task.TaskPrefab, "PaintBucketGreen", "PickupItem", 5);
+        green.GetComponent<BoxCollider>().enabled = false;
+        Scenes.Child(green.gameObject, "Paint").AddComponent<MeshRenderer>();
+        Scenes.Child(green.gameObject, "GreenPaint").AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(1, 1);
+        paint.greenBucket = green.gameObject;
+        green.DropPosition = Place<Transform>(task.TaskPrefab, "DiningRoom", "dropPlace", 9).transform;
+        var brush = Place<PaintBrushBehavior>(task.TaskPrefab, "PaintBrush", "PickupItem", 9);
+        brush.GetComponent<BoxCollider>().enabled = false;
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal(new Vector3(3, 1, 0), Camera.main.transform.position);
+        Assert.Equal("Mix blue and yellow paint to make green paint", Objective);
+        Click("PaintBucketBlue", 0.5f);
+        Click("PaintBucketYellow", 4);
+        Assert.Equal("Pick up the paint bucket.", Objective);
+        Texture mixed = GameObject.Find("GreenPaint").GetComponent<MeshRenderer>().material.mainTexture;
+        Assert.Same(mixed, GameObject.Find("PaintBucketGreen").transform.Find("Paint").GetComponent<MeshRenderer>().material.mainTexture);
+        PickUp();
+        DropAtPlace();
+        Assert.Equal("Place paint bucket in the dining room.", Objective);
+        Engine.Run(0.1f);
+        Assert.Equal("PaintBrush", Player.GetComponent<InteractionManager>().ToPickUp.name);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J31: with the brush in hand, Use at the wall paints a coat and offers a second; the
+    /// second coat completes the task once.</summary>
+    [Fact]
+    public void TwoCoatsOnTheWallCompleteTheTask()
+    {
+        QuestSystem.Task task = HomeTask("PaintWall", 7);
+        Place<Transform>(task.TaskPrefab, "PaintBrush", "PickupItem", 3);
+        WallBehavior wall = Place<WallBehavior>(task.TaskPrefab, "Wall", "UseItem", 7);
+        wall.gameObject.AddComponent<MeshRenderer>().material.color = new Color(0, 1, 0, 0);
+        Scenes.Child(task.TaskPrefab, "PlayerStandingPosition").transform.position = new Vector3(0, 0, 6.5f);
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        Assert.True(WalkAndTap("use"));
+        Engine.Step();
+        Assert.Equal(new Vector3(0, 0, 6.5f), Player.transform.position);
+        Assert.Equal("paint", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.True(RunUntil(() => Scenes.Tap("use"), 7));
+        Engine.Run(5.5f);
+        Assert.True(GameObject.Find("Wall").GetComponent<MeshRenderer>().material.color.a > 0.25f);
+        AssertNextTaskOnce();
     }
 }
