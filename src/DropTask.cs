@@ -192,6 +192,8 @@ public class DropTask : MonoBehaviour
                     FindObjectOfType<BabyBehavior>().StartBehavior();
                     // Disables this component so a repeat Drop call on the same item does nothing.
                     gameObject.GetComponent<DropTask>().enabled = false;
+                    // The task goes on with the baby; its own drop completes it.
+                    return;
                 }
                 else if (FindObjectOfType<BabyBehavior>() && gameObject.name == "Baby")
                 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>J26-J31 home tasks: baby care, lunch, laundry, TV, cleaning, painting.</summary>
@@ -35,12 +36,23 @@ public class J26J31HomeTasksTests : World
         return shown && Scenes.Tap(button);
     }
 
-    /// <summary>The gameplay scene, with the hand the Inspector sets on the player.</summary>
-    static void PlayHome(params QuestSystem.Task[] tasks)
+    /// <summary>The gameplay scene, with the hand the Inspector sets on the player and what a test adds.</summary>
+    static void PlayHome(QuestSystem.Task[] tasks, System.Action<References> scene = null)
     {
-        Play(tasks);
-        Player.GetComponent<HandPosition>().RightHand = Scenes.Child(Player, "RightHand").transform;
+        Scenes.RegisterGameplay(tasks);
+        Engine.RegisterScene("Gameplay", () =>
+        {
+            Scenes.Gameplay(tasks);
+            References refs = Object.FindObjectOfType<References>();
+            refs.players[0].GetComponent<HandPosition>().RightHand = Scenes.Child(refs.players[0], "RightHand").transform;
+            scene?.Invoke(refs);
+        });
+        Scenes.Boot();
+        Engine.LoadScene("Gameplay");
+        Engine.Run(0.5f);
     }
+
+    static void PlayHome(params QuestSystem.Task[] tasks) { PlayHome(tasks, null); }
 
     /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
     static void PickUp(float axis = 1)
@@ -310,5 +322,102 @@ public class J26J31HomeTasksTests : World
         Engine.Run(5.5f);
         Assert.True(GameObject.Find("Wall").GetComponent<MeshRenderer>().material.color.a > 0.25f);
         AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: the Rattle button far from the hidden baby shows "not found"; near it the baby
+    /// is found, crawls to the player and the task completes once.</summary>
+    [Fact]
+    public void TheRattleFindsTheHiddenBabyNearby()
+    {
+        QuestSystem.Task task = HomeTask("FindBaby", 12);
+        task.TaskPrefab.tag = "FindBaby";
+        BaByPosition baby = Place<BaByPosition>(task.TaskPrefab, "Baby", "FindBaby", 9);
+        baby.gameObject.AddComponent<NavMeshAgent>();
+        baby.gameObject.AddComponent<Animator>();
+        baby.Target = new Vector3(0, 0, 12);
+        baby.BabyPosition = new Vector3(0, 0.5f, 12);
+        MenuItemInteraction menu = null;
+        PlayHome(new[] { task, StartTasks()[1] }, refs =>
+        {
+            refs.SoundForBaby = Scenes.Child(refs.gameObject, "SoundForBaby");
+            menu = Object.FindObjectOfType<MenuItemInteraction>();
+            menu.Babyfound = Scenes.Child(refs.GamePlayUI, "Babyfound");
+            menu.Notfound = Scenes.Child(refs.GamePlayUI, "Notfound");
+            var rattle = refs.players[0].AddComponent<SphereCasting>();
+            rattle.Rattle = Scenes.Child(refs.GamePlayUI, "Rattle");
+            rattle.Rattle.AddComponent<Image>();
+            rattle.Rattle.AddComponent<Button>().onClick.AddListener(() => menu.OnButtonPress("Rattle"));
+            foreach (GameObject panel in new[] { rattle.Rattle, menu.Babyfound, menu.Notfound }) panel.SetActive(false);
+        });
+        Engine.Run(4);
+        Assert.Equal(new Vector3(0, 0.5f, 12), GameObject.Find("Baby").transform.position);
+        Assert.True(GameObject.Find("SoundForBaby") != null);
+        Assert.True(Scenes.Tap("Rattle"));
+        Assert.True(GameObject.Find("Notfound") != null);
+        Engine.Run(2.1f);
+        Assert.Null(GameObject.Find("Notfound"));
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(4);
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(Scenes.Tap("Rattle"));
+        Assert.True(GameObject.Find("Babyfound") != null);
+        Assert.Null(GameObject.Find("SoundForBaby"));
+        Vector3 playerAt = Player.transform.position;
+        Engine.Run(1.5f);
+        Assert.True(Vector3.Distance(GameObject.Find("Baby").transform.position, playerAt) < 2);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: the crying baby can be picked once the toy is put away; carried to the cot and
+    /// put down, it completes the task once.</summary>
+    [Fact]
+    public void TheBabyIsPickedAfterTheToyAndPutInTheCot()
+    {
+        QuestSystem.Task task = HomeTask("PutBabyInCot", 12);
+        DropTask toy = Place<DropTask>(task.TaskPrefab, "Toy", "PickupItem", 3);
+        toy.DropPosition = Place<Transform>(task.TaskPrefab, "ToyBox", "dropPlace", 6).transform;
+        BabyBehavior baby = Place<BabyBehavior>(task.TaskPrefab, "Baby", "Untagged", 9);
+        baby.endTask = Place<Transform>(task.TaskPrefab, "Cot", "dropPlace", 12).gameObject;
+        baby.endTask.GetComponent<BoxCollider>().enabled = false;
+        DropTask babyDrop = baby.gameObject.AddComponent<DropTask>();
+        babyDrop.DropPosition = baby.endTask.transform;
+        babyDrop.enabled = false;
+        PlayHome(task, StartTasks()[1]);
+        Assert.Equal("BABYCRYINGSOUND", Object.FindObjectOfType<SoundManager>().soundSource.clip.name);
+        PickUp();
+        DropAtPlace();
+        Engine.Run(1.1f);
+        Assert.Equal("Baby", Player.GetComponent<InteractionManager>().ToPickUp.name);
+        PickUp();
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("Baby").transform.parent);
+        DropAtPlace();
+        Assert.Equal("Cot", GameObject.Find("Baby").transform.parent.name);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: Use at the cot with the TV on switches it off and puts the happy baby to sleep;
+    /// the objective moves on once.</summary>
+    [Fact]
+    public void PuttingTheKidToSleepSwitchesTheTvOff()
+    {
+        QuestSystem.Task task = HomeTask("Sleep", 3);
+        task.TaskPrefab.AddComponent<BabyHappyScript>();
+        TvTask tv = Place<TvTask>(task.TaskPrefab, "TV", "Untagged", 20);
+        tv.gameObject.AddComponent<AudioSource>();
+        tv.TvImage = Scenes.Child(tv.gameObject, "Screen");
+        GetKidToSleepTask cot = Place<GetKidToSleepTask>(task.TaskPrefab, "Cot", "UseItem", 3);
+        cot.baby = Scenes.Child(cot.gameObject, "Kid");
+        cot.baby.AddComponent<Animator>();
+        PlayHome(task, StartTasks()[1]);
+        AudioSource loop = Object.FindObjectOfType<SoundManager>().loopSource;
+        Assert.Equal("BOYHAPPY", loop.clip.name);
+        Assert.True(WalkAndTap("use"));
+        Assert.Null(GameObject.Find("Screen"));
+        Assert.False(loop.isPlaying);
+        Assert.Equal(true, Engine.AnimatorParameter(GameObject.Find("Kid").GetComponent<Animator>(), "toSleeping"));
+        Engine.Run(5);
+        Assert.True(GameObject.Find("Objective") != null);
+        Assert.Equal("Lets go to the tennis court.", Objective);
+        Assert.Equal("Sleep(Clone)", Quest.currentTask.name);
     }
 }
