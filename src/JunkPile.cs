@@ -6,8 +6,7 @@ public class JunkPile : MonoBehaviour
     bool clean;
 
     /// <summary>
-    /// A vacuum-carrying player cleans the patch once; anything else touching the trigger gets a
-    /// prompt.
+    /// A vacuum-carrying player cleans the patch once; a player without the vacuum gets a prompt.
     /// </summary>
     private void OnTriggerEnter(Collider c)
     {
@@ -33,10 +32,10 @@ public class JunkPile : MonoBehaviour
                     Invoke("HideVacuumair", 1f);
                     Invoke("OnEnd", 1.6f);
                 }
-            }
-            else
-            {
-                SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch");
+                else
+                {
+                    SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "clean this dirt patch");
+                }
             }
         }  
     }

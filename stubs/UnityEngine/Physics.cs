@@ -232,7 +232,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (a.transform.root == b.transform.root && (a.attachedRigidbody == b.attachedRigidbody || a.attachedRigidbody == null)) continue;
+                    // A CharacterController is a body of its own: it meets the colliders carried under it.
+                    if (a.transform.root == b.transform.root && !(a is CharacterController || b is CharacterController) && (a.attachedRigidbody == b.attachedRigidbody || a.attachedRigidbody == null)) continue;
                     if (!a.bounds.Intersects(b.bounds)) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
                     if (a.isTrigger || b.isTrigger)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -419,5 +420,61 @@ public class J26J31HomeTasksTests : World
         Assert.True(GameObject.Find("Objective") != null);
         Assert.Equal("Lets go to the tennis court.", Objective);
         Assert.Equal("Sleep(Clone)", Quest.currentTask.name);
+    }
+
+    /// <summary>J30: Use on the mower attaches it; mowing both grass patches leaves the grass-cut
+    /// effect on each and completes the task once.</summary>
+    [Fact]
+    public void MowingEveryGrassPatchCompletesTheTask()
+    {
+        Engine.RegisterPrefab("Effects/grasscut", Engine.Prefab("grasscut"));
+        QuestSystem.Task task = HomeTask("MowLawn", 8);
+        task.TaskPrefab.AddComponent<LawnTask>().CuttingGrass = 2;
+        LawnMowerTask mower = Place<LawnMowerTask>(task.TaskPrefab, "LawnMower", "UseItem", 3);
+        mower.gameObject.AddComponent<AudioSource>();
+        mower.GetComponent<BoxCollider>().size = new Vector3(1, 1, 2);
+        mower.Leaves = Scenes.Child(mower.gameObject, "Leaves");
+        mower.Smoke = Scenes.Child(mower.gameObject, "Smoke");
+        Place<CleanTask>(task.TaskPrefab, "Grass1", "Untagged", 7).grass = true;
+        Place<CleanTask>(task.TaskPrefab, "Grass2", "Untagged", 10).grass = true;
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Engine.Run(1.1f);
+        Assert.Same(Player.transform, GameObject.Find("LawnMower").transform.parent);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("Grass2") == null, 10));
+        Engine.SetAxis("Vertical", 0);
+        Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "grasscut(Clone)"));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J30: a dirt pile only prompts a player without the vacuum; with the vacuum in hand
+    /// each pile is cleaned, and the last one completes the task once (junk piles counted by
+    /// Level11aClean, dirt patches by LawnTask).</summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void VacuumingEveryPileCompletesTheTask(bool junk)
+    {
+        QuestSystem.Task task = HomeTask("Vacuum", 9);
+        if (junk) task.TaskPrefab.AddComponent<Level11aClean>().junk = 2;
+        else task.TaskPrefab.AddComponent<LawnTask>().CuttingGrass = 2;
+        foreach (var pile in new[] { ("Pile1", 3f), ("Pile2", 9f) })
+            if (junk) Place<JunkPile>(task.TaskPrefab, pile.Item1, "Untagged", pile.Item2);
+            else Place<CleanTask>(task.TaskPrefab, pile.Item1, "Untagged", pile.Item2).dirt = true;
+        Scenes.Child(Place<Transform>(task.TaskPrefab, "vacuum", "PickupItem", 6).gameObject, "Air").SetActive(false);
+        PlayHome(task, StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => DialogText == "clean this dirt patch", 5));
+        Assert.True(Player.transform.position.z > 1);
+        Assert.True(Object.FindObjectOfType<TutorialManager>().Dialog.transform.GetChild(0).gameObject.activeSelf);
+        PickUp();
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("Air") != null, 5));
+        Assert.True(RunUntil(() => GameObject.Find("Pile2") == null, 5));
+        Engine.SetAxis("Vertical", -1);
+        Assert.True(RunUntil(() => GameObject.Find("Pile1") == null, 20));
+        Engine.SetAxis("Vertical", 0);
+        AssertNextTaskOnce();
     }
 }
