@@ -477,4 +477,30 @@ public class J26J31HomeTasksTests : World
         Engine.SetAxis("Vertical", 0);
         AssertNextTaskOnce();
     }
+
+    /// <summary>J30: Use at the car with nothing in hand asks for the sponge; with the sponge the car
+    /// is washed clean and the task completes once.</summary>
+    [Fact]
+    public void WashingTheCarNeedsTheSponge()
+    {
+        QuestSystem.Task task = HomeTask("CleanCar", 3);
+        CleanCarTask wash = Place<CleanCarTask>(task.TaskPrefab, "CarWash", "UseItem", 3);
+        wash.Car = Scenes.Child(task.TaskPrefab, "Car");
+        wash.Car.AddComponent<MeshRenderer>();
+        wash.CleanMaterial = new Material((Shader)null) { name = "CleanCar" };
+        wash.finalposition = Scenes.Child(wash.gameObject, "WashSpot").transform;
+        Scenes.Child(Place<Transform>(task.TaskPrefab, "Sponge", "PickupItem", 6).gameObject, "Foam").SetActive(false);
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal("Use Sponge to clean", DialogText);
+        PickUp();
+        Assert.True(WalkAndTap("use", -1));
+        Engine.Step();
+        Assert.Equal("carwash", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.True(GameObject.Find("Foam") != null);
+        Assert.Equal(new Vector3(0, 0.5f, 3), Player.transform.position);
+        Engine.Run(6);
+        Assert.StartsWith("CleanCar", GameObject.Find("Car").GetComponent<MeshRenderer>().material.name);
+        AssertNextTaskOnce();
+    }
 }
