@@ -1,5 +1,7 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>J26-J31 home tasks: baby care, lunch, laundry, TV, cleaning, painting.</summary>
@@ -35,12 +37,23 @@ public class J26J31HomeTasksTests : World
         return shown && Scenes.Tap(button);
     }
 
-    /// <summary>The gameplay scene, with the hand the Inspector sets on the player.</summary>
-    static void PlayHome(params QuestSystem.Task[] tasks)
+    /// <summary>The gameplay scene, with the hand the Inspector sets on the player and what a test adds.</summary>
+    static void PlayHome(QuestSystem.Task[] tasks, System.Action<References> scene = null)
     {
-        Play(tasks);
-        Player.GetComponent<HandPosition>().RightHand = Scenes.Child(Player, "RightHand").transform;
+        Scenes.RegisterGameplay(tasks);
+        Engine.RegisterScene("Gameplay", () =>
+        {
+            Scenes.Gameplay(tasks);
+            References refs = Object.FindObjectOfType<References>();
+            refs.players[0].GetComponent<HandPosition>().RightHand = Scenes.Child(refs.players[0], "RightHand").transform;
+            scene?.Invoke(refs);
+        });
+        Scenes.Boot();
+        Engine.LoadScene("Gameplay");
+        Engine.Run(0.5f);
     }
+
+    static void PlayHome(params QuestSystem.Task[] tasks) { PlayHome(tasks, null); }
 
     /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
     static void PickUp(float axis = 1)
@@ -143,14 +156,14 @@ public class J26J31HomeTasksTests : World
         AssertNextTaskOnce();
     }
 
-    /// <summary>Taps an object on the screen with the mouse, then waits for the bottle's pour.</summary>
-    static void TapBottle(string name)
+    /// <summary>Taps an object on the screen with the mouse, then waits the given time.</summary>
+    static void Click(string name, float wait)
     {
         Engine.SetMousePosition(Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position));
         Engine.SetMouseButton(0, true);
         Engine.Step();
         Engine.SetMouseButton(0, false);
-        Engine.Run(5.5f);
+        Engine.Run(wait);
     }
 
     static readonly string[] Bottles = { "WaterBottle", "VinegarBottle", "DetergentBottle" };
@@ -186,10 +199,10 @@ public class J26J31HomeTasksTests : World
         Assert.Equal(new Vector3(0, 0, -3), Player.transform.position);
         Engine.Run(2);
         int stain = Object.FindObjectOfType<StainTask>().stainType;
-        TapBottle(Bottles[stain % 3]);
+        Click(Bottles[stain % 3], 5.5f);
         Assert.Equal("Wrong material, Choose another one...", DialogText);
         Assert.False(Object.FindObjectOfType<StainTask>().hasMaterial);
-        TapBottle(Bottles[stain - 1]);
+        Click(Bottles[stain - 1], 5.5f);
         Assert.True(Object.FindObjectOfType<StainTask>().hasMaterial);
         Assert.True(RunUntil(() => Scenes.Tap("use"), 2));
         AssertNextTaskOnce();
@@ -239,5 +252,255 @@ public class J26J31HomeTasksTests : World
         Assert.True(Vector3.Distance(GameObject.Find("Kid").transform.position, playerAt) < 0.5f);
         Assert.Equal("Take him to the baby pool.", Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text);
         Assert.Empty(Engine.Errors);
+    }
+
+    static string Objective { get { return Object.FindObjectOfType<ObjectiveManager>().ObjectiveText.text; } }
+
+    /// <summary>A paint bucket at x=3 in front of the mixing view, with its pour effect.</summary>
+    static GameObject Bucket(GameObject parent, string name, float x)
+    {
+        GameObject bucket = Place<Animator>(parent, name, "Untagged", 2).gameObject;
+        bucket.transform.position = new Vector3(x, 1, 2);
+        bucket.GetComponent<BoxCollider>().size = Vector3.one * 0.4f;
+        Scenes.Child(bucket, "Pour").AddComponent<ParticleSystem>();
+        return bucket;
+    }
+
+    /// <summary>J31: Use at the paints, tap the blue and the yellow bucket: the green one can be
+    /// picked; carried to its place, it makes the brush pickable and completes the task once.</summary>
+    [Fact]
+    public void MixingGreenPaintAndPlacingTheBucketCompletesTheTask()
+    {
+        Constants.selectedLevel = 25;
+        QuestSystem.Task task = HomeTask("MixPaint", 3);
+        PaintTask paint = Place<PaintTask>(task.TaskPrefab, "Paints", "UseItem", 3);
+        paint.camPos = Scenes.Child(task.TaskPrefab, "PaintCam");
+        paint.camPos.transform.position = new Vector3(3, 1, 0);
+        paint.blueBucket = Bucket(task.TaskPrefab, "PaintBucketBlue", 2.7f);
+        paint.yellowBucket = Bucket(task.TaskPrefab, "PaintBucketYellow", 3.3f);
+        DropTask green = Place<DropTask>(task.TaskPrefab, "PaintBucketGreen", "PickupItem", 5);
+        green.GetComponent<BoxCollider>().enabled = false;
+        Scenes.Child(green.gameObject, "Paint").AddComponent<MeshRenderer>();
+        Scenes.Child(green.gameObject, "GreenPaint").AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(1, 1);
+        paint.greenBucket = green.gameObject;
+        green.DropPosition = Place<Transform>(task.TaskPrefab, "DiningRoom", "dropPlace", 9).transform;
+        var brush = Place<PaintBrushBehavior>(task.TaskPrefab, "PaintBrush", "PickupItem", 9);
+        brush.GetComponent<BoxCollider>().enabled = false;
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal(new Vector3(3, 1, 0), Camera.main.transform.position);
+        Assert.Equal("Mix blue and yellow paint to make green paint", Objective);
+        Click("PaintBucketBlue", 0.5f);
+        Click("PaintBucketYellow", 4);
+        Assert.Equal("Pick up the paint bucket.", Objective);
+        Texture mixed = GameObject.Find("GreenPaint").GetComponent<MeshRenderer>().material.mainTexture;
+        Assert.Same(mixed, GameObject.Find("PaintBucketGreen").transform.Find("Paint").GetComponent<MeshRenderer>().material.mainTexture);
+        PickUp();
+        DropAtPlace();
+        Assert.Equal("Place paint bucket in the dining room.", Objective);
+        Engine.Run(0.1f);
+        Assert.Equal("PaintBrush", Player.GetComponent<InteractionManager>().ToPickUp.name);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J31: with the brush in hand, Use at the wall paints a coat and offers a second; the
+    /// second coat completes the task once.</summary>
+    [Fact]
+    public void TwoCoatsOnTheWallCompleteTheTask()
+    {
+        QuestSystem.Task task = HomeTask("PaintWall", 7);
+        Place<Transform>(task.TaskPrefab, "PaintBrush", "PickupItem", 3);
+        WallBehavior wall = Place<WallBehavior>(task.TaskPrefab, "Wall", "UseItem", 7);
+        wall.gameObject.AddComponent<MeshRenderer>().material.color = new Color(0, 1, 0, 0);
+        Scenes.Child(task.TaskPrefab, "PlayerStandingPosition").transform.position = new Vector3(0, 0, 6.5f);
+        PlayHome(task, StartTasks()[1]);
+        PickUp();
+        Assert.True(WalkAndTap("use"));
+        Engine.Step();
+        Assert.Equal(new Vector3(0, 0, 6.5f), Player.transform.position);
+        Assert.Equal("paint", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.True(RunUntil(() => Scenes.Tap("use"), 7));
+        Engine.Run(5.5f);
+        Assert.True(GameObject.Find("Wall").GetComponent<MeshRenderer>().material.color.a > 0.25f);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: the Rattle button far from the hidden baby shows "not found"; near it the baby
+    /// is found, crawls to the player and the task completes once.</summary>
+    [Fact]
+    public void TheRattleFindsTheHiddenBabyNearby()
+    {
+        QuestSystem.Task task = HomeTask("FindBaby", 12);
+        task.TaskPrefab.tag = "FindBaby";
+        BaByPosition baby = Place<BaByPosition>(task.TaskPrefab, "Baby", "FindBaby", 9);
+        baby.gameObject.AddComponent<NavMeshAgent>();
+        baby.gameObject.AddComponent<Animator>();
+        baby.Target = new Vector3(0, 0, 12);
+        baby.BabyPosition = new Vector3(0, 0.5f, 12);
+        MenuItemInteraction menu = null;
+        PlayHome(new[] { task, StartTasks()[1] }, refs =>
+        {
+            refs.SoundForBaby = Scenes.Child(refs.gameObject, "SoundForBaby");
+            menu = Object.FindObjectOfType<MenuItemInteraction>();
+            menu.Babyfound = Scenes.Child(refs.GamePlayUI, "Babyfound");
+            menu.Notfound = Scenes.Child(refs.GamePlayUI, "Notfound");
+            var rattle = refs.players[0].AddComponent<SphereCasting>();
+            rattle.Rattle = Scenes.Child(refs.GamePlayUI, "Rattle");
+            rattle.Rattle.AddComponent<Image>();
+            rattle.Rattle.AddComponent<Button>().onClick.AddListener(() => menu.OnButtonPress("Rattle"));
+            foreach (GameObject panel in new[] { rattle.Rattle, menu.Babyfound, menu.Notfound }) panel.SetActive(false);
+        });
+        Engine.Run(4);
+        Assert.Equal(new Vector3(0, 0.5f, 12), GameObject.Find("Baby").transform.position);
+        Assert.True(GameObject.Find("SoundForBaby") != null);
+        Assert.True(Scenes.Tap("Rattle"));
+        Assert.True(GameObject.Find("Notfound") != null);
+        Engine.Run(2.1f);
+        Assert.Null(GameObject.Find("Notfound"));
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(4);
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(Scenes.Tap("Rattle"));
+        Assert.True(GameObject.Find("Babyfound") != null);
+        Assert.Null(GameObject.Find("SoundForBaby"));
+        Vector3 playerAt = Player.transform.position;
+        Engine.Run(1.5f);
+        Assert.True(Vector3.Distance(GameObject.Find("Baby").transform.position, playerAt) < 2);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: the crying baby can be picked once the toy is put away; carried to the cot and
+    /// put down, it completes the task once.</summary>
+    [Fact]
+    public void TheBabyIsPickedAfterTheToyAndPutInTheCot()
+    {
+        QuestSystem.Task task = HomeTask("PutBabyInCot", 12);
+        DropTask toy = Place<DropTask>(task.TaskPrefab, "Toy", "PickupItem", 3);
+        toy.DropPosition = Place<Transform>(task.TaskPrefab, "ToyBox", "dropPlace", 6).transform;
+        BabyBehavior baby = Place<BabyBehavior>(task.TaskPrefab, "Baby", "Untagged", 9);
+        baby.endTask = Place<Transform>(task.TaskPrefab, "Cot", "dropPlace", 12).gameObject;
+        baby.endTask.GetComponent<BoxCollider>().enabled = false;
+        DropTask babyDrop = baby.gameObject.AddComponent<DropTask>();
+        babyDrop.DropPosition = baby.endTask.transform;
+        babyDrop.enabled = false;
+        PlayHome(task, StartTasks()[1]);
+        Assert.Equal("BABYCRYINGSOUND", Object.FindObjectOfType<SoundManager>().soundSource.clip.name);
+        PickUp();
+        DropAtPlace();
+        Engine.Run(1.1f);
+        Assert.Equal("Baby", Player.GetComponent<InteractionManager>().ToPickUp.name);
+        PickUp();
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("Baby").transform.parent);
+        DropAtPlace();
+        Assert.Equal("Cot", GameObject.Find("Baby").transform.parent.name);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J26: Use at the cot with the TV on switches it off and puts the happy baby to sleep;
+    /// the objective moves on once.</summary>
+    [Fact]
+    public void PuttingTheKidToSleepSwitchesTheTvOff()
+    {
+        QuestSystem.Task task = HomeTask("Sleep", 3);
+        task.TaskPrefab.AddComponent<BabyHappyScript>();
+        TvTask tv = Place<TvTask>(task.TaskPrefab, "TV", "Untagged", 20);
+        tv.gameObject.AddComponent<AudioSource>();
+        tv.TvImage = Scenes.Child(tv.gameObject, "Screen");
+        GetKidToSleepTask cot = Place<GetKidToSleepTask>(task.TaskPrefab, "Cot", "UseItem", 3);
+        cot.baby = Scenes.Child(cot.gameObject, "Kid");
+        cot.baby.AddComponent<Animator>();
+        PlayHome(task, StartTasks()[1]);
+        AudioSource loop = Object.FindObjectOfType<SoundManager>().loopSource;
+        Assert.Equal("BOYHAPPY", loop.clip.name);
+        Assert.True(WalkAndTap("use"));
+        Assert.Null(GameObject.Find("Screen"));
+        Assert.False(loop.isPlaying);
+        Assert.Equal(true, Engine.AnimatorParameter(GameObject.Find("Kid").GetComponent<Animator>(), "toSleeping"));
+        Engine.Run(5);
+        Assert.True(GameObject.Find("Objective") != null);
+        Assert.Equal("Lets go to the tennis court.", Objective);
+        Assert.Equal("Sleep(Clone)", Quest.currentTask.name);
+    }
+
+    /// <summary>J30: Use on the mower attaches it; mowing both grass patches leaves the grass-cut
+    /// effect on each and completes the task once.</summary>
+    [Fact]
+    public void MowingEveryGrassPatchCompletesTheTask()
+    {
+        Engine.RegisterPrefab("Effects/grasscut", Engine.Prefab("grasscut"));
+        QuestSystem.Task task = HomeTask("MowLawn", 8);
+        task.TaskPrefab.AddComponent<LawnTask>().CuttingGrass = 2;
+        LawnMowerTask mower = Place<LawnMowerTask>(task.TaskPrefab, "LawnMower", "UseItem", 3);
+        mower.gameObject.AddComponent<AudioSource>();
+        mower.GetComponent<BoxCollider>().size = new Vector3(1, 1, 2);
+        mower.Leaves = Scenes.Child(mower.gameObject, "Leaves");
+        mower.Smoke = Scenes.Child(mower.gameObject, "Smoke");
+        Place<CleanTask>(task.TaskPrefab, "Grass1", "Untagged", 7).grass = true;
+        Place<CleanTask>(task.TaskPrefab, "Grass2", "Untagged", 10).grass = true;
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Engine.Run(1.1f);
+        Assert.Same(Player.transform, GameObject.Find("LawnMower").transform.parent);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("Grass2") == null, 10));
+        Engine.SetAxis("Vertical", 0);
+        Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "grasscut(Clone)"));
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J30: a dirt pile only prompts a player without the vacuum; with the vacuum in hand
+    /// each pile is cleaned, and the last one completes the task once (junk piles counted by
+    /// Level11aClean, dirt patches by LawnTask).</summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void VacuumingEveryPileCompletesTheTask(bool junk)
+    {
+        QuestSystem.Task task = HomeTask("Vacuum", 9);
+        if (junk) task.TaskPrefab.AddComponent<Level11aClean>().junk = 2;
+        else task.TaskPrefab.AddComponent<LawnTask>().CuttingGrass = 2;
+        foreach (var pile in new[] { ("Pile1", 3f), ("Pile2", 9f) })
+            if (junk) Place<JunkPile>(task.TaskPrefab, pile.Item1, "Untagged", pile.Item2);
+            else Place<CleanTask>(task.TaskPrefab, pile.Item1, "Untagged", pile.Item2).dirt = true;
+        Scenes.Child(Place<Transform>(task.TaskPrefab, "vacuum", "PickupItem", 6).gameObject, "Air").SetActive(false);
+        PlayHome(task, StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => DialogText == "clean this dirt patch", 5));
+        Assert.True(Player.transform.position.z > 1);
+        Assert.True(Object.FindObjectOfType<TutorialManager>().Dialog.transform.GetChild(0).gameObject.activeSelf);
+        PickUp();
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("Air") != null, 5));
+        Assert.True(RunUntil(() => GameObject.Find("Pile2") == null, 5));
+        Engine.SetAxis("Vertical", -1);
+        Assert.True(RunUntil(() => GameObject.Find("Pile1") == null, 20));
+        Engine.SetAxis("Vertical", 0);
+        AssertNextTaskOnce();
+    }
+
+    /// <summary>J30: Use at the car with nothing in hand asks for the sponge; with the sponge the car
+    /// is washed clean and the task completes once.</summary>
+    [Fact]
+    public void WashingTheCarNeedsTheSponge()
+    {
+        QuestSystem.Task task = HomeTask("CleanCar", 3);
+        CleanCarTask wash = Place<CleanCarTask>(task.TaskPrefab, "CarWash", "UseItem", 3);
+        wash.Car = Scenes.Child(task.TaskPrefab, "Car");
+        wash.Car.AddComponent<MeshRenderer>();
+        wash.CleanMaterial = new Material((Shader)null) { name = "CleanCar" };
+        wash.finalposition = Scenes.Child(wash.gameObject, "WashSpot").transform;
+        Scenes.Child(Place<Transform>(task.TaskPrefab, "Sponge", "PickupItem", 6).gameObject, "Foam").SetActive(false);
+        PlayHome(task, StartTasks()[1]);
+        Assert.True(WalkAndTap("use"));
+        Assert.Equal("Use Sponge to clean", DialogText);
+        PickUp();
+        Assert.True(WalkAndTap("use", -1));
+        Engine.Step();
+        Assert.Equal("carwash", Engine.AnimatorState(Player.GetComponent<Animator>()));
+        Assert.True(GameObject.Find("Foam") != null);
+        Assert.Equal(new Vector3(0, 0.5f, 3), Player.transform.position);
+        Engine.Run(6);
+        Assert.StartsWith("CleanCar", GameObject.Find("Car").GetComponent<MeshRenderer>().material.name);
+        AssertNextTaskOnce();
     }
 }
