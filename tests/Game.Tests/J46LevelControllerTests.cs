@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J46 the level controllers that the end points and the action buttons call.</summary>
+public class J46LevelControllerTests : World
+{
+    /// <summary>A task whose controller sits on the prefab, reached at a point on the player's way: an end
+    /// point run into, or an object used. The player walks on, pressing whatever button shows, and
+    /// the level ends at the tennis court after it.</summary>
+    [Theory]
+    [InlineData(typeof(level10_Police), "EndPoint", false)]
+    [InlineData(typeof(Level10_TheifCaught), "police_man", false)]
+    [InlineData(typeof(Level14_Gym), "Level14_ReachGym/Door", false)]
+    [InlineData(typeof(Level9_Robbery), "EndPoint", false)]
+    [InlineData(typeof(Level7_PoliceReport), "police man", true)]
+    [InlineData(typeof(Level8Controller_New), "Neighbour", true)]
+    [InlineData(typeof(Level6Manager), "SnowPile", true)]
+    [InlineData(typeof(Level14_Gym), "Excercise_Pushups", true)]
+    [InlineData(typeof(level8_Jogging), "david", true)]
+    public void EachControllerDoesItsStepAndTheLevelGoesOn(Type controller, string point, bool used)
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Step");
+        GameObject prefab = task.TaskPrefab;
+        Component step = prefab.AddComponent(controller);
+        if (point.Contains("/")) prefab = Scenes.Child(prefab, point.Split('/')[0]);
+        GameObject at = J43PersuadeTests.UseItem(prefab, point.Split('/')[point.Split('/').Length - 1], 5);
+        if (!used)
+        {
+            at.tag = "Untagged";
+            at.AddComponent<EndPointReached_Level8>();
+        }
+        if (step is Level9_Robbery) ((Level9_Robbery)step).robber = Scenes.Child(task.TaskPrefab, "Robber");
+        if (step is Level8Controller_New) ((Level8Controller_New)step).neighbours = new[] { at };
+        if (step is Level6Manager) ((Level6Manager)step).snowman = Scenes.Child(task.TaskPrefab, "Snowman").transform;
+        if (step is level8_Jogging)
+        {
+            ((level8_Jogging)step).david = at;
+            GameObject end = Scenes.Child(task.TaskPrefab, "Park");
+            end.transform.position = new Vector3(0, 0.5f, 10);
+            end.AddComponent<BoxCollider>().isTrigger = true;
+            end.AddComponent<EndPointReached_Level8>();
+            ((level8_Jogging)step).points = new[] { end };
+        }
+        Play(task, StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        int taps = 0;
+        Assert.True(RunUntil(() =>
+        {
+            if (Scenes.Tap("use") || Scenes.Tap("attack") || Scenes.Tap("OkButton")) taps++;
+            return Engine.Log.Contains("Level 29 complete");
+        }, 60));
+        Assert.True(Player.transform.position.z > 18);
+        Assert.Equal(step is Level9_Robbery ? 3 : step is Level6Manager ? 6 : used ? 1 : 0, taps);
+        Assert.Empty(Engine.Errors);
+    }
+}
