@@ -267,6 +267,8 @@ public class DropTask : MonoBehaviour
                 else if (FindObjectOfType<Level13Manager>())
                 {
                     FindObjectOfType<Level13Manager>().OnItemDropped(gameObject.name);
+                    // The manager ends the task itself once the bird is at the feeder.
+                    return;
                 }
                 else if (FindObjectOfType<FixPipe>())
                 {
