@@ -6,7 +6,7 @@ using Xunit;
 /// (NeighborController_Level13, Level13_NeighborShift, Level7_Story).</summary>
 public class J44NeighbourTests : World
 {
-    static GameObject At(GameObject parent, string name, Vector3 position)
+    internal static GameObject At(GameObject parent, string name, Vector3 position)
     {
         GameObject child = Scenes.Child(parent, name);
         child.transform.position = position;

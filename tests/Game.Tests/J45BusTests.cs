@@ -6,11 +6,21 @@ using Xunit;
 /// BusController, MoveAtPath, LookatTarget).</summary>
 public class J45BusTests : World
 {
-    static GameObject At(GameObject parent, string name, float z)
+    static GameObject At(GameObject parent, string name, float z) { return J44NeighbourTests.At(parent, name, new Vector3(6, 0, z)); }
+
+    /// <summary>The gameplay scene with the traffic spawner, after the given change to the player prefabs.</summary>
+    internal static void PlayWithTraffic(System.Action<GameObject> player, params QuestSystem.Task[] tasks)
     {
-        GameObject child = Scenes.Child(parent, name);
-        child.transform.position = new Vector3(6, 0, z);
-        return child;
+        Engine.RegisterScene("MainMenu", () => { });
+        Engine.RegisterScene("Gameplay", () =>
+        {
+            Scenes.Gameplay(tasks);
+            new GameObject("Traffic").AddComponent<ITSCarSpawnerController>();
+            foreach (GameObject prefab in Object.FindObjectOfType<References>().players) player?.Invoke(prefab);
+        });
+        Scenes.Boot();
+        Engine.LoadScene("Gameplay");
+        Engine.Run(0.5f);
     }
 
     /// <summary>The player walks into the camera switch by the stop; the bus comes, Mom walks her path
@@ -45,15 +55,7 @@ public class J45BusTests : World
         var walk = manager.NpcMom.AddComponent<MoveAtPath>();
         walk.speed = 2;
         walk.path = new[] { At(prefab, "Pavement", 14).transform };
-        Engine.RegisterScene("MainMenu", () => { });
-        Engine.RegisterScene("Gameplay", () =>
-        {
-            Scenes.Gameplay(new[] { task, StartTasks()[1] });
-            new GameObject("Traffic").AddComponent<ITSCarSpawnerController>();
-        });
-        Scenes.Boot();
-        Engine.LoadScene("Gameplay");
-        Engine.Run(0.5f);
+        PlayWithTraffic(null, task, StartTasks()[1]);
         Engine.SetAxis("Vertical", 1);
         Assert.True(RunUntil(() => GameObject.Find("Bus") != null, 10));
         Engine.SetAxis("Vertical", 0);

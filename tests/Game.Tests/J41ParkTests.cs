@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+/// <summary>J41 Level 5: neighbours asked to clean the park (Level5_ParkCleanStory, NPC_Follow_Level5),
+/// and the park cleaned with the cleaner (Level5_CleanPark, CleanerMan_Level5, GarbageTriggerScript).</summary>
+public class J41ParkTests : World
+{
+    static GameObject Npc(GameObject parent, string name, Vector3 position)
+    {
+        GameObject npc = J44NeighbourTests.At(parent, name, position);
+        npc.AddComponent<Animator>();
+        npc.AddComponent<NavMeshAgent>();
+        return npc;
+    }
+
+    [Fact]
+    public void AskedNeighboursFollowInTurnAndTheParkEndsTheTask()
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("ParkStory");
+        GameObject prefab = task.TaskPrefab;
+        var story = prefab.AddComponent<Level5_ParkCleanStory>();
+        story.ParkPos = J43PersuadeTests.UseItem(prefab, "ParkPos", 12);
+        story.ParkPos.tag = "Untagged";
+        story.ParkPos.AddComponent<EndPointReached_Level8>();
+        story.ParkPos.SetActive(false);
+        story.neighbors = new GameObject[2];
+        story.glows = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject npc = story.neighbors[i] = J43PersuadeTests.UseItem(prefab, "ParkCleanNeighbour" + i, 3 + 4 * i);
+            npc.AddComponent<Animator>();
+            npc.AddComponent<NavMeshAgent>();
+            npc.AddComponent<NPC_Follow_Level5>().target = story.ParkPos.transform;
+            story.glows[i] = Scenes.Child(npc, "Glow");
+            story.glows[i].SetActive(false);
+        }
+        story.neighbors[1].tag = "Untagged";
+        story.neighbors[1].GetComponent<BoxCollider>().enabled = false;
+        J45BusTests.PlayWithTraffic(null, task, StartTasks()[1]);
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject npc = GameObject.Find("ParkCleanNeighbour" + i);
+            J43PersuadeTests.WalkAndUse();
+            Assert.Equal("Will you come with me to clean the park?", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+            Assert.Equal("TrafficPlayer", npc.tag);
+            Engine.Run(2.5f);
+            Assert.Equal("Sure, See you in the park!", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+            Engine.Run(2);
+            Assert.True(npc.GetComponent<NPC_Follow_Level5>().follow);
+            Assert.Equal(i == 1, GameObject.Find("ParkPos") != null);
+        }
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheCleanerPicksEveryPieceOfTrashAndTheTaskEnds()
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("CleanPark");
+        GameObject prefab = task.TaskPrefab;
+        prefab.AddComponent<Level5_CleanPark>().initPos = Scenes.Child(prefab, "Init").transform;
+        GameObject cleaner = Npc(prefab, "Cleaner", new Vector3(5, 0, 0));
+        var man = cleaner.AddComponent<CleanerMan_Level5>();
+        man.StickPos = Scenes.Child(cleaner, "Stick").transform;
+        man.finalPos = J44NeighbourTests.At(prefab, "CleanerEnd", new Vector3(5, 0, -4)).transform;
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject trash = J44NeighbourTests.At(prefab, "Trash" + i, new Vector3(8, 0, 2 * i));
+            trash.AddComponent<BoxCollider>().isTrigger = true;
+            trash.AddComponent<GarbageTriggerScript>();
+        }
+        cleaner.AddComponent<CapsuleCollider>();
+        cleaner.AddComponent<Rigidbody>().isKinematic = true;
+        J45BusTests.PlayWithTraffic(player =>
+        {
+            player.GetComponent<InteractionManager>().TrashBag = Scenes.Child(player, "TrashBag");
+            player.GetComponent<InteractionManager>().TrashStick = Scenes.Child(player, "TrashStick");
+        }, task, StartTasks()[1]);
+        Assert.True(GameObject.Find("TrashBag").activeSelf);
+        cleaner = GameObject.Find("Cleaner");
+        Animator animator = cleaner.GetComponent<Animator>();
+        Assert.True(RunUntil(() =>
+        {
+            // The cleaner's pick clip sends OnStick, then ThrowTrash.
+            if (cleaner && Engine.AnimatorState(animator) == "TrashPick" && cleaner.GetComponent<CleanerMan_Level5>().trash)
+            {
+                cleaner.SendMessage("OnStick");
+                cleaner.SendMessage("ThrowTrash");
+            }
+            return J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)";
+        }, 40));
+        Assert.Empty(Object.FindObjectsOfType<GarbageTriggerScript>());
+        Assert.Null(GameObject.Find("TrashBag"));
+        Assert.Empty(Engine.Errors);
+    }
+}
