@@ -199,7 +199,7 @@ public class HandPosition : MonoBehaviour
 		else if(itemToBePicked.CompareTag("PickupItem")){
 			// A pickup item has no stats of its own: the ground pick clip lifts it and its reverse
 			// puts it down; PickInHand does the move.
-			animator.SetTrigger (Grabed ? "PickAndHoldIteRev" : "PickAndHoldItem");
+			animator.SetTrigger (Grabed && !basketInHand ? "PickAndHoldIteRev" : "PickAndHoldItem");
 		}
 
 			// Runs for every tag, including items that are neither pickable nor IK objects.
@@ -345,10 +345,16 @@ public class HandPosition : MonoBehaviour
 			}
 		} else if (itemToBePicked && itemToBePicked.CompareTag ("PickupItem")) {
 			// Grabed marks a pickup item in the hand; the next press at a drop place puts it down.
-			if (!Grabed) {
+			// While the shopping basket is in the hand, a picked item goes into the basket instead.
+			if (basketInHand) {
+				itemToBePicked.transform.parent = FindObjectOfType<ShoppingBasket> ().Items.transform;
+				PositionRotationBaseOnName (itemToBePicked);
+				FindObjectOfType<ShoppingBasket> ().OnItemPlaced (itemToBePicked);
+			} else if (!Grabed) {
 				itemToBePicked.transform.parent = RightHand;
 				PositionRotationBaseOnName (itemToBePicked);
 				Grabed = true;
+				basketInHand = itemToBePicked.GetComponent<ShoppingBasket> () != null;
 				if (onPickItem != null)
 					onPickItem (itemToBePicked.name);
 				if (FindObjectOfType<Level11bManager> ())

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>J19 shopping trip.</summary>
@@ -64,6 +65,84 @@ public class J19ShoppingTests : World
         Engine.SetAxis("Vertical", 0);
         Engine.Run(2);
         Assert.True(Vector3.Distance(Player.transform.position, dad.transform.position) < 1.5f);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>The shop: a doorway (z 2), the basket (z 4), ten items on the shelves (z 6 to 28.5, the
+    /// ninth a bad choice) and the counter (z 31), which opens when the basket is full.</summary>
+    static QuestSystem.Task Shop()
+    {
+        QuestSystem.Task task = Scenes.Task("Shop", "Buy the groceries.", new Vector3(0, 0, 60), typeof(AudioSource));
+        GameObject prefab = task.TaskPrefab;
+        var doorway = Thing(prefab, "Doorway", "Untagged", 2).AddComponent<DoorwayScript>();
+        doorway.kitchen = Scenes.Child(prefab, "Kitchen");
+        doorway.kitchen.SetActive(false);
+        var basket = Thing(prefab, "shopping_basket", "PickupItem", 4).AddComponent<ShoppingBasket>();
+        basket.Items = Scenes.Child(basket.gameObject, "Items");
+        var counter = Thing(prefab, "Counter", "Untagged", 31, false).AddComponent<GroceryCounter>();
+        counter.doorway = doorway.gameObject;
+        counter.shop = Scenes.Child(prefab, "Shelves");
+        basket.counter = counter.gameObject;
+        for (int k = 0; k < 10; k++) Thing(prefab, (k == 8 ? "Bad_" : "Good_") + k, "PickupItem", 6 + 2.5f * k);
+        return task;
+    }
+
+    [Fact]
+    public void TheBasketFilledAndPaidForEndsTheTripOnceOnTheWayOut()
+    {
+        J06CarryTests.PlayCarry(Shop(), StartTasks()[1]);
+        Text dialog = Object.FindObjectOfType<TutorialManager>().Dialog_Text;
+        WalkAndTap("pickup");
+        Engine.Run(1);
+        Player.SendMessage("ShoppingTask");
+        for (int k = 0; k < 10; k++)
+        {
+            WalkAndTap("pickup");
+            Engine.Run(1);
+            Assert.Equal("PickAndHoldItem", Engine.AnimatorState(Player.GetComponent<Animator>()));
+            Player.SendMessage("PickInHand");
+            if (k == 8) Assert.Equal("Bad choice!!  Item not required..  :(", dialog.text);
+        }
+        Assert.Equal("All items purchased...  Now go back to the Counter...", dialog.text);
+        Assert.Equal(10, GameObject.Find("Items").transform.childCount);
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("shopping_basket").transform.parent);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("Kitchen") != null, 10));
+        Assert.Null(GameObject.Find("Shelves"));
+        Engine.SetAxis("Vertical", -1);
+        Assert.True(RunUntil(() => Player.transform.position.z < 1, 90));
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(J14ReachTests.MovedOnOnce());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LeavingTheShopUnpaidShowsAHintAndTheTripGoesOn()
+    {
+        Play(Shop(), StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(2.5f);
+        Engine.SetAxis("Vertical", -1);
+        Assert.True(RunUntil(() => Player.transform.position.z < 0.5f, 20));
+        Engine.SetAxis("Vertical", 0);
+        Assert.StartsWith("You have either not bought all items", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
+        Engine.Run(4);
+        Assert.Equal("Shop(Clone)", J06CarryTests.CurrentTask);
+    }
+
+    [Fact]
+    public void EachItemOnTheShoppingListIsTickedOffAndTheLastCompletesTheTaskOnce()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Milk", 3, 50);
+        J06CarryTests.DropItemTask("Bread", 7).TaskPrefab.transform.Find("Bread").SetParent(task.TaskPrefab.transform);
+        task.TaskPrefab.AddComponent<Purchasing>().itemsToBuy = 2;
+        J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        Object.FindObjectOfType<References>().CheckBasket2 = true;
+        J06CarryTests.PickUp();
+        Assert.Equal("CarryMilk(Clone)", J06CarryTests.CurrentTask);
+        J06CarryTests.PickUp();
+        Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("Bread").transform.parent);
+        Assert.True(J14ReachTests.MovedOnOnce());
         Assert.Empty(Engine.Errors);
     }
 }
