@@ -56,9 +56,9 @@ public class J26J31HomeTasksTests : World
     static void PlayHome(params QuestSystem.Task[] tasks) { PlayHome(tasks, null); }
 
     /// <summary>Walks to the item, presses Pickup and sends the pick clip's events.</summary>
-    static void PickUp(float axis = 1)
+    static void PickUp()
     {
-        Assert.True(WalkAndTap("pickup", axis));
+        Assert.True(WalkAndTap("pickup"));
         Engine.Run(0.5f);
         Player.SendMessage("SetPicked");
         Engine.Run(0.5f);
@@ -89,8 +89,9 @@ public class J26J31HomeTasksTests : World
     static QuestSystem Quest { get { return Object.FindObjectOfType<QuestSystem>(); } }
 
     /// <summary>The task completed once: the next (last) task runs and the level is not complete.</summary>
-    static void AssertNextTaskOnce(string next = "GoToTennisCourt(Clone)")
+    static void AssertNextTaskOnce()
     {
+        const string next = "GoToTennisCourt(Clone)";
         Assert.True(RunUntil(() => Quest.currentTask.name == next, 15));
         Engine.Run(4);
         Assert.Equal(next, Quest.currentTask.name);
