@@ -97,6 +97,7 @@ public static class Scenes
         var menuBar = Child(ui, "MenuBar");
         menuBar.tag = "MenuBar";
         menuBar.AddComponent<CanvasGroup>();
+        Child(menuBar, "MenuPanel");
 
         var refs = new GameObject("References").AddComponent<References>();
         refs.players = new GameObject[4];
@@ -121,6 +122,8 @@ public static class Scenes
         }
         refs.runButton = refs.buttons[(int)ButtonType.run];
         refs.runButton.SetActive(true);
+        refs.CarEnterButton = refs.buttons[(int)ButtonType.EnterInCar];
+        refs.dadCar = new GameObject("DadCar");
         refs.walkSprite = Engine.BlankSprite("walk");
         refs.runSprite = Engine.BlankSprite("run");
         refs.CT2 = Child(refs.GamePlayUI, "CT2");
@@ -178,6 +181,7 @@ public static class Scenes
         controller.CamFollow = Child(player, "CameraFollow").transform;
         controller.CamFollow.localPosition = new Vector3(0, 1.5f, 0);
         Child(player, "CameraHit");
+        controller.arrowMesh = Child(player, "ArrowMesh");
         return player;
     }
 

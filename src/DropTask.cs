@@ -110,6 +110,8 @@ public class DropTask : MonoBehaviour
                     FindObjectOfType<BBQTask>().HaveMeat = true;
                     FindObjectOfType<BBQTask>().tc.enabled = true;
                     FindObjectOfType<BBQTask>().ShowUseButton();
+                    // The grill's Use ends the task (BBQTask.EndTask).
+                    return;
                 }
                 else if (gameObject.name == "PaintBucketGreen")
                 {
@@ -136,21 +138,24 @@ public class DropTask : MonoBehaviour
                     transform.localEulerAngles = DropPosition.localEulerAngles;
                     FindObjectOfType<WashTask>().hasCloths = true;
                     SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, true);
-                    // The two-second delay lets the item stay visible until the shared EndTask
-                    // timer has also run.
                     Destroy(gameObject, 2);
+                    // WashTask completes the task when the machine is used.
+                    return;
                 }
                 else if (FindObjectOfType<DropPlantTask>())
                 {
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     FindObjectOfType<DropPlantTask>().Droped();
+                    return;
                 }
                 else if (DropPosition.parent.GetComponent<CookingTask>())
                 {
                     transform.position = DropPosition.position;
                     transform.localEulerAngles = Vector3.zero;
                     DropPosition.parent.GetComponent<CookingTask>().PanPlaced();
+                    // The stove's Use ends the task (CookingTask.CompleteTask).
+                    return;
                 }
                 else if (FindObjectOfType<SocksTask>())
                 {
@@ -160,10 +165,12 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<DustbinTask>().throwPaperBall();
                     Destroy(gameObject);
+                    return;
                 }
                 else if (DropPosition.GetComponent<ChipsPlace>() && !DropPosition.GetComponent<ChipsPlace>().check)
                 {
                     DropPosition.GetComponent<ChipsPlace>().PlaceChips();
+                    return;
                 }
                 else if (DropPosition.GetComponent<BagBookBallDrop>())
                 {
@@ -173,10 +180,18 @@ public class DropTask : MonoBehaviour
                         transform.localRotation = Quaternion.identity;
                     }
                     DropPosition.GetComponent<BagBookBallDrop>().PlaceObject();
+                    return;
+                }
+                else if (DropPosition.GetComponent<PillowDrop>())
+                {
+                    DropPosition.GetComponent<PillowDrop>().PlacePillow();
+                    return;
                 }
                 else if (DropPosition.GetComponent<MakeTableTask>())
                 {
                     DropPosition.GetComponent<MakeTableTask>().PlaceSpoonFork();
+                    // The table ends the task once every spot is laid.
+                    return;
                 }
                 else if (FindObjectOfType<Level12aManager>())
                 {
@@ -186,12 +201,16 @@ public class DropTask : MonoBehaviour
                 else if (DropPosition.GetComponent<ServeDesert>())
                 {
                     DropPosition.GetComponent<ServeDesert>().DesertServed();
+                    // The served dish ends the task (ServeDesert.EndTaskWon/Lost).
+                    return;
                 }
                 else if (FindObjectOfType<BabyBehavior>() && gameObject.name != "Baby")
                 {
                     FindObjectOfType<BabyBehavior>().StartBehavior();
                     // Disables this component so a repeat Drop call on the same item does nothing.
                     gameObject.GetComponent<DropTask>().enabled = false;
+                    // The task goes on with the baby; its own drop completes it.
+                    return;
                 }
                 else if (FindObjectOfType<BabyBehavior>() && gameObject.name == "Baby")
                 {
@@ -207,11 +226,15 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<StainTask>().Wash();
                     Destroy(gameObject, 2);
+                    // StainTask completes the task when the machine is started.
+                    return;
                 }
                 else if (FindObjectOfType<MakeFoodTask>())
                 {
                     FindObjectOfType<MakeFoodTask>().addItemsInPan((gameObject.name).ToString());
                     Destroy(gameObject);
+                    // The item is gone, so no EndTask of its own would free the player.
+                    return;
                 }
                 else if (FindObjectOfType<MakeCake>())
                 {
@@ -261,10 +284,14 @@ public class DropTask : MonoBehaviour
                 else if (FindObjectOfType<Level11bManager>())
                 {
                     FindObjectOfType<Level11bManager>().OnGiftDropped();
+                    // The manager ends the task after the fifth gift.
+                    return;
                 }
                 else if (FindObjectOfType<Level13Manager>())
                 {
                     FindObjectOfType<Level13Manager>().OnItemDropped(gameObject.name);
+                    // The manager ends the task itself once the bird is at the feeder.
+                    return;
                 }
                 else if (FindObjectOfType<FixPipe>())
                 {
@@ -317,6 +344,8 @@ public class DropTask : MonoBehaviour
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
                     }
+                    // Only the last decoration ends the task.
+                    if (gameObject.name != "Deco6") return;
                 }
             }
 
