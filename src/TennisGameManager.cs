@@ -102,6 +102,7 @@ public class TennisGameManager : MonoBehaviour
         NPCScore_Text.text = NPCScore + string.Empty;
         PlayerScore_Text.text = PlayerScore + string.Empty;
         isGameEnd = false;
+        isPlayerWin = false;
         StartGamePlay();
         SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:RestartTennis");
     }
