@@ -116,4 +116,38 @@ public class J48TennisTests : World
         Assert.True(RunUntil(() => Engine.Log.Exists(l => l.StartsWith("Level 29 ")), 6));
         Assert.Contains(restart ? "Level 29 failed" : "Level 29 complete", Engine.Log);
     }
+
+    /// <summary>Use on Mom: she says her lines, then follows the player (MomFollow).</summary>
+    [Fact]
+    public void MomAgreesToTennisAndFollowsThePlayer()
+    {
+        QuestSystem.Task task = Scenes.Task("AskMom", "Ask Mom to play tennis.", new Vector3(0, 0, 4), typeof(MomFollow));
+        GameObject mom = task.TaskPrefab.transform.Find("Target").gameObject;
+        mom.name = "TennisMom";
+        mom.tag = "UseItem";
+        mom.AddComponent<Animator>();
+        mom.AddComponent<UnityEngine.AI.NavMeshAgent>().speed = 3;
+        Play(task, StartTasks()[1]);
+        Scenes.Child(Player, "GirlFollowPoint").transform.localPosition = new Vector3(1, 0, -1);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => GameObject.Find("use") != null, 5));
+        Engine.SetAxis("Vertical", 0);
+        Assert.True(Scenes.Tap("use"));
+        Text line = Object.FindObjectOfType<TutorialManager>().Dialog_Text;
+        Assert.Equal("Let go and play tennis.", line.text);
+        Engine.Run(3.5f);
+        Assert.Equal("Ok", line.text);
+        mom = GameObject.Find("TennisMom");
+        Assert.False(mom.GetComponent<MomFollow>().isEnableFollow);
+        Engine.Run(3);
+        Assert.True(mom.GetComponent<MomFollow>().isEnableFollow);
+        Vector3 start = mom.transform.position;
+        Engine.SetAxis("Vertical", -1);
+        Engine.Run(3);
+        Assert.True((float)Engine.AnimatorParameter(mom.GetComponent<Animator>(), "Speed") > 0);
+        Engine.SetAxis("Vertical", 0);
+        Engine.Run(4);
+        Assert.True(Vector3.Distance(Player.transform.Find("GirlFollowPoint").position, mom.transform.position) < 1.5f);
+        Assert.True(Vector3.Distance(start, mom.transform.position) > 2);
+    }
 }
