@@ -5,23 +5,24 @@ using Xunit;
 /// <summary>J51 piano: grandpa unlocks the piano; four prompted keys show Correct or Wrong and end the task.</summary>
 public class J51PianoTests : World
 {
-    /// <summary>The piano task: grandpa on the way, then the piano with its seat and chair.</summary>
-    static QuestSystem.Task Piano()
+    /// <summary>The piano with its seat and chair: the piano task, with grandpa on the way, or the free piano.</summary>
+    static QuestSystem.Task Piano(bool task = true)
     {
-        QuestSystem.Task task = Scenes.Task("PianoRoom", "Play the piano.", new Vector3(0, 0, 8), typeof(PianoTask));
-        GameObject piano = task.TaskPrefab.transform.Find("Target").gameObject;
+        QuestSystem.Task room = Scenes.Task("PianoRoom", "Play the piano.", new Vector3(0, 0, 8), task ? typeof(PianoTask) : typeof(PlayPiano));
+        GameObject piano = room.TaskPrefab.transform.Find("Target").gameObject;
         piano.name = "Piano";
         piano.tag = "UseItem";
         piano.AddComponent<AudioSource>();
-        var play = piano.GetComponent<PianoTask>();
-        play.targetPosition = Scenes.Child(task.TaskPrefab, "Seat").transform;
-        play.Chair = Scenes.Child(task.TaskPrefab, "Chair");
-        play.Chair.SetActive(false);
-        GameObject grandpa = Scenes.Child(task.TaskPrefab, "Grandpa");
+        Component play = piano.GetComponent(task ? typeof(PianoTask) : typeof(PlayPiano));
+        Scenes.Set(play, "targetPosition", Scenes.Child(room.TaskPrefab, "Seat").transform);
+        Scenes.Set(play, "Chair", Scenes.Child(room.TaskPrefab, "Chair"));
+        room.TaskPrefab.transform.Find("Chair").gameObject.SetActive(false);
+        if (!task) return room;
+        GameObject grandpa = Scenes.Child(room.TaskPrefab, "Grandpa");
         grandpa.transform.position = new Vector3(0, 0, 4);
         grandpa.AddComponent<BoxCollider>().isTrigger = true;
         grandpa.AddComponent<AngryYoungMan>().piano = piano.AddComponent<PlaySequence>();
-        return task;
+        return room;
     }
 
     /// <summary>The gameplay scene with the piano keyboard UI that MenuItemInteraction opens.</summary>
@@ -56,9 +57,9 @@ public class J51PianoTests : World
     static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     /// <summary>Walks past grandpa to the piano and presses Use; gives the prompt.</summary>
-    static Text SitAtPiano()
+    static Text SitAtPiano(bool task = true)
     {
-        Play(Piano(), StartTasks()[1]);
+        Play(Piano(task), StartTasks()[1]);
         Engine.SetAxis("Vertical", 1);
         Assert.True(RunUntil(() => GameObject.Find("use") != null, 10));
         Engine.SetAxis("Vertical", 0);
@@ -105,5 +106,20 @@ public class J51PianoTests : World
         Engine.Run(8);
         Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
+    }
+
+    /// <summary>The free piano (PlayPiano): keys play at any time and Back closes it, with no task to complete.</summary>
+    [Fact]
+    public void BackClosesTheFreePiano()
+    {
+        SitAtPiano(false);
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Assert.True(Scenes.Tap("Key3"));
+        Assert.True(Scenes.Tap("Back"));
+        Assert.Null(GameObject.Find("PianoUI"));
+        Assert.Null(GameObject.Find("Chair"));
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(4);
+        Assert.Equal("PianoRoom(Clone)", CurrentTask);
     }
 }
