@@ -267,6 +267,8 @@ public class DropTask : MonoBehaviour
                         }
                     }
                     Destroy(gameObject);
+                    // The item is gone, so no EndTask of its own would free the player.
+                    return;
                 }
                 else if (FindObjectOfType<Level11bManager>())
                 {

@@ -237,7 +237,8 @@ public class HandPosition : MonoBehaviour
 					itemToBePicked.transform.parent = null;
 
 				// An item with an enabled DropTask is put on its drop place instead.
-				if (itemToBePicked.GetComponent<DropTask> () && itemToBePicked.GetComponent<DropTask> ().enabled) {
+				bool dropTask = itemToBePicked.GetComponent<DropTask> () && itemToBePicked.GetComponent<DropTask> ().enabled;
+				if (dropTask) {
 					itemToBePicked.GetComponent<DropTask> ().Drop ();
 				} else {
 					// Dropping restores the stored ground position and rotation; the rotation is
@@ -258,8 +259,8 @@ public class HandPosition : MonoBehaviour
 				}
 
 				// Bowl, topping bottles and plate each advance a different cake step; any other
-				// dropped item is added to the pan by name.
-				if (FindObjectOfType<MakeCake> ()) {
+				// dropped item is added to the pan by name. DropTask.Drop does this for its items.
+				if (FindObjectOfType<MakeCake> () && !dropTask) {
 					if (itemName == "Deeppan_Bowl") {
 						FindObjectOfType<MakeCake> ().OnOven ();
 					} else if (itemName == "BLUE_bottle_toppings" || itemName == "PINK_bottle_toppings" || itemName == "YELLOW_bottle_toppings") {

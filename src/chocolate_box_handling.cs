@@ -57,8 +57,15 @@ public class chocolate_box_handling : MonoBehaviour
         GameObject.FindWithTag("Player").transform.position =  pickup_chocolates.position;
         GameObject.FindWithTag("Player").transform.localEulerAngles = pickup_chocolates.localEulerAngles;
     }
+    /// <summary>
+    /// The box leaves the player's hand for the orphan home's hand-over spot, so the hand is free for
+    /// the next item.
+    /// </summary>
     public void handover_box()
     {
+        FindObjectOfType<HandPosition>().Grabed = false;
+        box.transform.SetParent(handover_pos);
+        box.transform.localPosition = Vector3.zero;
     }
 
 }

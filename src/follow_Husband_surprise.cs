@@ -12,10 +12,6 @@ public class follow_Husband_surprise : MonoBehaviour
     /// How close she keeps to him.
     /// </summary>
     public float followDistance = 1f;
-    /// <summary>
-    /// Used only when she has no NavMeshAgent.
-    /// </summary>
-    public float speed = 2f;
 
     NavMeshAgent agent;
     Animator anim;
@@ -50,19 +46,10 @@ public class follow_Husband_surprise : MonoBehaviour
         {
             anim.SetBool("Walk", walking);
         }
-        if (agent && agent.enabled)
+        agent.isStopped = !walking;
+        if (walking)
         {
-            agent.isStopped = !walking;
-            if (walking)
-            {
-                agent.SetDestination(husband.position);
-            }
-        }
-        else if (walking)
-        {
-            Vector3 step = d.normalized * Mathf.Min(speed * Time.deltaTime, d.magnitude - followDistance);
-            transform.position += step;
-            transform.LookAt(new Vector3(husband.position.x, transform.position.y, husband.position.z));
+            agent.SetDestination(husband.position);
         }
     }
 }

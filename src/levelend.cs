@@ -27,6 +27,7 @@ public class levelend : MonoBehaviour
         if (!oncetrig)
         {
             oncetrig = true;
+            wife_instance = FindObjectOfType<follow_Husband_surprise>().gameObject;
             if (FindObjectOfType<follow_Husband_surprise>().move)
             {
                 FindObjectOfType<QuestSystem>().TaskComplete(true);

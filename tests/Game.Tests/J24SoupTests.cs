@@ -42,10 +42,7 @@ public class J24SoupTests : Kitchen
         Use(true);
         Assert.NotNull(GameObject.Find("Flame"));
         Engine.Run(seconds);
-        Player.transform.rotation = Quaternion.Euler(0, 180, 0);
-        Engine.SetAxis("Vertical", 1);
-        Engine.Run(2);
-        Engine.SetAxis("Vertical", 0);
+        Walk(2, true);
         Use();
         Assert.Null(GameObject.Find("Flame"));
         PickUp();

@@ -47,6 +47,15 @@ public abstract class Kitchen : World
 
     protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
+    /// <summary>Walks along the path (+z, or back) for a while.</summary>
+    protected static void Walk(float seconds, bool back = false)
+    {
+        Player.transform.rotation = Quaternion.Euler(0, back ? 180 : 0, 0);
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(seconds);
+        Engine.SetAxis("Vertical", 0);
+    }
+
     /// <summary>Turns to the path (+z) as a player steers, walks until the button shows, then stops.</summary>
     protected static void WalkTo(string button, bool back = false)
     {
