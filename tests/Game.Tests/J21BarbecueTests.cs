@@ -43,8 +43,11 @@ public class J21BarbecueTests : Kitchen
         AssertMovedOnOnce();
     }
 
-    [Fact]
-    public void TheGrilledMeatGoesOnThreePlatesOnceThePlateIsPicked()
+    /// <summary>Without the plate in hand the meat spots refuse the meat.</summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TheGrilledMeatGoesOnThreePlatesOnceThePlateIsPicked(bool plate)
     {
         GameObject prefab = Engine.Prefab("BBQ");
         var food = Grill(prefab, typeof(FindPetFood)).GetComponent<FindPetFood>();
@@ -65,6 +68,14 @@ public class J21BarbecueTests : Kitchen
         PlayKitchen(prefab);
         MeatOnTheGrill();
         Assert.True(RunUntil(() => GameObject.Find("PlateBBQ") != null, 4));
+        if (!plate)
+        {
+            Walk(5);
+            Assert.InRange(Player.transform.position.z, 14, 16);
+            Assert.False(Scenes.Tap("use"));
+            Assert.Equal(1, GameObject.Find("Drop1").transform.childCount);
+            return;
+        }
         PickUp();
         for (int i = 0; i < 3; i++)
         {
