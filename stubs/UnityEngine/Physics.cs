@@ -232,10 +232,11 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    // A CharacterController is a body of its own: it meets the colliders carried under it.
-                    if (a.transform.root == b.transform.root && !(a is CharacterController || b is CharacterController) && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!a.bounds.Intersects(b.bounds)) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
+                    // A CharacterController is a body of its own: a collider it touched and then carries keeps meeting it.
+                    bool carried = (a is CharacterController || b is CharacterController) && touching.Contains(key);
+                    if (a.transform.root == b.transform.root && !carried && a.attachedRigidbody == b.attachedRigidbody) continue;
+                    if (!a.bounds.Intersects(b.bounds)) continue;
                     if (a.isTrigger || b.isTrigger)
                     {
                         now.Add(key);
