@@ -89,8 +89,8 @@ public class Level4_Planting : MonoBehaviour
         // The fill is doubled, so the bar is full at 50% of the cleaned area; fillAmount is
         // clamped to 1 by the UI Image.
         bar.fillAmount = cleanTool.percentageDone*2;
-        // This fires on every shovel stroke after the bar is full, so EndTaskWon may be invoked
-        // more than once.
+        // This fires on every shovel stroke after the bar is full; EndTaskWon completes the task
+        // only once.
         if(bar.fillAmount >= 1)
         {
             SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton,false);
@@ -104,6 +104,7 @@ public class Level4_Planting : MonoBehaviour
     {
         if (!won)
         {
+            won = true;
             SingletonForScripts<References>.Instance.DigitalClockSprite.SetActive(false);
             SingletonForScripts<TutorialManager>.Instance.ShowOrHide(_tutorial.insects, false);
             FindObjectOfType<CharacterIK>().isActiveIK = false;

@@ -6,14 +6,6 @@ using Xunit;
 /// and the park cleaned with the cleaner (Level5_CleanPark, CleanerMan_Level5, GarbageTriggerScript).</summary>
 public class J41ParkTests : World
 {
-    static GameObject Npc(GameObject parent, string name, Vector3 position)
-    {
-        GameObject npc = J44NeighbourTests.At(parent, name, position);
-        npc.AddComponent<Animator>();
-        npc.AddComponent<NavMeshAgent>();
-        return npc;
-    }
-
     [Fact]
     public void AskedNeighboursFollowInTurnAndTheParkEndsTheTask()
     {
@@ -61,7 +53,9 @@ public class J41ParkTests : World
         QuestSystem.Task task = J43PersuadeTests.TaskPrefab("CleanPark");
         GameObject prefab = task.TaskPrefab;
         prefab.AddComponent<Level5_CleanPark>().initPos = Scenes.Child(prefab, "Init").transform;
-        GameObject cleaner = Npc(prefab, "Cleaner", new Vector3(5, 0, 0));
+        GameObject cleaner = J44NeighbourTests.At(prefab, "Cleaner", new Vector3(5, 0, 0));
+        cleaner.AddComponent<Animator>();
+        cleaner.AddComponent<NavMeshAgent>();
         var man = cleaner.AddComponent<CleanerMan_Level5>();
         man.StickPos = Scenes.Child(cleaner, "Stick").transform;
         man.finalPos = J44NeighbourTests.At(prefab, "CleanerEnd", new Vector3(5, 0, -4)).transform;
