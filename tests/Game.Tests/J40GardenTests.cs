@@ -10,16 +10,8 @@ public class J40GardenTests : World
     public void DiggingFillsTheBarAndEndsTheTaskOnce()
     {
         QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Digging");
-        GameObject soil = Scenes.Child(task.TaskPrefab, "Soil");
-        soil.transform.position = new Vector3(0, 0, 6);
-        var tool = soil.AddComponent<CleanerTool>();
-        tool.texture = new Texture2D(32, 32);
-        var dirt = new Color[32 * 32];
-        for (int i = 0; i < dirt.Length; i++) dirt[i] = Color.white;
-        tool.texture.SetPixels(0, 0, 32, 32, dirt);
+        CleanerTool tool = J47SnowTests.Patch(Scenes.Child(task.TaskPrefab, "Soil"), 32);
         tool.brushSize = new Vector2(8, 8);
-        soil.AddComponent<CleanSnow>();
-        J43PersuadeTests.UseItem(soil, "SnowArea", 6).GetComponent<BoxCollider>().size = new Vector3(4, 1, 4);
         task.TaskPrefab.AddComponent<Level4_Planting>().cleanTool = tool;
         Play(task, StartTasks()[1]);
         var refs = Object.FindObjectOfType<References>();

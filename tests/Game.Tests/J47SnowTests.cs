@@ -4,20 +4,25 @@ using Xunit;
 /// <summary>J47 snow: the shovel through the Use button (CleanSnow) and the snowball throw (PlayerSnowBall).</summary>
 public class J47SnowTests : World
 {
+    /// <summary>A 4 by 4 patch at z 4 to 8, covered (a white texture of the given size), that Use shovels.</summary>
+    internal static CleanerTool Patch(GameObject patch, int size)
+    {
+        patch.transform.position = new Vector3(0, 0, 6);
+        var tool = patch.AddComponent<CleanerTool>();
+        tool.texture = new Texture2D(size, size);
+        var snow = new Color[size * size];
+        for (int i = 0; i < snow.Length; i++) snow[i] = Color.white;
+        tool.texture.SetPixels(0, 0, size, size, snow);
+        patch.AddComponent<CleanSnow>();
+        J43PersuadeTests.UseItem(patch, "SnowArea", 6).GetComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        return tool;
+    }
+
     [Fact]
     public void AShovelStrokeClearsSnowWhereThePlayerStands()
     {
         Play(StartTasks());
-        var patch = new GameObject("SnowPatch");
-        patch.transform.position = new Vector3(0, 0, 6);
-        var tool = patch.AddComponent<CleanerTool>();
-        tool.texture = new Texture2D(64, 64);
-        var snow = new Color[64 * 64];
-        for (int i = 0; i < snow.Length; i++) snow[i] = Color.white;
-        tool.texture.SetPixels(0, 0, 64, 64, snow);
-        patch.AddComponent<CleanSnow>();
-        GameObject area = J43PersuadeTests.UseItem(patch, "SnowArea", 6);
-        area.GetComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        CleanerTool tool = Patch(new GameObject("SnowPatch"), 64);
         J43PersuadeTests.WalkAndUse();
         Engine.Step(0.1f);
         Assert.Equal("Shovel", Engine.AnimatorState(Player.GetComponent<Animator>()));
