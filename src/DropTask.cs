@@ -270,6 +270,12 @@ public class DropTask : MonoBehaviour
                     // The manager ends the task itself once the bird is at the feeder.
                     return;
                 }
+                else if (FindObjectOfType<Level4_Watering>())
+                {
+                    // The can on the area starts the watering walk, which ends the task itself.
+                    FindObjectOfType<Level4_Watering>().WateringCan();
+                    return;
+                }
                 else if (FindObjectOfType<FixPipe>())
                 {
                     FindObjectOfType<FixPipe>().OnFixedPipeUsed((gameObject.name).ToString());

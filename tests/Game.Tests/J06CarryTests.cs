@@ -23,7 +23,7 @@ public class J06CarryTests : World
     }
 
     /// <summary>A pickable item with its poses, and a DropTask that puts it on the drop place.</summary>
-    static QuestSystem.Task DropItemTask(string item, float itemZ = 3, float placeZ = 9)
+    internal static QuestSystem.Task DropItemTask(string item, float itemZ = 3, float placeZ = 9)
     {
         QuestSystem.Task task = CarryTask(item, "PickableItem", itemZ, placeZ);
         GameObject thing = task.TaskPrefab.transform.Find(item).gameObject;

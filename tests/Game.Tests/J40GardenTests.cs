@@ -1,8 +1,11 @@
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J40 Level 4 garden: digging with the shovel (Level4_Planting, CleanSnow, CleanerTool).</summary>
+/// <summary>J40 Level 4 garden: digging with the shovel (Level4_Planting, CleanSnow, CleanerTool); watering
+/// (Level4_Watering, WateringPlantingTrigger_Level4, PlantingWateringEnding_Level4), saved and shown on the
+/// next visit (Env_AreaDigged).</summary>
 public class J40GardenTests : World
 {
     /// <summary>The bar is full at half the soil dug; strokes after that end the task once.</summary>
@@ -34,5 +37,57 @@ public class J40GardenTests : World
         Engine.Run(3);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheCanOnTheAreaSendsDadToWaterEachPointAndTheGardenGrowsNextVisit()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Env_WaterCan");
+        GameObject prefab = task.TaskPrefab;
+        GameObject area = prefab.transform.Find("DropPlace").gameObject;
+        area.name = "Env_WaterCan_Drop";
+        var watering = prefab.AddComponent<Level4_Watering>();
+        watering.area = area;
+        watering.init = Scenes.Child(prefab, "Init").transform;
+        watering.arrow = Scenes.Child(prefab, "Arrow");
+        watering.waterCam = Scenes.Child(prefab, "WaterCam");
+        watering.dad = J44NeighbourTests.At(prefab, "DAD_End", new Vector3(5, 0, 0));
+        watering.dad.AddComponent<Animator>();
+        watering.dad.AddComponent<NavMeshAgent>();
+        watering.dad.AddComponent<CharacterIK>();
+        watering.dad.AddComponent<BoxCollider>();
+        watering.dad.AddComponent<Rigidbody>().isKinematic = true;
+        watering.dad.SetActive(false);
+        watering.points = new Transform[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject point = J44NeighbourTests.At(prefab, "WaterPoint" + i, new Vector3(8, 0, 3 * i));
+            point.AddComponent<BoxCollider>().isTrigger = true;
+            point.AddComponent<WateringPlantingTrigger_Level4>();
+            watering.points[i] = point.transform;
+        }
+        J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        Animator dad = Object.FindObjectOfType<Level4_Watering>().dad.GetComponent<Animator>();
+        Engine.AddStateBehaviour(dad, "Water", new PlantingWateringEnding_Level4());
+        Engine.SetStateExit(dad, "Water", "Idle");
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(dad.gameObject.activeSelf);
+        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
+        Assert.Equal("CarryEnv_WaterCan(Clone)", J06CarryTests.CurrentTask);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Engine.Reset();
+        UserPrefs.isDug = false;
+        UserPrefs.watered = 0;
+        Application.persistentDataPath = DataFolder;
+        UserPrefs.Load();
+        Assert.True(UserPrefs.isDug);
+        var garden = new GameObject("AreaDigged").AddComponent<Env_AreaDigged>();
+        garden.grass = garden.gameObject.AddComponent<SpriteRenderer>();
+        garden.plants = new[] { Scenes.Child(garden.gameObject, "Plant").transform };
+        garden.plants[0].gameObject.SetActive(false);
+        Engine.Step();
+        Assert.True(garden.plants[0].gameObject.activeSelf);
+        Assert.Equal(0f, garden.grass.color.a);
     }
 }
