@@ -263,6 +263,8 @@ public class DropTask : MonoBehaviour
                 else if (FindObjectOfType<Level11bManager>())
                 {
                     FindObjectOfType<Level11bManager>().OnGiftDropped();
+                    // The manager ends the task itself after the fifth gift.
+                    return;
                 }
                 else if (FindObjectOfType<Level13Manager>())
                 {

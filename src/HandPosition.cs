@@ -353,6 +353,8 @@ public class HandPosition : MonoBehaviour
 					onPickItem (itemToBePicked.name);
 				if (FindObjectOfType<Level11bManager> ())
 					FindObjectOfType<Level11bManager> ().ItemPicked ();
+				if (FindObjectOfType<Level12aManager> ())
+					FindObjectOfType<Level12aManager> ().OnBookPicked ();
 			} else {
 				itemToBePicked.transform.parent = null;
 				Grabed = false;

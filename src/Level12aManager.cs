@@ -24,22 +24,6 @@ public class Level12aManager : MonoBehaviour
         Invoke("TargetAssign", 9f);
     }
 
-    void OnEnable()
-    {
-        HandPosition.onPickItem += HandPosition_onPickItem;
-    }
-
-    void OnDisable()
-    {
-        HandPosition.onPickItem -= HandPosition_onPickItem;
-    }
-
-    // The book is the only item picked in this level.
-    private void HandPosition_onPickItem(string _name)
-    {
-        OnBookPicked();
-    }
-
     void TargetAssign()
     {
     }

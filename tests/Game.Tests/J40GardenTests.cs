@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>J40 Level 4 garden: digging with the shovel (Level4_Planting, CleanSnow, CleanerTool); watering
 /// (Level4_Watering, WateringPlantingTrigger_Level4, PlantingWateringEnding_Level4), saved and shown on the
-/// next visit (Env_AreaDigged).</summary>
+/// next visit (Env_AreaDigged); the cutscenes (Level4_Story, Level4_CarTyreBurst, Level4_PlantsGrowing).</summary>
 public class J40GardenTests : World
 {
     /// <summary>The bar is full at half the soil dug; strokes after that end the task once.</summary>
@@ -89,5 +89,47 @@ public class J40GardenTests : World
         Engine.Step();
         Assert.True(garden.plants[0].gameObject.activeSelf);
         Assert.Equal(0f, garden.grass.color.a);
+    }
+
+    /// <summary>A cutscene hides the HUD and holds the player, then gives both back and the level goes on.</summary>
+    [Theory]
+    [InlineData(typeof(Level4_Story))]
+    [InlineData(typeof(Level4_CarTyreBurst))]
+    [InlineData(typeof(Level4_PlantsGrowing))]
+    public void ACutsceneEndsItsTaskAndGivesTheHudBack(System.Type cutscene)
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Cutscene");
+        GameObject prefab = task.TaskPrefab;
+        Component scene = prefab.AddComponent(cutscene);
+        if (scene is Level4_Story story)
+        {
+            Scenes.Child(prefab, "TV").AddComponent<BoxCollider>().gameObject.AddComponent<TvTask>();
+            story.dad = Scenes.Child(prefab, "DadNpc");
+            story.dad.AddComponent<Animator>();
+            story.tv = Scenes.Child(prefab, "Screen");
+        }
+        if (scene is Level4_CarTyreBurst burst)
+        {
+            burst.car = J44NeighbourTests.At(prefab, "Car", new Vector3(5, 0, 0)).transform;
+            burst.endPoint = J44NeighbourTests.At(prefab, "CarEnd", new Vector3(5, 0, 40)).transform;
+            burst.Tyre1 = Scenes.Child(burst.car.gameObject, "Tyre1").transform;
+            burst.Tyre2 = Scenes.Child(burst.car.gameObject, "Tyre2").transform;
+            burst.smoke = Scenes.Child(prefab, "Smoke").AddComponent<ParticleSystem>();
+        }
+        if (scene is Level4_PlantsGrowing growing)
+        {
+            growing.endPos = Scenes.Child(prefab, "EndPos").transform;
+            growing.plants = new[] { Scenes.Child(prefab, "Plant").transform };
+            for (int i = 0; i < 2; i++) Scenes.Child(growing.plants[0].gameObject, "Leaves" + i).AddComponent<MeshRenderer>().enabled = false;
+        }
+        Play(task, StartTasks()[1]);
+        Engine.Run(5);
+        Assert.False(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 60));
+        Assert.True(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(3);
+        Assert.DoesNotContain("Level 29 complete", Engine.Log);
+        Assert.Empty(Engine.Errors);
     }
 }
