@@ -90,6 +90,12 @@ public class DropTask : MonoBehaviour
             {
                 transform.localScale = new Vector3(7, 5, 0.01f);
                 GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
+                // The seeds on the area start the planting walk, which ends the task itself.
+                if (FindObjectOfType<Level4_Seeds>())
+                {
+                    FindObjectOfType<Level4_Seeds>().PlantSeeds();
+                    return;
+                }
             }
             else
             {

@@ -39,6 +39,60 @@ public class J40GardenTests : World
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>The hidden dad who walks the points of the garden (his collider's name is what the points
+    /// look for), and the points.</summary>
+    static GameObject Dad(GameObject prefab, Transform[] points)
+    {
+        GameObject dad = J44NeighbourTests.At(prefab, "DAD_End", new Vector3(5, 0, 0));
+        dad.AddComponent<Animator>();
+        dad.AddComponent<NavMeshAgent>();
+        dad.AddComponent<CharacterIK>();
+        dad.AddComponent<BoxCollider>();
+        dad.AddComponent<Rigidbody>().isKinematic = true;
+        dad.SetActive(false);
+        for (int i = 0; i < points.Length; i++)
+        {
+            GameObject point = J44NeighbourTests.At(prefab, "Point" + i, new Vector3(8, 0, 3 * i));
+            point.AddComponent<BoxCollider>().isTrigger = true;
+            point.AddComponent<WateringPlantingTrigger_Level4>();
+            points[i] = point.transform;
+        }
+        return dad;
+    }
+
+    [Fact]
+    public void TheSeedsOnTheAreaSendDadToPlantEachPointAndTheTaskEndsOnce()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Seeds");
+        GameObject prefab = task.TaskPrefab;
+        var seeds = prefab.AddComponent<Level4_Seeds>();
+        seeds.area = prefab.transform.Find("DropPlace").gameObject;
+        seeds.init = Scenes.Child(prefab, "Init");
+        seeds.arrow = Scenes.Child(prefab, "Arrow");
+        seeds.plantingCam = Scenes.Child(prefab, "PlantingCam").transform;
+        seeds.points = new Transform[2];
+        seeds.dad = Dad(prefab, seeds.points);
+        // The seeds task comes after the walk to the lake, as the level brings the player to the garden.
+        J06CarryTests.PlayCarry(StartTasks()[0], task, StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "CarrySeeds(Clone)", 20));
+        Engine.SetAxis("Vertical", 0);
+        Engine.Run(0.5f);
+        Assert.Equal(Vector3.zero, Player.transform.position);
+        Animator dad = Object.FindObjectOfType<Level4_Seeds>().dad.GetComponent<Animator>();
+        Engine.AddStateBehaviour(dad, "Plant", new PlantingWateringEnding_Level4());
+        Engine.SetStateExit(dad, "Plant", "Idle");
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(dad.gameObject.activeSelf);
+        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
+        Assert.Equal("CarrySeeds(Clone)", J06CarryTests.CurrentTask);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Engine.Run(3);
+        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void TheCanOnTheAreaSendsDadToWaterEachPointAndTheGardenGrowsNextVisit()
     {
@@ -51,21 +105,8 @@ public class J40GardenTests : World
         watering.init = Scenes.Child(prefab, "Init").transform;
         watering.arrow = Scenes.Child(prefab, "Arrow");
         watering.waterCam = Scenes.Child(prefab, "WaterCam");
-        watering.dad = J44NeighbourTests.At(prefab, "DAD_End", new Vector3(5, 0, 0));
-        watering.dad.AddComponent<Animator>();
-        watering.dad.AddComponent<NavMeshAgent>();
-        watering.dad.AddComponent<CharacterIK>();
-        watering.dad.AddComponent<BoxCollider>();
-        watering.dad.AddComponent<Rigidbody>().isKinematic = true;
-        watering.dad.SetActive(false);
         watering.points = new Transform[2];
-        for (int i = 0; i < 2; i++)
-        {
-            GameObject point = J44NeighbourTests.At(prefab, "WaterPoint" + i, new Vector3(8, 0, 3 * i));
-            point.AddComponent<BoxCollider>().isTrigger = true;
-            point.AddComponent<WateringPlantingTrigger_Level4>();
-            watering.points[i] = point.transform;
-        }
+        watering.dad = Dad(prefab, watering.points);
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
         Animator dad = Object.FindObjectOfType<Level4_Watering>().dad.GetComponent<Animator>();
         Engine.AddStateBehaviour(dad, "Water", new PlantingWateringEnding_Level4());
