@@ -60,6 +60,22 @@ public class J40GardenTests : World
         return dad;
     }
 
+    /// <summary>The item carried to the area sends dad to each point, where his clip's state (its exit)
+    /// moves him on; the task is still on until the last point, then ends.</summary>
+    static void DadWalksThePoints(GameObject dadObject, string state)
+    {
+        Animator dad = dadObject.GetComponent<Animator>();
+        Engine.AddStateBehaviour(dad, state, new PlantingWateringEnding_Level4());
+        Engine.SetStateExit(dad, state, "Idle");
+        string task = J06CarryTests.CurrentTask;
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(dad.gameObject.activeSelf);
+        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
+        Assert.Equal(task, J06CarryTests.CurrentTask);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+    }
+
     [Fact]
     public void TheSeedsOnTheAreaSendDadToPlantEachPointAndTheTaskEndsOnce()
     {
@@ -79,15 +95,7 @@ public class J40GardenTests : World
         Engine.SetAxis("Vertical", 0);
         Engine.Run(0.5f);
         Assert.Equal(Vector3.zero, Player.transform.position);
-        Animator dad = Object.FindObjectOfType<Level4_Seeds>().dad.GetComponent<Animator>();
-        Engine.AddStateBehaviour(dad, "Plant", new PlantingWateringEnding_Level4());
-        Engine.SetStateExit(dad, "Plant", "Idle");
-        J06CarryTests.PickUp();
-        J06CarryTests.DropAtPlace();
-        Assert.True(dad.gameObject.activeSelf);
-        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
-        Assert.Equal("CarrySeeds(Clone)", J06CarryTests.CurrentTask);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        DadWalksThePoints(Object.FindObjectOfType<Level4_Seeds>().dad, "Plant");
         Engine.Run(3);
         Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
         Assert.Empty(Engine.Errors);
@@ -108,15 +116,7 @@ public class J40GardenTests : World
         watering.points = new Transform[2];
         watering.dad = Dad(prefab, watering.points);
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
-        Animator dad = Object.FindObjectOfType<Level4_Watering>().dad.GetComponent<Animator>();
-        Engine.AddStateBehaviour(dad, "Water", new PlantingWateringEnding_Level4());
-        Engine.SetStateExit(dad, "Water", "Idle");
-        J06CarryTests.PickUp();
-        J06CarryTests.DropAtPlace();
-        Assert.True(dad.gameObject.activeSelf);
-        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
-        Assert.Equal("CarryEnv_WaterCan(Clone)", J06CarryTests.CurrentTask);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        DadWalksThePoints(Object.FindObjectOfType<Level4_Watering>().dad, "Water");
         Engine.Reset();
         UserPrefs.isDug = false;
         UserPrefs.watered = 0;
