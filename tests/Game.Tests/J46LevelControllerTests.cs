@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J46 the level controllers that the end points and the action buttons call.</summary>
+/// <summary>J46 the level controllers that the end points and the action buttons call (with TriggerDialog).</summary>
 public class J46LevelControllerTests : World
 {
     /// <summary>A task whose controller sits on the prefab, reached at a point on the player's way: an end
@@ -33,6 +33,15 @@ public class J46LevelControllerTests : World
         if (step is Level9_Robbery) ((Level9_Robbery)step).robber = Scenes.Child(task.TaskPrefab, "Robber");
         if (step is Level8Controller_New) ((Level8Controller_New)step).neighbours = new[] { at };
         if (step is Level6Manager) ((Level6Manager)step).snowman = Scenes.Child(task.TaskPrefab, "Snowman").transform;
+        if (step is Level14_Gym && used)
+        {
+            // The instructor's talk comes first and brings out the exercise spot.
+            var trainer = J43PersuadeTests.UseItem(prefab, "Instructor", 2).AddComponent<TriggerDialog>();
+            trainer.cam = Scenes.Child(prefab, "GymCam").transform;
+            trainer.player = trainer.transform;
+            trainer.gym = new[] { at };
+            at.SetActive(false);
+        }
         if (step is level8_Jogging)
         {
             ((level8_Jogging)step).david = at;
@@ -51,7 +60,7 @@ public class J46LevelControllerTests : World
             return Engine.Log.Contains("Level 29 complete");
         }, 60));
         Assert.True(Player.transform.position.z > 18);
-        Assert.Equal(step is Level9_Robbery ? 3 : step is Level6Manager ? 6 : used ? 1 : 0, taps);
+        Assert.Equal(step is Level9_Robbery ? 3 : step is Level6Manager ? 6 : step is Level14_Gym && used ? 2 : used ? 1 : 0, taps);
         Assert.Empty(Engine.Errors);
     }
 }
