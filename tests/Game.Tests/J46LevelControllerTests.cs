@@ -63,4 +63,23 @@ public class J46LevelControllerTests : World
         Assert.Equal(step is Level9_Robbery ? 3 : step is Level6Manager ? 6 : step is Level14_Gym && used ? 2 : used ? 1 : 0, taps);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void TheTrunkOpensWithUseAndTheTyreOnItsPlaceEndsTheTaskOnce()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Sparetyre");
+        var fix = task.TaskPrefab.AddComponent<Level6_FixCar>();
+        fix.trunkLid = J43PersuadeTests.UseItem(task.TaskPrefab, "Trunk", 1.5f).transform;
+        fix.trunkOpenAngles = new Vector3(-60, 0, 0);
+        fix.tyres = new[] { task.TaskPrefab.transform.Find("Sparetyre").GetComponent<DropTask>() };
+        J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        J43PersuadeTests.WalkAndUse();
+        Assert.Equal(new Vector3(300, 0, 0), GameObject.Find("Trunk").transform.localEulerAngles);
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(3);
+        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
 }
