@@ -90,6 +90,12 @@ public class DropTask : MonoBehaviour
             {
                 transform.localScale = new Vector3(7, 5, 0.01f);
                 GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = true;
+                // The seeds on the area start the planting walk, which ends the task itself.
+                if (FindObjectOfType<Level4_Seeds>())
+                {
+                    FindObjectOfType<Level4_Seeds>().PlantSeeds();
+                    return;
+                }
             }
             else
             {
@@ -286,13 +292,19 @@ public class DropTask : MonoBehaviour
                 else if (FindObjectOfType<Level11bManager>())
                 {
                     FindObjectOfType<Level11bManager>().OnGiftDropped();
-                    // The manager ends the task after the fifth gift.
+                    // The manager ends the task itself after the fifth gift.
                     return;
                 }
                 else if (FindObjectOfType<Level13Manager>())
                 {
                     FindObjectOfType<Level13Manager>().OnItemDropped(gameObject.name);
                     // The manager ends the task itself once the bird is at the feeder.
+                    return;
+                }
+                else if (FindObjectOfType<Level4_Watering>())
+                {
+                    // The can on the area starts the watering walk, which ends the task itself.
+                    FindObjectOfType<Level4_Watering>().WateringCan();
                     return;
                 }
                 else if (FindObjectOfType<FixPipe>())

@@ -1,0 +1,176 @@
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J40 Level 4 garden: digging with the shovel (Level4_Planting, CleanSnow, CleanerTool); watering
+/// (Level4_Watering, WateringPlantingTrigger_Level4, PlantingWateringEnding_Level4), saved and shown on the
+/// next visit (Env_AreaDigged); the cutscenes (Level4_Story, Level4_CarTyreBurst, Level4_PlantsGrowing).</summary>
+public class J40GardenTests : World
+{
+    /// <summary>The bar is full at half the soil dug; strokes after that end the task once.</summary>
+    [Fact]
+    public void DiggingFillsTheBarAndEndsTheTaskOnce()
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Digging");
+        CleanerTool tool = J47SnowTests.Patch(Scenes.Child(task.TaskPrefab, "Soil"), 32);
+        tool.brushSize = new Vector2(8, 8);
+        task.TaskPrefab.AddComponent<Level4_Planting>().cleanTool = tool;
+        Play(task, StartTasks()[1]);
+        var refs = Object.FindObjectOfType<References>();
+        refs.shovelFill = Scenes.Child(refs.GamePlayUI, "ShovelFill");
+        Image bar = refs.shovelFill.AddComponent<Image>();
+        refs.DigitalClockSprite = Scenes.Child(refs.GamePlayUI, "Clock");
+        J43PersuadeTests.WalkAndUse();
+        Player.SendMessage("EndShovel");
+        Assert.InRange(bar.fillAmount, 0.01f, 0.5f);
+        // Strokes over the patch until the bar is full, and one more after it.
+        for (int i = 0; i < 16 && bar.fillAmount < 1; i++)
+        {
+            Player.transform.position = new Vector3(i % 4 - 1.5f, 0, i / 4 + 4.5f);
+            Player.SendMessage("EndShovel");
+        }
+        Player.SendMessage("EndShovel");
+        Assert.True(bar.fillAmount >= 1);
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Engine.Run(3);
+        Assert.DoesNotContain("Level 29 complete", Engine.Log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>The hidden dad who walks the points of the garden (his collider's name is what the points
+    /// look for), and the points.</summary>
+    static GameObject Dad(GameObject prefab, Transform[] points)
+    {
+        GameObject dad = J44NeighbourTests.At(prefab, "DAD_End", new Vector3(5, 0, 0));
+        dad.AddComponent<Animator>();
+        dad.AddComponent<NavMeshAgent>();
+        dad.AddComponent<CharacterIK>();
+        dad.AddComponent<BoxCollider>();
+        dad.AddComponent<Rigidbody>().isKinematic = true;
+        dad.SetActive(false);
+        for (int i = 0; i < points.Length; i++)
+        {
+            GameObject point = J44NeighbourTests.At(prefab, "Point" + i, new Vector3(8, 0, 3 * i));
+            point.AddComponent<BoxCollider>().isTrigger = true;
+            point.AddComponent<WateringPlantingTrigger_Level4>();
+            points[i] = point.transform;
+        }
+        return dad;
+    }
+
+    /// <summary>The item carried to the area sends dad to each point, where his clip's state (its exit)
+    /// moves him on; the task is still on until the last point, then ends.</summary>
+    static void DadWalksThePoints(GameObject dadObject, string state)
+    {
+        Animator dad = dadObject.GetComponent<Animator>();
+        Engine.AddStateBehaviour(dad, state, new PlantingWateringEnding_Level4());
+        Engine.SetStateExit(dad, state, "Idle");
+        string task = J06CarryTests.CurrentTask;
+        J06CarryTests.PickUp();
+        J06CarryTests.DropAtPlace();
+        Assert.True(dad.gameObject.activeSelf);
+        Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
+        Assert.Equal(task, J06CarryTests.CurrentTask);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+    }
+
+    [Fact]
+    public void TheSeedsOnTheAreaSendDadToPlantEachPointAndTheTaskEndsOnce()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Seeds");
+        GameObject prefab = task.TaskPrefab;
+        var seeds = prefab.AddComponent<Level4_Seeds>();
+        seeds.area = prefab.transform.Find("DropPlace").gameObject;
+        seeds.init = Scenes.Child(prefab, "Init");
+        seeds.arrow = Scenes.Child(prefab, "Arrow");
+        seeds.plantingCam = Scenes.Child(prefab, "PlantingCam").transform;
+        seeds.points = new Transform[2];
+        seeds.dad = Dad(prefab, seeds.points);
+        // The seeds task comes after the walk to the lake, as the level brings the player to the garden.
+        J06CarryTests.PlayCarry(StartTasks()[0], task, StartTasks()[1]);
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "CarrySeeds(Clone)", 20));
+        Engine.SetAxis("Vertical", 0);
+        Engine.Run(0.5f);
+        Assert.Equal(Vector3.zero, Player.transform.position);
+        DadWalksThePoints(Object.FindObjectOfType<Level4_Seeds>().dad, "Plant");
+        Engine.Run(3);
+        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheCanOnTheAreaSendsDadToWaterEachPointAndTheGardenGrowsNextVisit()
+    {
+        QuestSystem.Task task = J06CarryTests.DropItemTask("Env_WaterCan");
+        GameObject prefab = task.TaskPrefab;
+        GameObject area = prefab.transform.Find("DropPlace").gameObject;
+        area.name = "Env_WaterCan_Drop";
+        var watering = prefab.AddComponent<Level4_Watering>();
+        watering.area = area;
+        watering.init = Scenes.Child(prefab, "Init").transform;
+        watering.arrow = Scenes.Child(prefab, "Arrow");
+        watering.waterCam = Scenes.Child(prefab, "WaterCam");
+        watering.points = new Transform[2];
+        watering.dad = Dad(prefab, watering.points);
+        J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        DadWalksThePoints(Object.FindObjectOfType<Level4_Watering>().dad, "Water");
+        Engine.Reset();
+        UserPrefs.isDug = false;
+        UserPrefs.watered = 0;
+        Application.persistentDataPath = DataFolder;
+        UserPrefs.Load();
+        Assert.True(UserPrefs.isDug);
+        var garden = new GameObject("AreaDigged").AddComponent<Env_AreaDigged>();
+        garden.grass = garden.gameObject.AddComponent<SpriteRenderer>();
+        garden.plants = new[] { Scenes.Child(garden.gameObject, "Plant").transform };
+        garden.plants[0].gameObject.SetActive(false);
+        Engine.Step();
+        Assert.True(garden.plants[0].gameObject.activeSelf);
+        Assert.Equal(0f, garden.grass.color.a);
+    }
+
+    /// <summary>A cutscene hides the HUD and holds the player, then gives both back and the level goes on.</summary>
+    [Theory]
+    [InlineData(typeof(Level4_Story))]
+    [InlineData(typeof(Level4_CarTyreBurst))]
+    [InlineData(typeof(Level4_PlantsGrowing))]
+    public void ACutsceneEndsItsTaskAndGivesTheHudBack(System.Type cutscene)
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Cutscene");
+        GameObject prefab = task.TaskPrefab;
+        Component scene = prefab.AddComponent(cutscene);
+        if (scene is Level4_Story story)
+        {
+            Scenes.Child(prefab, "TV").AddComponent<BoxCollider>().gameObject.AddComponent<TvTask>();
+            story.dad = Scenes.Child(prefab, "DadNpc");
+            story.dad.AddComponent<Animator>();
+            story.tv = Scenes.Child(prefab, "Screen");
+        }
+        if (scene is Level4_CarTyreBurst burst)
+        {
+            burst.car = J44NeighbourTests.At(prefab, "Car", new Vector3(5, 0, 0)).transform;
+            burst.endPoint = J44NeighbourTests.At(prefab, "CarEnd", new Vector3(5, 0, 40)).transform;
+            burst.Tyre1 = Scenes.Child(burst.car.gameObject, "Tyre1").transform;
+            burst.Tyre2 = Scenes.Child(burst.car.gameObject, "Tyre2").transform;
+            burst.smoke = Scenes.Child(prefab, "Smoke").AddComponent<ParticleSystem>();
+        }
+        if (scene is Level4_PlantsGrowing growing)
+        {
+            growing.endPos = Scenes.Child(prefab, "EndPos").transform;
+            growing.plants = new[] { Scenes.Child(prefab, "Plant").transform };
+            for (int i = 0; i < 2; i++) Scenes.Child(growing.plants[0].gameObject, "Leaves" + i).AddComponent<MeshRenderer>().enabled = false;
+        }
+        Play(task, StartTasks()[1]);
+        Engine.Run(5);
+        Assert.False(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 60));
+        Assert.True(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Engine.Run(3);
+        Assert.DoesNotContain("Level 29 complete", Engine.Log);
+        Assert.Empty(Engine.Errors);
+    }
+}
