@@ -362,11 +362,15 @@ public class HandPosition : MonoBehaviour
 					FindObjectOfType<Level11bManager> ().ItemPicked ();
 				if (FindObjectOfType<Level12aManager> ())
 					FindObjectOfType<Level12aManager> ().OnBookPicked ();
+				if (itemToBePicked.name == "Env_WaterCan")
+					FindObjectOfType<Env_WateringCan> ().PickedWaterCan ();
 			} else {
 				itemToBePicked.transform.parent = null;
 				Grabed = false;
 				if (itemToBePicked.GetComponent<DropTask> () && itemToBePicked.GetComponent<DropTask> ().enabled)
 					itemToBePicked.GetComponent<DropTask> ().Drop ();
+				if (itemToBePicked.name == "Env_WaterCan")
+					FindObjectOfType<Env_WateringCan> ().WaterPlants ();
 				itemToBePicked = null;
 			}
 		}

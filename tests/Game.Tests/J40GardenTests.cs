@@ -62,7 +62,7 @@ public class J40GardenTests : World
 
     /// <summary>The item carried to the area sends dad to each point, where his clip's state (its exit)
     /// moves him on; the task is still on until the last point, then ends.</summary>
-    static void DadWalksThePoints(GameObject dadObject, string state)
+    static void DadWalksThePoints(GameObject dadObject, string state, System.Func<bool> done = null)
     {
         Animator dad = dadObject.GetComponent<Animator>();
         Engine.AddStateBehaviour(dad, state, new PlantingWateringEnding_Level4());
@@ -73,7 +73,33 @@ public class J40GardenTests : World
         Assert.True(dad.gameObject.activeSelf);
         Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
         Assert.Equal(task, J06CarryTests.CurrentTask);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Assert.True(RunUntil(done ?? (() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)"), 20));
+    }
+
+    /// <summary>The garden's own can (no task): picked, it opens its area; put down there, mom waters
+    /// each point, the can is gone, the player is free and the round is saved.</summary>
+    [Fact]
+    public void TheGardenCanPutDownOnItsAreaSendsMomToWaterAndSavesTheRound()
+    {
+        UserPrefs.isDug = true;
+        UserPrefs.Save();
+        QuestSystem.Task task = J06CarryTests.CarryTask("Env_WaterCan", "PickupItem", 3, 9);
+        GameObject prefab = task.TaskPrefab;
+        var can = Scenes.Child(prefab, "Garden").AddComponent<Env_WateringCan>();
+        can.wateringArea = prefab.transform.Find("DropPlace").gameObject;
+        can.wateringArea.name = "Env_WaterCan_Drop";
+        can.wateringArea.tag = "dropPlace";
+        can.wateringArea.SetActive(false);
+        can.waterCam = Scenes.Child(prefab, "WaterCam");
+        can.points = new Transform[2];
+        can.mom = Dad(prefab, can.points);
+        J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        Scenes.Child(Player, "WaterCanIK");
+        DadWalksThePoints(Object.FindObjectOfType<Env_WateringCan>().mom, "Water", () => UserPrefs.watered == 1);
+        Assert.Null(GameObject.Find("Env_WaterCan"));
+        Assert.False(Player.GetComponent<PlayerController>().isBusy);
+        Assert.Equal("CarryEnv_WaterCan(Clone)", J06CarryTests.CurrentTask);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
