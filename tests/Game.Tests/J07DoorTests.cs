@@ -14,7 +14,7 @@ public class J07DoorTests : World
     }
 
     /// <summary>A door prefab: the opener with its trigger and its "Open"/"Close" poses, and the mesh.</summary>
-    static DoorOpener Door(DoorOpener.DoorOpenType type, DoorOpener.DoorOpenCondition condition)
+    internal static DoorOpener Door(DoorOpener.DoorOpenType type, DoorOpener.DoorOpenCondition condition)
     {
         var frame = new GameObject("DoorFrame");
         frame.transform.position = new Vector3(0, 0, 5);
@@ -37,7 +37,7 @@ public class J07DoorTests : World
     }
 
     /// <summary>Records the doors' onDoorOpen events while the action runs.</summary>
-    static List<(bool, string)> DoorEvents(System.Action action)
+    internal static List<(bool, string)> DoorEvents(System.Action action)
     {
         var heard = new List<(bool, string)>();
         DoorOpener.OnDoorOpen listener = (open, task) => heard.Add((open, task));

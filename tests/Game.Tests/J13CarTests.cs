@@ -16,7 +16,7 @@ public class J13CarTests : World
 
     /// <summary>The gameplay scene with the car UI and Dad's parked car, whose door (the "UseCarEnter"
     /// trigger, with the door opener and SitInsideCar) is on the player's way ahead.</summary>
-    static GameObject CarScene(params QuestSystem.Task[] tasks)
+    internal static GameObject CarScene(params QuestSystem.Task[] tasks)
     {
         Engine.RegisterScene("Gameplay", () =>
         {
@@ -89,7 +89,7 @@ public class J13CarTests : World
 
     /// <summary>Walks to the car door until the UseCar button shows, taps it, and waits while the
     /// door opens and the player moves into the seat.</summary>
-    static void GetIn(GameObject car)
+    internal static void GetIn(GameObject car)
     {
         Engine.SetAxis("Vertical", 1);
         Assert.True(RunUntil(() => GameObject.Find("UseCar") != null, 5));

@@ -82,4 +82,33 @@ public class J46LevelControllerTests : World
         Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
         Assert.Empty(Engine.Errors);
     }
+    /// <summary>Level 1: Use on the glowing door opens it (the glow alone would take the Use).</summary>
+    [Fact]
+    public void InLevelOneUseOpensTheGlowingDoorOnce()
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Level1");
+        task.TaskPrefab.AddComponent<Level1Manager>();
+        Play(task, StartTasks()[1]);
+        DoorOpener door = J07DoorTests.Door(DoorOpener.DoorOpenType.Slide, DoorOpener.DoorOpenCondition.Manual);
+        door.name = "DoorOpener";
+        door.tag = "UseItem";
+        Scenes.Child(door.gameObject, "glow");
+        var heard = J07DoorTests.DoorEvents(() => { J43PersuadeTests.WalkAndUse(); Engine.Run(1.5f); });
+        Assert.Equal(door.transform.Find("Open").position, door.transform.Find("Main_Door").position);
+        Assert.Single(heard);
+        Assert.Null(GameObject.Find("glow"));
+    }
+
+    /// <summary>Level 7: with the water on the stove, Use on the car door seats the player to drive,
+    /// once.</summary>
+    [Fact]
+    public void InLevelSevenTheCarDoorSeatsThePlayer()
+    {
+        QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Level7");
+        task.TaskPrefab.AddComponent<BoilWater>();
+        task.TaskPrefab.AddComponent<Level7Manager>();
+        J13CarTests.GetIn(J13CarTests.CarScene(task, StartTasks()[1]));
+        Assert.True(UnityEngine.Object.FindObjectOfType<Level7Manager>().carDriveEnabled);
+        Assert.Empty(Engine.Errors);
+    }
 }
