@@ -89,4 +89,46 @@ public class J41ParkTests : World
         Assert.Null(GameObject.Find("TrashBag"));
         Assert.Empty(Engine.Errors);
     }
+    /// <summary>To the bank: past the arrow's trigger, Use on the car's door, the player takes the handle,
+    /// gets in and the walk ends once; the drive's step hides the HUD and hands over the car after 5 s.</summary>
+    [Fact]
+    public void ThePlayerGetsInTheCarAndTheDriveToTheBankHandsOverTheCar()
+    {
+        QuestSystem.Task walk = J43PersuadeTests.TaskPrefab("WalkToCar"), drive = J43PersuadeTests.TaskPrefab("DriveToBank");
+        GameObject prefab = walk.TaskPrefab;
+        GameObject door = J43PersuadeTests.UseItem(prefab, "CarDoor", 6);
+        Scenes.Child(door, "DoorModel").AddComponent<DoorMesh>();
+        Scenes.Child(door, "Open").transform.localEulerAngles = new Vector3(0, -70, 0);
+        var opener = door.AddComponent<DoorOpener>();
+        opener.TaskName = "level5_DRIVEtObANK";
+        opener.Type = DoorOpener.DoorOpenType.Rotate;
+        var scene = J43PersuadeTests.UseItem(prefab, "CarWalk", 3).AddComponent<trigger_drivescene_lvl5_1>();
+        scene.tag = "Untagged";
+        scene.arrow = Scenes.Child(prefab, "Arrow");
+        Scenes.Child(prefab, "Jump Indicator");
+        scene.nearCar_PosTransform = J44NeighbourTests.At(prefab, "NearCar", new Vector3(1, 0, 5)).transform;
+        scene.handle_pos = Scenes.Child(door, "Handle").transform;
+        scene.car_door = door.transform;
+        var bank = drive.TaskPrefab.AddComponent<drive2bank_2>();
+        bank.cam_follow_car = Scenes.Child(drive.TaskPrefab, "player_car").transform;
+        J45BusTests.PlayWithTraffic(null, walk, drive, StartTasks()[1]);
+        var refs = Object.FindObjectOfType<References>();
+        refs.CarUI = Scenes.Child(refs.gameObject, "CarUI");
+        refs.CarUI.SetActive(false);
+        refs.ExitFromCarButton = Scenes.Child(refs.gameObject, "ExitCar");
+        J43PersuadeTests.WalkAndUse();
+        Assert.Null(GameObject.Find("Arrow"));
+        Assert.Equal(new Vector3(1, 0, 5), Player.transform.position);
+        Assert.True(Player.GetComponent<PlayerController>().isBusy);
+        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "DriveToBank(Clone)", 10));
+        Assert.Null(GameObject.Find("CarDoor"));
+        Assert.False(refs.GamePlayUI.activeSelf);
+        Engine.Run(4.5f);
+        Assert.Equal("Untagged", GameObject.Find("player_car").tag);
+        Engine.Run(1);
+        Assert.Equal("TrafficPlayer", GameObject.Find("player_car").tag);
+        Assert.True(refs.CarUI.activeSelf && !refs.ExitFromCarButton.activeSelf);
+        Assert.Equal("DriveToBank(Clone)", J06CarryTests.CurrentTask);
+        Assert.Empty(Engine.Errors);
+    }
 }
