@@ -61,12 +61,23 @@ public class J15DropTests : World
             glows.glow4 = glow[3]; glows.glow5 = glow[4]; glows.glow6 = glow[5];
         }
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
+        Animator animator = Player.GetComponent<Animator>();
+        if (items[0] == "Plant1")
+        {
+            // The plant clips (J40): the pick state's exit holds the plant still; the drop state goes back to normal.
+            Engine.AddStateBehaviour(animator, "PickAndHoldItem", new pickPlant());
+            Engine.SetStateLength(animator, "PickAndHoldItem", 0.5f);
+            Engine.SetStateExit(animator, "PickAndHoldItem", "Hold");
+            Engine.AddStateBehaviour(animator, "PickAndHoldIteRev", new dropPlant());
+        }
         foreach (string item in items)
         {
             Assert.Equal("Carry" + items[0] + "(Clone)", J06CarryTests.CurrentTask);
             J06CarryTests.PickUp();
+            if (items[0] == "Plant1") Assert.Equal("pickplantstill", Engine.AnimatorState(animator));
             J06CarryTests.DropAtPlace();
             Engine.Run(2.5f);
+            if (items[0] == "Plant1") Assert.Equal("normal", Engine.AnimatorState(animator));
         }
         for (int k = 1; k <= 6; k++) Assert.Null(GameObject.Find("Glow" + k));
         Assert.True(J14ReachTests.MovedOnOnce());
