@@ -63,6 +63,7 @@ public class J13CarTests : World
             seat.handle_pos = Place(door, "Handle", 0.3f);
             seat.DoorOpenPosition = seat.carOutPos = seat.targetPos = Place(door, "Out", -0.3f);
             seat.carInPos = Place(door, "Seat", 1.1f);
+            seat.followerTargetPosition = Place(door, "MomOut", -1.5f);
             seat.radious = 0.5f;
             seat.maxDistance = 2;
             seat.PlayerAnimatorStates = new string[0];
@@ -164,6 +165,33 @@ public class J13CarTests : World
         Engine.Run(0.5f);
         Assert.Equal(parked, car.transform.position);
         Assert.StartsWith("GoToLake", Object.FindObjectOfType<QuestSystem>().currentTask.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>J48: Mom, following, is hidden while the player drives and gets out beside the car
+    /// (TennisGameStart, reached from the seat and exit of SitInsideCar).</summary>
+    [Fact]
+    public void AFollowingMomRidesAlongAndGetsOutBesideTheCar()
+    {
+        GameObject car = CarScene(StartTasks());
+        GameObject mom = new GameObject("Mom");
+        mom.AddComponent<Animator>();
+        mom.AddComponent<UnityEngine.AI.NavMeshAgent>().speed = 3;
+        mom.transform.position = new Vector3(-3, 0, -2);
+        new GameObject("TennisGameStart").AddComponent<TennisGameStart>().MomObject = mom;
+        var follow = mom.AddComponent<MomFollow>();
+        Engine.Step();
+        follow.Target = Scenes.Child(Player, "GirlFollowPoint").transform;
+        follow.isEnableFollow = true;
+        GetIn(car);
+        Assert.False(mom.activeSelf);
+        Engine.SetButton("Vertical", true);
+        Engine.Run(1);
+        Engine.SetButton("Vertical", false);
+        Assert.True(Scenes.Tap("Exit"));
+        Assert.True(RunUntil(() => !Seated, 4));
+        Assert.True(mom.activeSelf);
+        Assert.True(Vector3.Distance(car.transform.Find("Door/MomOut").position, mom.transform.position) < 0.5f);
         Assert.Empty(Engine.Errors);
     }
 }
