@@ -187,4 +187,42 @@ public class J37PetTests : ErrandWorld
         AdvancedOnce();
         Assert.Empty(Engine.Errors);
     }
+
+    /// <summary>A button on the task's canvas, its onClick set to the task's method as in the Inspector.</summary>
+    static void TaskButton(GameObject prefab, string name, UnityEngine.Events.UnityAction tap)
+    {
+        GameObject canvas = Scenes.Child(prefab, name + "Canvas");
+        canvas.AddComponent<Canvas>();
+        Scenes.Child(canvas, name).AddComponent<Button>().onClick.AddListener(tap);
+    }
+
+    /// <summary>The dog food carried and put in the bowl (DogFoodTask), then one random animal of the
+    /// next task fed twice (FeedRandomAnimal, FeedTask): each task completes once.</summary>
+    [Fact]
+    public void TheFoodPutInTheBowlAndARandomAnimalFedEachCompleteTheirTaskOnce()
+    {
+        QuestSystem.Task food = Errand("DogFood", out GameObject prefab);
+        Item(prefab, "DogFood", new Vector3(0, 0.5f, 3));
+        var bowl = Scenes.Child(prefab, "Bowl").AddComponent<DogFoodTask>();
+        Scenes.Child(bowl.gameObject, "FoodInBowl").SetActive(false);
+        bowl.dog = Animal(prefab, "SheepDog", new Vector3(2, 0, 5));
+        TaskButton(prefab, "PutFood", () => Object.FindObjectOfType<DogFoodTask>().PutFood());
+        QuestSystem.Task feed = Errand("Feed", out GameObject farm);
+        farm.AddComponent<FeedTask>();
+        farm.AddComponent<FeedRandomAnimal>().Animals = PetModels(farm);
+        TaskButton(farm, "Feed", () => Object.FindObjectOfType<FeedTask>().Feed());
+        PlayErrand(food, feed, StartTasks()[1]);
+        PickUp(new Vector3(0, 0.5f, 3));
+        GameObject held = GameObject.Find("DogFood");
+        Assert.True(Scenes.Tap("PutFood"));
+        Assert.False(held.activeSelf);
+        Assert.True(GameObject.Find("FoodInBowl"));
+        Assert.Equal(true, Engine.AnimatorParameter(GameObject.Find("SheepDog").GetComponent<Animator>(), "dogEat"));
+        Assert.True(RunUntil(() => CurrentTask == "Feed(Clone)", 10));
+        Assert.Single(Pets, pet => GameObject.Find(pet));
+        Assert.True(Scenes.Tap("Feed"));
+        Assert.True(Scenes.Tap("Feed"));
+        AdvancedOnce();
+        Assert.Empty(Engine.Errors);
+    }
 }
