@@ -45,6 +45,7 @@ namespace UnityEngine
             Errors.Clear(); Log.Clear();
             pendingScene = null; fixedAccumulator = 0;
             Time.Reset();
+            Random.Reset();
             Input.Reset();
             SceneManager.current = new Scene("", 0);
             Tapped = null;

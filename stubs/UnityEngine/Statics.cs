@@ -57,6 +57,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(12345);
+        /// <summary>Host: the same numbers again from a fresh world.</summary>
+        internal static void Reset() { rng = new System.Random(12345); }
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         /// <summary>An int from min included to max excluded; min when max is not above it.</summary>
