@@ -112,7 +112,6 @@ public abstract class ErrandWorld : World
         Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
     }
 
-    protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     protected static string Dialog { get { return SingletonForScripts<TutorialManager>.Instance.Dialog_Text.text; } }
 

@@ -66,7 +66,6 @@ public class J06CarryTests : World
         Engine.Run(0.5f);
     }
 
-    internal static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     internal static bool PickupShown { get { return GameObject.Find("pickup") != null; } }
 

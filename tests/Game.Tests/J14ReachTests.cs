@@ -9,7 +9,7 @@ public class J14ReachTests : World
     internal static bool MovedOnOnce()
     {
         Engine.Run(4);
-        return J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)" && !Engine.Log.Contains("Level 29 complete");
+        return CurrentTask == "GoToTennisCourt(Clone)" && !Engine.Log.Contains("Level 29 complete");
     }
 
     /// <summary>Walks forward past the place (z), stops, and waits for the tennis court task.</summary>
@@ -18,7 +18,7 @@ public class J14ReachTests : World
         Engine.SetAxis("Vertical", 1);
         RunUntil(() => Player.transform.position.z > z + 1.5f, 15);
         Engine.SetAxis("Vertical", 0);
-        return RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 6) && MovedOnOnce();
+        return RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 6) && MovedOnOnce();
     }
 
     [Theory]

@@ -72,7 +72,7 @@ public class J15DropTests : World
         }
         foreach (string item in items)
         {
-            Assert.Equal("Carry" + items[0] + "(Clone)", J06CarryTests.CurrentTask);
+            Assert.Equal("Carry" + items[0] + "(Clone)", CurrentTask);
             J06CarryTests.PickUp();
             if (items[0] == "Plant1") Assert.Equal("pickplantstill", Engine.AnimatorState(animator));
             J06CarryTests.DropAtPlace();

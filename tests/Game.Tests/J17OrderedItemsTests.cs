@@ -36,7 +36,7 @@ public class J17OrderedItemsTests : World
         Assert.Same(toy, Player.GetComponent<InteractionManager>().ToPickUp);
         J06CarryTests.DropAtPlace();
         Assert.Equal(new Vector3(0, 0.5f, 9), toy.transform.position);
-        Assert.Equal("CarryToy(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("CarryToy(Clone)", CurrentTask);
         Engine.SetAxis("Vertical", -1);
         Assert.True(RunUntil(() => J06CarryTests.PickupShown, 40));
         Engine.SetAxis("Vertical", 0);

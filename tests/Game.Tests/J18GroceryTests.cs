@@ -43,11 +43,11 @@ public class J18GroceryTests : World
         Engine.Run(3.5f);
         Object.FindObjectOfType<AskForGroceryTask>().GroceryAsked("Ask_Boy");
         Engine.Run(3);
-        Assert.Equal("AskForGrocery(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("AskForGrocery(Clone)", CurrentTask);
         WalkAndAsk();
         Assert.Equal("Please bring chocolates and candies... :P", tutorial.Dialog_Text.text);
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 6));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 6));
         Assert.True(J14ReachTests.MovedOnOnce());
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.Empty(Engine.Errors);

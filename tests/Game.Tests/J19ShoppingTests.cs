@@ -127,7 +127,7 @@ public class J19ShoppingTests : World
         Engine.SetAxis("Vertical", 0);
         Assert.StartsWith("You have either not bought all items", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text);
         Engine.Run(4);
-        Assert.Equal("Shop(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("Shop(Clone)", CurrentTask);
     }
 
     [Fact]
@@ -139,7 +139,7 @@ public class J19ShoppingTests : World
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
         Object.FindObjectOfType<References>().CheckBasket2 = true;
         J06CarryTests.PickUp();
-        Assert.Equal("CarryMilk(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("CarryMilk(Clone)", CurrentTask);
         J06CarryTests.PickUp();
         Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("Bread").transform.parent);
         Assert.True(J14ReachTests.MovedOnOnce());

@@ -88,17 +88,6 @@ public class J26J31HomeTasksTests : World
 
     static QuestSystem Quest { get { return Object.FindObjectOfType<QuestSystem>(); } }
 
-    /// <summary>The task completed once: the next (last) task runs and the level is not complete.</summary>
-    static void AssertNextTaskOnce()
-    {
-        const string next = "GoToTennisCourt(Clone)";
-        Assert.True(RunUntil(() => Quest.currentTask.name == next, 15));
-        Engine.Run(4);
-        Assert.Equal(next, Quest.currentTask.name);
-        Assert.False(Quest.isMissionCompleted);
-        Assert.Empty(Engine.Errors);
-    }
-
     static string DialogText { get { return Object.FindObjectOfType<TutorialManager>().Dialog_Text.text; } }
 
     /// <summary>J29: Use on the sofa with the TV off only reminds to switch it on; Use on the TV
@@ -123,7 +112,7 @@ public class J26J31HomeTasksTests : World
         Engine.Run(1);
         Assert.Equal(new Vector3(0, 0.5f, 2), Player.transform.position);
         Assert.Equal("sit", Engine.AnimatorState(Player.GetComponent<Animator>()));
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J29: a TV playing when the task starts is switched off with Use.</summary>
@@ -138,7 +127,7 @@ public class J26J31HomeTasksTests : World
         Assert.True(GameObject.Find("Screen") != null);
         Assert.True(WalkAndTap("use"));
         Assert.Null(GameObject.Find("Screen"));
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J28: Use on the machine without clothes only asks for them; the clothes carried into
@@ -154,7 +143,7 @@ public class J26J31HomeTasksTests : World
         Assert.True(Scenes.Tap("use"));
         Engine.Step();
         Assert.Equal("cooking", Engine.AnimatorState(Player.GetComponent<Animator>()));
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>Taps an object on the screen with the mouse, then waits the given time.</summary>
@@ -206,7 +195,7 @@ public class J26J31HomeTasksTests : World
         Click(Bottles[stain - 1], 5.5f);
         Assert.True(Object.FindObjectOfType<StainTask>().hasMaterial);
         Assert.True(RunUntil(() => Scenes.Tap("use"), 2));
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J28: the machine draws each of its three stains, the detergent one too.</summary>
@@ -301,7 +290,7 @@ public class J26J31HomeTasksTests : World
         Assert.Equal("Place paint bucket in the dining room.", Objective);
         Engine.Run(0.1f);
         Assert.Equal("PaintBrush", Player.GetComponent<InteractionManager>().ToPickUp.name);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J31: with the brush in hand, Use at the wall paints a coat and offers a second; the
@@ -323,7 +312,7 @@ public class J26J31HomeTasksTests : World
         Assert.True(RunUntil(() => Scenes.Tap("use"), 7));
         Engine.Run(5.5f);
         Assert.True(GameObject.Find("Wall").GetComponent<MeshRenderer>().material.color.a > 0.25f);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J26: the Rattle button far from the hidden baby shows "not found"; near it the baby
@@ -367,7 +356,7 @@ public class J26J31HomeTasksTests : World
         Vector3 playerAt = Player.transform.position;
         Engine.Run(1.5f);
         Assert.True(Vector3.Distance(GameObject.Find("Baby").transform.position, playerAt) < 2);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J26: the crying baby can be picked once the toy is put away; carried to the cot and
@@ -394,7 +383,7 @@ public class J26J31HomeTasksTests : World
         Assert.Same(Player.GetComponent<HandPosition>().RightHand, GameObject.Find("Baby").transform.parent);
         DropAtPlace();
         Assert.Equal("Cot", GameObject.Find("Baby").transform.parent.name);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J26: Use at the cot with the TV on switches it off and puts the happy baby to sleep;
@@ -446,7 +435,7 @@ public class J26J31HomeTasksTests : World
         Assert.True(RunUntil(() => GameObject.Find("Grass2") == null, 10));
         Engine.SetAxis("Vertical", 0);
         Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "grasscut(Clone)"));
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J30: a dirt pile only prompts a player without the vacuum; with the vacuum in hand
@@ -476,7 +465,7 @@ public class J26J31HomeTasksTests : World
         Engine.SetAxis("Vertical", -1);
         Assert.True(RunUntil(() => GameObject.Find("Pile1") == null, 20));
         Engine.SetAxis("Vertical", 0);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 
     /// <summary>J30: Use at the car with nothing in hand asks for the sponge; with the sponge the car
@@ -502,6 +491,6 @@ public class J26J31HomeTasksTests : World
         Assert.Equal(new Vector3(0, 0.5f, 3), Player.transform.position);
         Engine.Run(6);
         Assert.StartsWith("CleanCar", GameObject.Find("Car").GetComponent<MeshRenderer>().material.name);
-        AssertNextTaskOnce();
+        AssertMovedOnOnce(15);
     }
 }

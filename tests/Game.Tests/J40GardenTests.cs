@@ -33,7 +33,7 @@ public class J40GardenTests : World
         Player.SendMessage("EndShovel");
         Assert.True(bar.fillAmount >= 1);
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Engine.Run(3);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
         Assert.Empty(Engine.Errors);
@@ -67,13 +67,13 @@ public class J40GardenTests : World
         Animator dad = dadObject.GetComponent<Animator>();
         Engine.AddStateBehaviour(dad, state, new PlantingWateringEnding_Level4());
         Engine.SetStateExit(dad, state, "Idle");
-        string task = J06CarryTests.CurrentTask;
+        string task = CurrentTask;
         J06CarryTests.PickUp();
         J06CarryTests.DropAtPlace();
         Assert.True(dad.gameObject.activeSelf);
         Assert.True(RunUntil(() => Vector3.Distance(dad.transform.position, new Vector3(8, 0, 3)) < 1.2f, 10));
-        Assert.Equal(task, J06CarryTests.CurrentTask);
-        Assert.True(RunUntil(done ?? (() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)"), 20));
+        Assert.Equal(task, CurrentTask);
+        Assert.True(RunUntil(done ?? (() => CurrentTask == "GoToTennisCourt(Clone)"), 20));
     }
 
     /// <summary>The garden's own can (no task): picked, it opens its area; put down there, mom waters
@@ -98,7 +98,7 @@ public class J40GardenTests : World
         DadWalksThePoints(Object.FindObjectOfType<Env_WateringCan>().mom, "Water", () => UserPrefs.watered == 1);
         Assert.Null(GameObject.Find("Env_WaterCan"));
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
-        Assert.Equal("CarryEnv_WaterCan(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("CarryEnv_WaterCan(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
 
@@ -117,13 +117,13 @@ public class J40GardenTests : World
         // The seeds task comes after the walk to the lake, as the level brings the player to the garden.
         J06CarryTests.PlayCarry(StartTasks()[0], task, StartTasks()[1]);
         Engine.SetAxis("Vertical", 1);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "CarrySeeds(Clone)", 20));
+        Assert.True(RunUntil(() => CurrentTask == "CarrySeeds(Clone)", 20));
         Engine.SetAxis("Vertical", 0);
         Engine.Run(0.5f);
         Assert.Equal(Vector3.zero, Player.transform.position);
         DadWalksThePoints(Object.FindObjectOfType<Level4_Seeds>().dad, "Plant");
         Engine.Run(3);
-        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
 
@@ -192,7 +192,7 @@ public class J40GardenTests : World
         Play(task, StartTasks()[1]);
         Engine.Run(5);
         Assert.False(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 60));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 60));
         Assert.True(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Engine.Run(3);

@@ -43,7 +43,7 @@ public class J41ParkTests : World
             Assert.Equal(i == 1, GameObject.Find("ParkPos") != null);
         }
         Engine.SetAxis("Vertical", 1);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 20));
         Assert.Empty(Engine.Errors);
     }
 
@@ -83,7 +83,7 @@ public class J41ParkTests : World
                 cleaner.SendMessage("OnStick");
                 cleaner.SendMessage("ThrowTrash");
             }
-            return J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)";
+            return CurrentTask == "GoToTennisCourt(Clone)";
         }, 40));
         Assert.Empty(Object.FindObjectsOfType<GarbageTriggerScript>());
         Assert.Null(GameObject.Find("TrashBag"));
@@ -120,7 +120,7 @@ public class J41ParkTests : World
         Assert.Null(GameObject.Find("Arrow"));
         Assert.Equal(new Vector3(1, 0, 5), Player.transform.position);
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "DriveToBank(Clone)", 10));
+        Assert.True(RunUntil(() => CurrentTask == "DriveToBank(Clone)", 10));
         Assert.Null(GameObject.Find("CarDoor"));
         Assert.False(refs.GamePlayUI.activeSelf);
         Engine.Run(4.5f);
@@ -128,7 +128,7 @@ public class J41ParkTests : World
         Engine.Run(1);
         Assert.Equal("TrafficPlayer", GameObject.Find("player_car").tag);
         Assert.True(refs.CarUI.activeSelf && !refs.ExitFromCarButton.activeSelf);
-        Assert.Equal("DriveToBank(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("DriveToBank(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -40,9 +40,9 @@ public class J44NeighbourTests : World
         Assert.Equal(new Vector3(2, 0, 6), Player.transform.position);
         GameObject bird = GameObject.Find("Bird");
         Assert.True(RunUntil(() => Vector3.Distance(bird.transform.position, feeder.transform.position) < 0.15f, 8));
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 15));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 15));
         Engine.Run(3);
-        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
     }
 

@@ -66,7 +66,7 @@ public class J45BusTests : World
         Assert.Equal(momInBus ? "How can I get driving licence?" : "", Object.FindObjectOfType<TutorialManager>().Dialog_Text.text ?? "");
         Assert.True(RunUntil(() => busObject.transform.position.z > 29.99f, 8));
         Assert.Equal(momInBus ? mom.transform.parent.gameObject : busObject, momInBus ? Object.FindObjectOfType<Level18Manager>().gameObject : mom.transform.parent.gameObject);
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 15));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 15));
         Engine.Run(3);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
         Assert.Empty(Engine.Errors);

@@ -77,9 +77,9 @@ public class J46LevelControllerTests : World
         Assert.Equal(new Vector3(300, 0, 0), GameObject.Find("Trunk").transform.localEulerAngles);
         J06CarryTests.PickUp();
         J06CarryTests.DropAtPlace();
-        Assert.True(RunUntil(() => J06CarryTests.CurrentTask == "GoToTennisCourt(Clone)", 10));
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Engine.Run(3);
-        Assert.Equal("GoToTennisCourt(Clone)", J06CarryTests.CurrentTask);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
         Assert.Empty(Engine.Errors);
     }
     /// <summary>Level 1: Use on the glowing door opens it (the glow alone would take the Use).</summary>

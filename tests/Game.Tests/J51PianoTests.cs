@@ -54,7 +54,6 @@ public class J51PianoTests : World
         Engine.Run(0.5f);
     }
 
-    static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
 
     /// <summary>Walks past grandpa to the piano and presses Use; gives the prompt.</summary>
     static Text SitAtPiano(bool task = true)

@@ -45,8 +45,6 @@ public abstract class Kitchen : World
         Engine.Run(0.5f);
     }
 
-    protected static string CurrentTask { get { return Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
-
     /// <summary>Walks along the path (+z, or back) for a while.</summary>
     protected static void Walk(float seconds, bool back = false)
     {
@@ -91,15 +89,5 @@ public abstract class Kitchen : World
     {
         WalkTo("use", back);
         Assert.True(Scenes.Tap("use"));
-    }
-
-    /// <summary>The job's task is done once: the quest shows the next task and stays there.</summary>
-    protected static void AssertMovedOnOnce(float seconds = 10)
-    {
-        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", seconds));
-        Engine.Run(4);
-        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
-        Assert.False(Object.FindObjectOfType<QuestSystem>().isMissionCompleted);
-        Assert.Empty(Engine.Errors);
     }
 }

@@ -40,6 +40,19 @@ public abstract class World : IDisposable
 
     protected static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 
+    protected static string CurrentTask { get { return UnityEngine.Object.FindObjectOfType<QuestSystem>().currentTask.name; } }
+
+    /// <summary>The task moved on to the tennis court within the given time and stays there: once,
+    /// with the level going on and no error.</summary>
+    protected static void AssertMovedOnOnce(float seconds = 10)
+    {
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", seconds));
+        Engine.Run(4);
+        Assert.Equal("GoToTennisCourt(Clone)", CurrentTask);
+        Assert.False(UnityEngine.Object.FindObjectOfType<QuestSystem>().isMissionCompleted);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>Runs frames until the condition holds, for at most the given game time.</summary>
     protected static bool RunUntil(Func<bool> done, float seconds)
     {
