@@ -62,6 +62,7 @@ public class Level12bManager : MonoBehaviour
             SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Not now! Can't you see I'm watching TV. ");
             Invoke("deleteDialog", 2f);
             FindObjectOfType<PlayerController>().isBusy = false;
+            Dad.tag = "UseItem";
         }
         else
         {

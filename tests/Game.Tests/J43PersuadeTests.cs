@@ -23,10 +23,10 @@ public class J43PersuadeTests : World
         return item;
     }
 
-    /// <summary>Walks forward until the Use button shows, then taps it.</summary>
-    internal static void WalkAndUse()
+    /// <summary>Walks forward (or back) until the Use button shows, then taps it.</summary>
+    internal static void WalkAndUse(float vertical = 1)
     {
-        Engine.SetAxis("Vertical", 1);
+        Engine.SetAxis("Vertical", vertical);
         Assert.True(RunUntil(() => GameObject.Find("use") != null, 15));
         Engine.SetAxis("Vertical", 0);
         Assert.True(Scenes.Tap("use"));
@@ -36,10 +36,11 @@ public class J43PersuadeTests : World
 
     static string Said { get { return Object.FindObjectOfType<TutorialManager>().Dialog_Text.text; } }
 
+    /// <summary>Asked before the antenna is down, Dad refuses and can be asked again once it is.</summary>
     [Theory]
-    [InlineData(true, "Alright, let's go...")]
-    [InlineData(false, "Not now! Can't you see I'm watching TV. ")]
-    public void DadGoesOutOnlyOnceTheAntennaIsDown(bool antennaFirst, string answer)
+    [InlineData(true)]
+    [InlineData(false)]
+    public void DadGoesOutOnlyOnceTheAntennaIsDown(bool antennaFirst)
     {
         QuestSystem.Task task = TaskPrefab("PersuadeDad");
         var manager = task.TaskPrefab.AddComponent<Level12bManager>();
@@ -49,18 +50,21 @@ public class J43PersuadeTests : World
         manager.TV = Scenes.Child(task.TaskPrefab, "TV");
         Play(task, StartTasks()[1]);
         WalkAndUse();
-        if (antennaFirst)
+        if (!antennaFirst)
         {
-            Assert.False(GameObject.Find("TV"));
-            Assert.True(GameObject.Find("tv_antenna").GetComponent<Animator>().enabled);
+            Engine.Run(2.5f);
+            Assert.Equal("Not now! Can't you see I'm watching TV. ", Said);
             Engine.Run(2);
             WalkAndUse();
         }
+        Assert.False(GameObject.Find("TV"));
+        Assert.True(GameObject.Find("tv_antenna").GetComponent<Animator>().enabled);
+        Engine.Run(2);
+        WalkAndUse(antennaFirst ? 1 : -1);
         Engine.Run(2.5f);
-        Assert.Equal(answer, Said);
-        Engine.Run(10);
-        Assert.Equal(antennaFirst ? "GoToTennisCourt(Clone)" : "PersuadeDad(Clone)", Task);
-        Assert.Empty(Engine.Errors);
+        Assert.Equal("Alright, let's go...", Said);
+        Assert.Equal("PersuadeDad(Clone)", Task);
+        AssertMovedOnOnce();
     }
 
     [Fact]
