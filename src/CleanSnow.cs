@@ -47,6 +47,11 @@ public class CleanSnow : MonoBehaviour
             float v = b.size.z > 0f ? (p.z - b.min.z) / b.size.z : 0.5f;
             tool.CleanAt(new Vector2(u, v));
         }
+        // Shovelling repeats: Use shows again while the player stands on the patch.
+        if (FindObjectOfType<InteractionManager>().ToUse == gameObject)
+        {
+            SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, true);
+        }
         if (onEndShovel != null)
         {
             onEndShovel();

@@ -44,6 +44,7 @@ public class Level4_Story : MonoBehaviour
 	void End()
 	{		
 		FindObjectOfType<SmoothFollow>().protectFromWall.enableYaxis = true;
+		FindObjectOfType<SmoothFollow>().target = GameObject.Find("CameraFollow").transform;
 		SingletonForScripts<References>.Instance.ShoHideMiniMap(true);
 		hud.SetActive(true);
 		dad.GetComponent<Animator>().SetTrigger("Stand");

@@ -8,30 +8,39 @@ using Xunit;
 /// next visit (Env_AreaDigged); the cutscenes (Level4_Story, Level4_CarTyreBurst, Level4_PlantsGrowing).</summary>
 public class J40GardenTests : World
 {
-    /// <summary>The bar is full at half the soil dug; strokes after that end the task once.</summary>
+    /// <summary>Strokes made standing on the patch (Use shows again after each) fill the bar at half the
+    /// soil dug; then Use is hidden, and a stroke after that ends the task once.</summary>
     [Fact]
     public void DiggingFillsTheBarAndEndsTheTaskOnce()
     {
         QuestSystem.Task task = J43PersuadeTests.TaskPrefab("Digging");
         CleanerTool tool = J47SnowTests.Patch(Scenes.Child(task.TaskPrefab, "Soil"), 32);
-        tool.brushSize = new Vector2(8, 8);
+        tool.brushSize = new Vector2(16, 16);
         task.TaskPrefab.AddComponent<Level4_Planting>().cleanTool = tool;
         Play(task, StartTasks()[1]);
         var refs = Object.FindObjectOfType<References>();
         refs.shovelFill = Scenes.Child(refs.GamePlayUI, "ShovelFill");
         Image bar = refs.shovelFill.AddComponent<Image>();
         refs.DigitalClockSprite = Scenes.Child(refs.GamePlayUI, "Clock");
-        J43PersuadeTests.WalkAndUse();
-        Player.SendMessage("EndShovel");
-        Assert.InRange(bar.fillAmount, 0.01f, 0.5f);
-        // Strokes over the patch until the bar is full, and one more after it.
-        for (int i = 0; i < 16 && bar.fillAmount < 1; i++)
+        Engine.SetAxis("Vertical", 1);
+        Assert.True(RunUntil(() => Player.transform.position.z > 6, 15));
+        Engine.SetAxis("Vertical", 0);
+        Engine.Step();
+        Vector3 standing = Player.transform.position;
+        int strokes = 0;
+        do
         {
-            Player.transform.position = new Vector3(i % 4 - 1.5f, 0, i / 4 + 4.5f);
+            Assert.True(Scenes.Tap("use"));
+            Engine.Step(0.1f);
+            Assert.Equal("Shovel", Engine.AnimatorState(Player.GetComponent<Animator>()));
             Player.SendMessage("EndShovel");
-        }
-        Player.SendMessage("EndShovel");
+            if (++strokes == 1) Assert.InRange(bar.fillAmount, 0.01f, 0.5f);
+        } while (bar.fillAmount < 1 && strokes < 30);
         Assert.True(bar.fillAmount >= 1);
+        Assert.Null(GameObject.Find("use"));
+        Assert.Equal(standing, Player.transform.position);
+        Player.SendMessage("EndShovel");
+        Assert.Null(GameObject.Find("use"));
         Assert.True(Player.GetComponent<PlayerController>().isBusy);
         Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 10));
         Engine.Run(3);
@@ -158,7 +167,8 @@ public class J40GardenTests : World
         Assert.Equal(0f, garden.grass.color.a);
     }
 
-    /// <summary>A cutscene hides the HUD and holds the player, then gives both back and the level goes on.</summary>
+    /// <summary>A cutscene hides the HUD and holds the player, then gives both and the camera back and the
+    /// level goes on.</summary>
     [Theory]
     [InlineData(typeof(Level4_Story))]
     [InlineData(typeof(Level4_CarTyreBurst))]
@@ -174,6 +184,7 @@ public class J40GardenTests : World
             story.dad = Scenes.Child(prefab, "DadNpc");
             story.dad.AddComponent<Animator>();
             story.tv = Scenes.Child(prefab, "Screen");
+            story.camera1 = Scenes.Child(prefab, "Camera1").transform;
         }
         if (scene is Level4_CarTyreBurst burst)
         {
@@ -194,6 +205,7 @@ public class J40GardenTests : World
         Assert.False(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
         Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 60));
         Assert.True(Object.FindObjectOfType<References>().GamePlayUI.activeSelf);
+        Assert.Same(Player.transform.Find("CameraFollow"), Object.FindObjectOfType<SmoothFollow>().target);
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Engine.Run(3);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
