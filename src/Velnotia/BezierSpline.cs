@@ -28,20 +28,33 @@ namespace Velnotia
 
         // Point on the curve for a specific ratio of the curve
         public Vector3 GetPoint (float t) {
-            // Only points[0] to points[3] are evaluated, so t spans the first curve whatever
-            // CurveCount is.
+            int i = CurveStart(ref t);
             return transform.TransformPoint(
                 Bezier.GetPoint(
-                    points[0], points[1], points[2], points[3], t
+                    points[i], points[i + 1], points[i + 2], points[i + 3], t
                 )
             );
         }
 
         // Tangent to the curve for a specific ratio to the curve
         public Vector3 GetVelocity (float t) {
+            int i = CurveStart(ref t);
             return transform.TransformPoint(Bezier.GetFirstDerivative(
-                points[0], points[1], points[2], points[3], t
+                points[i], points[i + 1], points[i + 2], points[i + 3], t
             )) - transform.position;
+        }
+
+        // t from 0 to 1 runs over all the curves: gives the first point of the curve that t falls
+        // in, and t along that curve (t = 1 is the last curve's end)
+        int CurveStart (ref float t) {
+            if (t >= 1f) {
+                t = 1f;
+                return points.Length - 4;
+            }
+            t = Mathf.Clamp01(t) * CurveCount;
+            int curve = (int)t;
+            t -= curve;
+            return curve * 3;
         }
 
         // Direction of the curve for a specific ratio to the curve

@@ -9,7 +9,7 @@ using Xunit;
 public class J60J63AroundTests : World
 {
     [Fact]
-    public void TheFamilyIsSpawnedAtItsPlacesAndCrowdsSleepOutsideThePlayersZone()
+    public void TheFamilyIsSpawnedAtItsPlacesCrowdsSleepOutsideThePlayersZoneAndAnimalsRoam()
     {
         Play(StartTasks());
         var places = new GameObject("Placement").AddComponent<PlacementOfFamily>();
@@ -39,6 +39,23 @@ public class J60J63AroundTests : World
         Assert.True(Player.transform.position.z > 4);
         Assert.True(RunUntil(() => !walker.activeSelf, 10));
         Assert.True(Player.transform.position.z > 11);
+
+        GameObject dog = new GameObject("Dog");
+        dog.transform.position = new Vector3(-4, 0, 3);
+        Animator animal = dog.AddComponent<Animator>();
+        NavMeshAgent legs = dog.AddComponent<NavMeshAgent>();
+        dog.AddComponent<AnimalsWalk>();
+        Engine.Step();
+        Vector3 point = legs.destination;
+        Assert.NotEqual(new Vector3(-4, 0, 3), point);
+        Engine.Step();
+        Assert.True((float)Engine.AnimatorParameter(animal, "Speed") > 0);
+        Assert.True(RunUntil(() => dog.transform.position == point, 15));
+        Engine.Run(1.5f);
+        Assert.Equal(point, dog.transform.position);
+        Assert.Equal(0f, Engine.AnimatorParameter(animal, "Speed"));
+        Assert.True(RunUntil(() => dog.transform.position != point, 5));
+        Assert.NotEqual(point, legs.destination);
     }
 
     [Theory]
@@ -104,7 +121,7 @@ public class J60J63AroundTests : World
         switchColor.intialColor = Color.white;
         switchColor.targetColor = Color.green;
         go.AddComponent<PlayerHealthBarController>();
-        go.AddComponent<AudioSource>().Play();
+        go.AddComponent<AudioSource>().clip = Engine.BlankClip("Music");
         go.AddComponent<soundcheck>();
         var hand = new GameObject("HandTarget").transform;
         hand.position = new Vector3(1, 2, 3);
@@ -163,7 +180,8 @@ public class J60J63AroundTests : World
         spline.AddCurve();
         Assert.Equal(2, spline.CurveCount);
         Assert.Equal(new Vector3(7, 0, 0), spline.points[6]);
-        Assert.Equal(new Vector3(2.5f, 1, 0), spline.GetPoint(0.5f));
+        Assert.Equal(new Vector3(5.5f, 1, 0), spline.GetPoint(0.75f));
+        Assert.Equal(new Vector3(7, 1, 0), spline.GetPoint(1));
         Assert.Equal(Vector3.right, spline.GetDirection(0.5f));
     }
 
