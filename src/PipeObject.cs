@@ -86,9 +86,8 @@ public class PipeObject : MonoBehaviour
 		}
 		else
 		{
-			// A curve must match exactly: 225 is 15 degrees squared. Any Euler wrap difference
-			// such as 0 against 360 counts as a mismatch.
-			isConnected = ((!isPartOfPath) ? true : ((targetRotation - transform.localEulerAngles).sqrMagnitude < 225f));
+			// A curve must match within 15 degrees; DeltaAngle reads 0 and 360 as the same angle.
+			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.DeltaAngle(targetRotation.z, transform.localEulerAngles.z)) < 15f));
 		}
 	}
 }
