@@ -58,10 +58,15 @@ public class TennisPlayController : MonoBehaviour
             {
                 startHitDetect = true;
             }
+            // A held direction keeps its walk state; MoveNPC would overwrite it.
+            if (dir != 0)
+            {
+                return;
+            }
         }
 
-        // Runs for the human player as well, steering toward targetX whenever targetX differs from
-        // the current x.
+        // Runs for the human player as well while no direction is held, steering toward targetX
+        // whenever targetX differs from the current x.
         MoveNPC();
     }
 

@@ -106,6 +106,10 @@ public class J48TennisTests : World
         Assert.True(Scenes.Tap("Start"));
         Assert.Equal("3", GameObject.Find("Count").GetComponent<Text>().text);
         Assert.False(GameObject.Find("Canvas").GetComponent<Canvas>().enabled);
+        Engine.SetButton("Right", true);
+        Engine.Step();
+        Assert.Equal(1, Engine.AnimatorParameter(GameObject.Find("Dad").GetComponent<Animator>(), "Walk"));
+        Engine.SetButton("Right", false);
         Assert.StartsWith("You Win 6-", PlayMatch(true));
         if (restart)
         {
