@@ -160,7 +160,7 @@ public class BallLauncher : MonoBehaviour {
 			temp.x = Random.Range(-1,2)*2 + 81;
 			target.transform.position = temp;
 			
-			h = Random.Range (heightRange.x, heightRange.y);
+			h -= ball.transform.position.y;
 			tennisGameManager.Player_Controller.targetX = temp.x;
 		}
 	}

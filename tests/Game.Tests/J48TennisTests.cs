@@ -86,12 +86,15 @@ public class J48TennisTests : World
     {
         TennisGameManager manager = Object.FindObjectOfType<TennisGameManager>();
         GameObject end = manager.ReStartPanel;
+        float peak = 0;
         for (int i = 0; i < 30 * 150 && !end.activeSelf; i++)
         {
             Engine.SetButton("Attack", swing && i % 2 == 0 && manager.launcher.ball.position.z < -56);
             Engine.Step(1f / 30f);
+            peak = Mathf.Max(peak, manager.launcher.ball.position.y);
         }
         Assert.True(end.activeSelf);
+        Assert.InRange(peak, 1.5f, 2.55f);
         return end.GetComponent<Text>().text + " " + GameObject.Find("PlayerScore").GetComponent<Text>().text + "-" + GameObject.Find("MomScore").GetComponent<Text>().text;
     }
 
