@@ -68,14 +68,12 @@ public class FishingController : MonoBehaviour {
             //casts the hook only if input is pressed and the ray hits the sea
             if (Input.GetMouseButtonDown(0) && takeInput)
             {
-                // ScreenToWorldPoint with the mouse position gives a point on the camera's near
-                // plane, and the ray then goes straight along the camera's forward axis rather
-                // than through the cursor's perspective direction.
-                Vector3 mouseRay = mainCam.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
+                // The ray goes from the camera through the cursor.
+                Ray mouseRay = mainCam.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
 
                 // The layer mask filters first, and the name check then only lets a cast count
                 // when the object hit is named exactly "Sea".
-                if (Physics.Raycast(mouseRay, mainCam.forward, out hit, rayDistance, lm) && hit.transform.name == "Sea")
+                if (Physics.Raycast(mouseRay, out hit, rayDistance, lm) && hit.transform.name == "Sea")
                 {
                     hitPosition.position = hit.point;
                     hookTargetPosition = hitPosition.position;

@@ -70,6 +70,15 @@ public class J52FishingTests : World
     {
         ReachLake();
         Transform hook = GameObject.Find("Hook").transform;
+        Camera cam = GameObject.Find("FishingCam").GetComponent<Camera>();
+        Vector3 spot = new Vector3(47, 0, -2);
+        Engine.SetMousePosition((Vector2)cam.WorldToScreenPoint(spot));
+        Engine.SetMouseButton(0, true);
+        Engine.Step();
+        Engine.SetMouseButton(0, false);
+        Assert.True(RunUntil(() => Vector3.Distance(hook.position, spot) < 0.2f, 3));
+        Assert.True(RunUntil(() => hook.position == Fishing.hookStartPoint.position, 3));
+        Engine.SetMousePosition((Vector2)cam.WorldToScreenPoint(new Vector3(50, 0, 0)));
         for (int i = 1; i <= 8; i++)
         {
             Engine.SetMouseButton(0, true);
