@@ -10,8 +10,8 @@ using UnityEngine.UI;
 public class DanceController : MonoBehaviour
 {
     /// <summary>
-    /// Runs the dance game. Five moves are shown one after another, and each press is scored
-    /// against the move most recently shown. 3 right answers win.
+    /// Runs the dance game. Five moves are shown one after another, and the first press after each
+    /// is scored against it. 3 right answers win.
     /// </summary>
     [Header("This script is used for the play with baby stage to\ncontroll what happens during the play with baby stage")]
 
@@ -35,8 +35,8 @@ public class DanceController : MonoBehaviour
     // used to trigger animations on the playwithbaby model
     private Animator babySitterAnime;
 
-    // true if the player is currently in the middle of a dance
-    private bool isDancing;
+    // true from the player's dance until the next move is shown, and before the first
+    private bool isDancing = true;
 
     // stores what dance the player should do
     private int danceNumb;
@@ -75,7 +75,7 @@ public class DanceController : MonoBehaviour
     }
 
     /// <summary>
-    /// Dance input is ignored while isDancing is true, and only EndDance clears it.
+    /// Dance input is ignored while isDancing is true, and only StartDance clears it.
     /// </summary>
     private void Update() 
     {
@@ -133,6 +133,7 @@ public class DanceController : MonoBehaviour
     {
         // start the dance
         SetDanceMove();
+        isDancing = false;
 
         // count the total number of moves that has happened
         totalNumberOfMoves++;
@@ -209,11 +210,9 @@ public class DanceController : MonoBehaviour
         danceInstructionDailog.SetActive(false);
     }
 
-    // allows the player to play again and stops the music
+    // stops the music and shows the next move, which lets the player dance again
     public void EndDance()
     {
-        // set the player can now dance
-        isDancing = false;
         SingeltonBase<SoundManager>.Instance.StopLoopedSound();
 
         // check if the babysitter has danced less than the number of moves

@@ -44,11 +44,13 @@ public class J53DanceTests : World
         Engine.SetButton(move, false);
     }
 
-    /// <summary>0: every move copied; 1: every move wrong; 2: Back as soon as the dance shows.</summary>
+    /// <summary>0: every move copied; 1: every move wrong; 2: Back as soon as the dance shows; 3: every move
+    /// wrong, then right once its dance is over, before the next move shows (not scored).</summary>
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
     [InlineData(2)]
+    [InlineData(3)]
     public void FiveMovesCopiedWinAndWrongMovesOrBackLose(int play)
     {
         Play(Dance());
@@ -64,6 +66,12 @@ public class J53DanceTests : World
             string move = dance.danceInstructionText.text;
             Press(play == 0 ? move : move == "Flip" ? "Spin" : "Flip");
             Assert.Equal(play == 0 ? "Right" : "Wrong", dance.rightWrongText.text);
+            if (play == 3)
+            {
+                Engine.Run(2);
+                Press(move);
+                Assert.Equal("Wrong", dance.rightWrongText.text);
+            }
             Assert.True(RunUntil(() => !dance.danceInstructionDailog.activeSelf, 4));
         }
         Assert.True(RunUntil(() => Engine.Log.Exists(l => l.StartsWith("Level 29 ")), 8));
