@@ -148,7 +148,7 @@ public class MiniGolf : MonoBehaviour
         {
             fillerForceOffset = 1f;
         }
-        else if (filler.fillAmount >= 0.651f)
+        else if (filler.fillAmount > 0.65f)
         {
             // maximum offset is 1.2
             fillerForceOffset = 1.2f;
