@@ -367,9 +367,8 @@ public class DropTask : MonoBehaviour
             // matched before ending the task at once.
             if ((gameObject.name == "SoupBowl"))
             {
-                // GameObject.Find cannot return inactive objects, so this only works if BabyPlace
-                // is already active.
-                GameObject.Find("BabyPlace").SetActive(true);
+                // BabyPlace waits hidden in the task's prefab, where GameObject.Find cannot see it.
+                FindObjectOfType<LevelTargets>().transform.Find("BabyPlace").gameObject.SetActive(true);
                 this.GetComponent<BoxCollider>().enabled = false;
                 EndTask();
                 return;

@@ -34,6 +34,7 @@ public class J15DropTests : World
     [InlineData("Crisps_C", "Crisps_D", "pillow", "bag", "book_Racks", "ball")]
     [InlineData("Crisps_C", "Crisps_D", "bag", "book_Racks", "ball", "pillow")]
     [InlineData("Deco1", "Deco2", "Deco3", "Deco4", "Deco5", "Deco6")]
+    [InlineData("SoupBowl")]
     public void DroppingEachItemAtItsPlaceCompletesTheTaskOnceAtTheLast(params string[] items)
     {
         QuestSystem.Task task = Drops(items);
@@ -60,6 +61,11 @@ public class J15DropTests : World
             glows.glow1 = glow[0]; glows.glow2 = glow[1]; glows.glow3 = glow[2];
             glows.glow4 = glow[3]; glows.glow5 = glow[4]; glows.glow6 = glow[5];
         }
+        if (items[0] == "SoupBowl")
+        {
+            // The baby's place waits hidden.
+            Scenes.Child(prefab, "BabyPlace").SetActive(false);
+        }
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
         Animator animator = Player.GetComponent<Animator>();
         if (items[0] == "Plant1")
@@ -76,6 +82,7 @@ public class J15DropTests : World
             J06CarryTests.PickUp();
             if (items[0] == "Plant1") Assert.Equal("pickplantstill", Engine.AnimatorState(animator));
             J06CarryTests.DropAtPlace();
+            if (item == "SoupBowl") Assert.NotNull(GameObject.Find("BabyPlace"));
             Engine.Run(2.5f);
             if (items[0] == "Plant1") Assert.Equal("normal", Engine.AnimatorState(animator));
         }
