@@ -48,9 +48,7 @@ public class DropTask : MonoBehaviour
                 }
                 else
                 {
-                    // Copies the drop spot's own local position, so the result depends on
-                    // DropPosition's offset within its parent, not on DropPosition itself.
-                    transform.localPosition = DropPosition.localPosition;
+                    transform.position = DropPosition.position;
                 }
             }
 

@@ -63,7 +63,10 @@ public class J15DropTests : World
         }
         if (items[0] == "SoupBowl")
         {
-            // The baby's place waits hidden.
+            // Dropped onto its spot (not as a child), which sits raised within its place; the baby's place waits hidden.
+            DropTask bowl = prefab.transform.Find("SoupBowl").GetComponent<DropTask>();
+            bowl.dropaschild = false;
+            bowl.DropPosition.localPosition = new Vector3(0, 0.4f, 0);
             Scenes.Child(prefab, "BabyPlace").SetActive(false);
         }
         J06CarryTests.PlayCarry(task, StartTasks()[1]);
@@ -82,7 +85,7 @@ public class J15DropTests : World
             J06CarryTests.PickUp();
             if (items[0] == "Plant1") Assert.Equal("pickplantstill", Engine.AnimatorState(animator));
             J06CarryTests.DropAtPlace();
-            if (item == "SoupBowl") Assert.NotNull(GameObject.Find("BabyPlace"));
+            if (item == "SoupBowl") Assert.Equal((true, GameObject.Find("Spot").transform.position), (GameObject.Find("BabyPlace") != null, GameObject.Find(item).transform.position));
             Engine.Run(2.5f);
             if (items[0] == "Plant1") Assert.Equal("normal", Engine.AnimatorState(animator));
         }
