@@ -383,8 +383,7 @@ public class HandPosition : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Animation-event handler. The null check covers only the tutorial part; the name test below
-	/// still dereferences ToPickUp.
+	/// Animation-event handler; with nothing in ToPickUp it does nothing.
 	/// </summary>
 	void SetPicked(){
 		
@@ -413,7 +412,8 @@ public class HandPosition : MonoBehaviour
 
 		// Items whose names contain any of these substrings, or any item in a scene with
 		// Level11bManager, do not advance the objective here.
-		if (!GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Env_WaterCan") 
+		if (GetComponent<InteractionManager> ().ToPickUp != null
+			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Env_WaterCan") 
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Deco")
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Plate")
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("paper") 
