@@ -739,7 +739,7 @@ public class HandPosition : MonoBehaviour
 	}
 	/// <summary>
 	/// The first call shows the first child whose name contains "Effect" and plays the sound; the
-	/// second advances the objective and destroys the item.
+	/// second advances the objective and destroys the item; the next item starts over.
 	/// </summary>
 	public void WaterThrow(){
 		if (!waterThrowen) {
@@ -759,6 +759,7 @@ public class HandPosition : MonoBehaviour
 			Destroy (GetComponent<InteractionManager> ().ToPickUp);
 			GetComponent<InteractionManager> ().ToPickUp = null;
 			Grabed = false;
+			waterThrowen = false;
 		}
 	}
 
