@@ -26,6 +26,7 @@ public class HandPosition : MonoBehaviour
 	PickableItemStats pis=null;
 	GrabObjectWithIK grabWithIK;
 	bool waterThrowen;
+	bool ikOn;
 
 	public float rotationSmoothing=1;
 
@@ -42,7 +43,8 @@ public class HandPosition : MonoBehaviour
 	void OnAnimatorIK ()
 	{
 		// The right-hand IK goal is applied only while isActive is set and a target exists;
-		// otherwise the animation drives the hand.
+		// otherwise the weights it set go back to 0 (once, leaving CharacterIK's goal alone) and the
+		// animation drives the hand.
 		if (animator && isActive) {
 
 			if (target != null) {
@@ -56,7 +58,14 @@ public class HandPosition : MonoBehaviour
 
 				//rotation of the right hand target
 				animator.SetIKRotation (AvatarIKGoal.RightHand, target.rotation);
+				ikOn = true;
+				return;
 			}
+		}
+		if (ikOn) {
+			ikOn = false;
+			animator.SetIKPositionWeight (AvatarIKGoal.RightHand, 0);
+			animator.SetIKRotationWeight (AvatarIKGoal.RightHand, 0);
 		}
 	}
 

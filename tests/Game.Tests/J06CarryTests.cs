@@ -115,6 +115,15 @@ public class J06CarryTests : World
         Assert.Same(Player.GetComponent<HandPosition>().RightHand, box.transform.parent);
         Assert.True(box.GetComponent<PickableItemStats>().isPicked);
         Assert.False(PickupShown);
+        // The hand's own IK target holds the right hand only while isActive is on.
+        HandPosition hand = Player.GetComponent<HandPosition>();
+        hand.target = box.transform;
+        hand.isActive = true;
+        Engine.Step();
+        Assert.Equal(1f, Engine.AnimatorIKGoal(animator, AvatarIKGoal.RightHand).positionWeight);
+        hand.isActive = false;
+        Engine.Step();
+        Assert.Equal(0f, Engine.AnimatorIKGoal(animator, AvatarIKGoal.RightHand).positionWeight);
 
         DropAtPlace();
         Assert.Equal("DropPlace", box.transform.parent.parent.name);
