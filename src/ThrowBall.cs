@@ -24,7 +24,7 @@ public class ThrowBall : MonoBehaviour
             throwActive = true;
             gameObject.transform.SetParent(null);
             GetComponent<Rigidbody>().isKinematic = false;
-            GetComponent<Rigidbody>().AddForce(Direction.position * Force, ForceMode.Impulse);
+            GetComponent<Rigidbody>().AddForce((Direction.position - transform.position) * Force, ForceMode.Impulse);
         }
     }
 }
