@@ -35,8 +35,8 @@ public class CleanTask : MonoBehaviour
                 }
                 return;
             }
-            // Clean dirt with help of player and vacuum cleaner
-            else if (dirt && c.gameObject.CompareTag("Player"))
+            // Clean dirt with help of player and vacuum cleaner (a grass patch only gives its hint)
+            else if ((dirt || grass) && c.gameObject.CompareTag("Player"))
             {
                 // Vacuuming needs a held item whose name contains "vacuum"; with nothing held a
                 // hint is shown instead.
