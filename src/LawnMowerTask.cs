@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A toggle. The first call starts the mower and attaches it after one second, and the next call
-/// detaches it.
+/// once it is attached detaches it.
 /// </summary>
 public class LawnMowerTask : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class LawnMowerTask : MonoBehaviour
 	GameObject _player;
 	public void AttachWithPlayer(GameObject player)
 	{
-		if (!Attached)
+		if (!Attached && !IsInvoking("Attach"))
 		{
 			if (UserPrefs.isSound)
 			{
