@@ -81,7 +81,7 @@ public class StainTask : MonoBehaviour
         {
             if (!show)
             {
-                SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Thank you for your help!");
+                SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "place Cloths in side Machine");
                 show = true;
                 Invoke("HideShow", 3f);
             }
