@@ -53,6 +53,7 @@ public class WallBehavior : MonoBehaviour
         {
             FindObjectOfType<HandPosition>().lookRotate = false;
             FindObjectOfType<QuestSystem>().TaskComplete();
+            paintCheck = false;
         }
 		else
 		{
