@@ -17,6 +17,7 @@ public class FridgeTask : MonoBehaviour
         }
         else
         {
+            CancelInvoke(nameof(Active));
             MeatColliderActive.enabled = false;
         }
     }
