@@ -26,6 +26,7 @@ public class HandPosition : MonoBehaviour
 	PickableItemStats pis=null;
 	GrabObjectWithIK grabWithIK;
 	bool waterThrowen;
+	bool ikOn;
 
 	public float rotationSmoothing=1;
 
@@ -42,7 +43,8 @@ public class HandPosition : MonoBehaviour
 	void OnAnimatorIK ()
 	{
 		// The right-hand IK goal is applied only while isActive is set and a target exists;
-		// otherwise the animation drives the hand.
+		// otherwise the weights it set go back to 0 (once, leaving CharacterIK's goal alone) and the
+		// animation drives the hand.
 		if (animator && isActive) {
 
 			if (target != null) {
@@ -56,7 +58,14 @@ public class HandPosition : MonoBehaviour
 
 				//rotation of the right hand target
 				animator.SetIKRotation (AvatarIKGoal.RightHand, target.rotation);
+				ikOn = true;
+				return;
 			}
+		}
+		if (ikOn) {
+			ikOn = false;
+			animator.SetIKPositionWeight (AvatarIKGoal.RightHand, 0);
+			animator.SetIKRotationWeight (AvatarIKGoal.RightHand, 0);
 		}
 	}
 
@@ -383,8 +392,7 @@ public class HandPosition : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Animation-event handler. The null check covers only the tutorial part; the name test below
-	/// still dereferences ToPickUp.
+	/// Animation-event handler; with nothing in ToPickUp it does nothing.
 	/// </summary>
 	void SetPicked(){
 		
@@ -413,7 +421,8 @@ public class HandPosition : MonoBehaviour
 
 		// Items whose names contain any of these substrings, or any item in a scene with
 		// Level11bManager, do not advance the objective here.
-		if (!GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Env_WaterCan") 
+		if (GetComponent<InteractionManager> ().ToPickUp != null
+			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Env_WaterCan") 
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Deco")
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("Plate")
 			&& !GetComponent<InteractionManager> ().ToPickUp.name.Contains ("paper") 
@@ -739,7 +748,7 @@ public class HandPosition : MonoBehaviour
 	}
 	/// <summary>
 	/// The first call shows the first child whose name contains "Effect" and plays the sound; the
-	/// second advances the objective and destroys the item.
+	/// second advances the objective and destroys the item; the next item starts over.
 	/// </summary>
 	public void WaterThrow(){
 		if (!waterThrowen) {
@@ -759,6 +768,7 @@ public class HandPosition : MonoBehaviour
 			Destroy (GetComponent<InteractionManager> ().ToPickUp);
 			GetComponent<InteractionManager> ().ToPickUp = null;
 			Grabed = false;
+			waterThrowen = false;
 		}
 	}
 
