@@ -183,8 +183,8 @@ public class QuestSystem : MonoBehaviour
         currentTask = Instantiate(AllLevels[Constants.newLevelOrder].LevelTask[taskNumber].TaskPrefab);
         currentTask.transform.position = Vector3.zero;
         currentTask.transform.rotation = Quaternion.identity;
-        // if in case player needs to initialized from given points
-        if (taskNumber==0)
+        // if in case player needs to initialized from given points; a restarted first task keeps the player already made
+        if (taskNumber==0 && !player)
         {
             initPlayerForLevel(AllLevels[Constants.newLevelOrder]);
         }

@@ -57,5 +57,16 @@ public class LevelFlowTests : World
         Assert.Contains("Level 29 failed", Engine.Log);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
         Assert.Equal(1, UserPrefs.unlockedLevels);
+
+        // A failed first task, with the task fail panel on, restarts with the one player it had.
+        Play(StartTasks());
+        QuestSystem quest = Object.FindObjectOfType<QuestSystem>();
+        quest.ShowTaskFailPanel = true;
+        quest.TaskComplete(false);
+        Engine.Run(5);
+        quest.RestartCurrentTask();
+        Engine.Run(1);
+        Assert.Equal("GoToLake(Clone)", CurrentTask);
+        Assert.Single(Object.FindObjectsOfType<PlayerController>());
     }
 }
