@@ -161,8 +161,8 @@ public class QuestSystem : MonoBehaviour
 
     private void OnStart()
     {
-        // With callTask true and showTaskOnStart true, SowTaskTargets runs twice, giving two
-        // descriptions and two camera tours.
+        // With showTaskOnStart true, every task's description and camera tour are shown here, and
+        // only here.
         if (showTaskOnStart)
         {
             SowTaskTargets();
@@ -174,8 +174,8 @@ public class QuestSystem : MonoBehaviour
         // Destroys the previous task prefab before the new one is created, so only one task exists
         // at a time.
         ResetAll();
-        //checking to play the level task string or not if not then just initalize the task
-        if (callTask)
+        //checking to play the level task string or not if not then just initalize the task (OnStart plays it when showTaskOnStart)
+        if (callTask && !showTaskOnStart)
         {
             SowTaskTargets();
         }

@@ -39,6 +39,9 @@ public class LevelFlowTests : World
     {
         Play(StartTasks());
         Engine.SetAxis("Vertical", 1);
+        // The second task's description is typed once.
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Assert.Single(Object.FindObjectsOfType<MissionTypeWriterController>());
         Assert.True(RunUntil(() => Engine.Log.Contains("Level 29 complete"), 40));
         Assert.Equal(Scenes.StartLevel + 2, UserPrefs.unlockedLevels);
         Assert.True(Object.FindObjectOfType<PlayerParticleSystem>().LevelComplete.activeSelf);
