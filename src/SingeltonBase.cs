@@ -43,7 +43,8 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
         {
             _instance = this as T;
         }
-        else
+        // Instance read before this Awake may already have found and stored this very object.
+        else if (_instance != this)
         {
             Destroy(gameObject);
         }
