@@ -240,9 +240,11 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
         {
             
             // Once every objective has been shown, the panel is hidden and the target disabled.
-            // This branch expects a LevelTargets to exist in the scene.
             Objective.SetActive(false);
-            FindObjectOfType<LevelTargets>().DisableTarget();
+            if (FindObjectOfType<LevelTargets>())
+            {
+                FindObjectOfType<LevelTargets>().DisableTarget();
+            }
         }
     }
     void ShowText2(string[] array)
@@ -263,7 +265,10 @@ public class ObjectiveManager : SingletonForScripts<ObjectiveManager>
         {
         
             Objective.SetActive(false);
-            FindObjectOfType<LevelTargets>().DisableTarget();
+            if (FindObjectOfType<LevelTargets>())
+            {
+                FindObjectOfType<LevelTargets>().DisableTarget();
+            }
         }
     }
     /// <summary>
