@@ -80,6 +80,11 @@ public class J07DoorTests : World
         });
         Assert.True(Quaternion.Angle(Quaternion.identity, mesh.rotation) < 0.1f);
         Assert.Equal(new[] { (true, "Main_Door"), (false, "Main_Door") }, heard);
+        // A door that closes by its local rotation tells the same.
+        door.UseLocalRotation = true;
+        heard = DoorEvents(() => { door.Open(); Engine.Run(1.5f); door.Close(); Engine.Run(1.5f); });
+        Assert.True(Quaternion.Angle(Quaternion.identity, mesh.rotation) < 0.1f);
+        Assert.Equal(new[] { (true, "Main_Door"), (false, "Main_Door") }, heard);
     }
 
     /// <summary>The fridge prefab: its door is an "OpenItem" lid with OpenBehaviour, the meat inside is
