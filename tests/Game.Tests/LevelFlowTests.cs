@@ -39,6 +39,9 @@ public class LevelFlowTests : World
     {
         Play(StartTasks());
         Engine.SetAxis("Vertical", 1);
+        // The second task's description is typed once.
+        Assert.True(RunUntil(() => CurrentTask == "GoToTennisCourt(Clone)", 20));
+        Assert.Single(Object.FindObjectsOfType<MissionTypeWriterController>());
         Assert.True(RunUntil(() => Engine.Log.Contains("Level 29 complete"), 40));
         Assert.Equal(Scenes.StartLevel + 2, UserPrefs.unlockedLevels);
         Assert.True(Object.FindObjectOfType<PlayerParticleSystem>().LevelComplete.activeSelf);
@@ -57,5 +60,16 @@ public class LevelFlowTests : World
         Assert.Contains("Level 29 failed", Engine.Log);
         Assert.DoesNotContain("Level 29 complete", Engine.Log);
         Assert.Equal(1, UserPrefs.unlockedLevels);
+
+        // A failed first task, with the task fail panel on, restarts with the one player it had.
+        Play(StartTasks());
+        QuestSystem quest = Object.FindObjectOfType<QuestSystem>();
+        quest.ShowTaskFailPanel = true;
+        quest.TaskComplete(false);
+        Engine.Run(5);
+        quest.RestartCurrentTask();
+        Engine.Run(1);
+        Assert.Equal("GoToLake(Clone)", CurrentTask);
+        Assert.Single(Object.FindObjectsOfType<PlayerController>());
     }
 }
