@@ -88,8 +88,8 @@ public class Level3_FixAntenna : MonoBehaviour
             GameObject.FindWithTag("Player").transform.localEulerAngles = AntennaPos.localEulerAngles;
             GameObject.FindWithTag("Player").GetComponent<Animator>().applyRootMotion = true;
             GameObject.FindWithTag("Player").GetComponent<Animator>().SetBool("Climb", true);
-            // Tilts the player 6 degrees on X for the climb pose; the second call and EndTask put
-            // it back to 0.
+            // Tilts the player 6 degrees on X for the climb pose; the second call puts it back to
+            // 0, and after EndTask (as after End's tilt) PlayerController's turning does.
             GameObject.FindWithTag("Player").transform.eulerAngles = new Vector3(6, GameObject.FindWithTag("Player").transform.eulerAngles.y,
             GameObject.FindWithTag("Player").transform.eulerAngles.z);
             GameObject.FindWithTag("Player").transform.Find("CameraHit").gameObject.SetActive(false);
@@ -226,6 +226,7 @@ public class Level3_FixAntenna : MonoBehaviour
     void EndTask()
     {      
         FindObjectOfType<SmoothFollow>().protectFromWall.enableYaxis = true;
+        FindObjectOfType<SmoothFollow>().target = Camfollow;
         SingletonForScripts<ObjectiveManager>.Instance.Objective.SetActive(true);
         GameObject.FindWithTag("Player").GetComponent<Animator>().applyRootMotion = false;
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetBool("ClimbDown", false);

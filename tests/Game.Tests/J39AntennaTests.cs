@@ -66,6 +66,7 @@ public class J39AntennaTests : World
         Assert.Equal("FixAntenna(Clone)", Object.FindObjectOfType<QuestSystem>().currentTask.name);
         Engine.Run(1);
         Assert.True(RunUntil(() => Object.FindObjectOfType<QuestSystem>().currentTask.name == "GoToTennisCourt(Clone)", 15));
+        Assert.Same(GameObject.Find("CameraFollow").transform, Object.FindObjectOfType<SmoothFollow>().target);
         Player.transform.position = new Vector3(0, 0, 6);
         Engine.SetAxis("Vertical", 1);
         Assert.True(RunUntil(() => Engine.Log.Contains("Level 29 complete"), 20));
