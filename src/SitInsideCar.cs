@@ -71,13 +71,13 @@ public class SitInsideCar : MonoBehaviour
     }
 
     /// <summary>
-    /// The door event fires for every listener, so both the task name and the wantToSitInCar flag
-    /// must match before this car reacts.
+    /// The door event fires for every listener, so the task name, the wantToSitInCar flag and the
+    /// door (this car's own opener) must match before this car reacts.
     /// </summary>
     private void DoorOpener_onDoorOpening(string taskName, DoorOpener doorOpener)
     {
         if (taskName == "SitInSideTheCar")
-            if (wantToSitInCar)
+            if (wantToSitInCar && doorOpener.gameObject == gameObject)
             {
                 if (ArrowObject)
                     ArrowObject.SetActive(false);
@@ -96,7 +96,8 @@ public class SitInsideCar : MonoBehaviour
     private void OnDoorOpened(bool isOpen, string taskName)
     {
         if (taskName == "SitInSideTheCar")
-            if (wantToSitInCar)
+            // Only the car whose handle the hand was sent to (StartDoorIK) sits.
+            if (wantToSitInCar && characterIK && characterIK.Hand_Target_L == handle_pos)
             {
                 // Door IK is turned off before sitting so the hand target does not fight the sit
                 // animation.

@@ -47,7 +47,7 @@ public class J13CarTests : World
             sound.minPitch = 1;
             sound.maxPitch = 2;
             sound.hitEffect = Engine.Prefab("HitEffect");
-            Scenes.Child(car, "DadCarDoor").AddComponent<DoorMesh>();
+            Scenes.Child(car, "DadCarDoor").AddComponent<DoorMesh>().Name = "DadCarDoor";
             GameObject door = Place(car, "Door", -1.5f).gameObject;
             door.tag = "UseCarEnter";
             var trigger = door.AddComponent<BoxCollider>();
@@ -109,6 +109,7 @@ public class J13CarTests : World
     public void ThePlayerGetsInDrivesToTheSchoolAndGetsOutThere()
     {
         GameObject car = CarScene(SchoolTask(), StartTasks()[1]);
+        Object.Instantiate(car).transform.position += Vector3.right * 10; // a second car, aside
         GetIn(car);
         Assert.Null(GameObject.Find("Exit"));
         Assert.Null(GameObject.Find("Horn"));
@@ -136,7 +137,10 @@ public class J13CarTests : World
     [Fact]
     public void TheCarUIHonksReversesAndLetsThePlayerOutOnlyWhereTheSideIsFree()
     {
-        GameObject car = CarScene(StartTasks());
+        GameObject car = CarScene(StartTasks()), first = car;
+        // A second car takes the first one's place: its door seats the player in it, not in the first.
+        car = Object.Instantiate(first);
+        first.transform.position += Vector3.right * 10;
         GetIn(car);
         Assert.True(Scenes.Tap("Horn"));
         Assert.Equal("CARHORN", SingeltonBase<SoundManager>.Instance.soundSource.clip.name);
