@@ -29,6 +29,8 @@ public class AntInfestation : MonoBehaviour
         {
             // Turn the ant particles red and remove the ants shortly after.
             ants.transform.GetChild(3).gameObject.GetComponent<ParticleSystem>().startColor = Color.red;
+            // Its trigger is turned off, so the nest is not offered, nor counted, again meanwhile.
+            ants.GetComponent<Collider>().enabled = false;
             // The ants object is destroyed two seconds later, so the red particles stay visible in
             // the meantime.
             StartCoroutine(destroyObject(ants, 2f));

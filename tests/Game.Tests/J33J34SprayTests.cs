@@ -205,6 +205,16 @@ public class J33J34SprayTests : ErrandWorld
         {
             Use(nests[i]);
             Assert.Equal(Color.red, GameObject.Find("AntsPosition" + i).transform.GetChild(3).GetComponent<ParticleSystem>().startColor);
+            if (i == 0) // run out of the nest and back in while its ants die: it is not offered again
+            {
+                Assert.True(Scenes.Tap("Run"));
+                Engine.SetAxis("Vertical", 1);
+                Engine.Run(0.5f);
+                Engine.SetAxis("Vertical", -1);
+                Assert.False(RunUntil(() => Scenes.Tap("use"), 1));
+                Engine.SetAxis("Vertical", 0);
+                Assert.True(Scenes.Tap("Run"));
+            }
             Engine.Run(2.5f);
             Assert.False(GameObject.Find("AntsPosition" + i));
         }
