@@ -48,7 +48,7 @@ public class EndPointReached_Level8 : MonoBehaviour
                 FindObjectOfType<Level5_ParkCleanStory>().End();
                 Destroy(gameObject);
             }
-            else if(gameObject.transform.parent.name.Contains("Level14_ReachGym"))
+            else if(gameObject.transform.parent && gameObject.transform.parent.name.Contains("Level14_ReachGym"))
             {
                 Extentions.CopyTransform(GameObject.FindGameObjectWithTag("Player").transform, transform);
                 FindObjectOfType<PlayerController>().isBusy = true;

@@ -31,6 +31,13 @@ public class J14ReachTests : World
         if (controller != null) task.TaskPrefab.AddComponent(controller);
         task.TaskPrefab.transform.Find("Target").name = point;
         Play(task, StartTasks()[1]);
+        if (controller == null) // a point of the scene itself (no parent) on the way: walked through, no harm
+        {
+            var gate = new GameObject("Gate").AddComponent<BoxCollider>();
+            gate.isTrigger = true;
+            gate.transform.position = new Vector3(0, 0, 3);
+            gate.gameObject.AddComponent<EndPointReached_Level8>();
+        }
         Assert.True(WalkUntilMovedOn(6));
         Assert.False(Player.GetComponent<PlayerController>().isBusy);
         Assert.Empty(Engine.Errors);
