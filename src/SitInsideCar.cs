@@ -178,8 +178,8 @@ public class SitInsideCar : MonoBehaviour
 
         doorOpener.Close();
         UserPrefs.CurrentCarInPlayerUse = this;
-        // Y is forced to 0, so the seat height comes from the parent car and not from carInPos.
-        Player.transform.position = new Vector3(carInPos.position.x, 0, carInPos.position.z);
+        // Y is the parent car's, so the seat height comes from the parent car and not from carInPos.
+        Player.transform.position = new Vector3(carInPos.position.x, transform.parent.position.y, carInPos.position.z);
         // Parented to the car's parent, so the player moves along with the car body.
         Player.transform.SetParent(transform.parent);
         SingletonForScripts<References>.Instance.CarUI.SetActive(true);
@@ -271,9 +271,9 @@ public class SitInsideCar : MonoBehaviour
         SingletonForScripts<References>.Instance.carCam.SetActive(false);
         SingletonForScripts<References>.Instance.mainCam.SetActive(true);
 
-        // Placed 1.3 units up at the door so the re-enabled CharacterController does not start
-        // inside the ground.
-        Player.transform.position = new Vector3(carOutPos.position.x, 1.3f, carOutPos.position.z);
+        // Placed 1.3 units above the car at the door so the re-enabled CharacterController does not
+        // start inside the ground.
+        Player.transform.position = new Vector3(carOutPos.position.x, transform.parent.position.y + 1.3f, carOutPos.position.z);
         Player.transform.parent = null;
         DisableCharacterColliders(true);
         Player.GetComponent<PlayerController>().isBusy = false;
