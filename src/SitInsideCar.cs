@@ -71,13 +71,13 @@ public class SitInsideCar : MonoBehaviour
     }
 
     /// <summary>
-    /// The door event fires for every listener, so both the task name and the wantToSitInCar flag
-    /// must match before this car reacts.
+    /// The door event fires for every listener, so the task name, the wantToSitInCar flag and the
+    /// door (this car's own opener) must match before this car reacts.
     /// </summary>
     private void DoorOpener_onDoorOpening(string taskName, DoorOpener doorOpener)
     {
         if (taskName == "SitInSideTheCar")
-            if (wantToSitInCar)
+            if (wantToSitInCar && doorOpener.gameObject == gameObject)
             {
                 if (ArrowObject)
                     ArrowObject.SetActive(false);
@@ -96,7 +96,8 @@ public class SitInsideCar : MonoBehaviour
     private void OnDoorOpened(bool isOpen, string taskName)
     {
         if (taskName == "SitInSideTheCar")
-            if (wantToSitInCar)
+            // Only the car whose handle the hand was sent to (StartDoorIK) sits.
+            if (wantToSitInCar && characterIK && characterIK.Hand_Target_L == handle_pos)
             {
                 // Door IK is turned off before sitting so the hand target does not fight the sit
                 // animation.
@@ -177,8 +178,8 @@ public class SitInsideCar : MonoBehaviour
 
         doorOpener.Close();
         UserPrefs.CurrentCarInPlayerUse = this;
-        // Y is forced to 0, so the seat height comes from the parent car and not from carInPos.
-        Player.transform.position = new Vector3(carInPos.position.x, 0, carInPos.position.z);
+        // Y is the parent car's, so the seat height comes from the parent car and not from carInPos.
+        Player.transform.position = new Vector3(carInPos.position.x, transform.parent.position.y, carInPos.position.z);
         // Parented to the car's parent, so the player moves along with the car body.
         Player.transform.SetParent(transform.parent);
         SingletonForScripts<References>.Instance.CarUI.SetActive(true);
@@ -270,9 +271,9 @@ public class SitInsideCar : MonoBehaviour
         SingletonForScripts<References>.Instance.carCam.SetActive(false);
         SingletonForScripts<References>.Instance.mainCam.SetActive(true);
 
-        // Placed 1.3 units up at the door so the re-enabled CharacterController does not start
-        // inside the ground.
-        Player.transform.position = new Vector3(carOutPos.position.x, 1.3f, carOutPos.position.z);
+        // Placed 1.3 units above the car at the door so the re-enabled CharacterController does not
+        // start inside the ground.
+        Player.transform.position = new Vector3(carOutPos.position.x, transform.parent.position.y + 1.3f, carOutPos.position.z);
         Player.transform.parent = null;
         DisableCharacterColliders(true);
         Player.GetComponent<PlayerController>().isBusy = false;
