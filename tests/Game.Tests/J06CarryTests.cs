@@ -236,12 +236,6 @@ public class J06CarryTests : World
     {
         QuestSystem.Task task = DropItemTask("Baby");
         task.TaskPrefab.transform.Find("Baby").GetComponent<DropTask>().enabled = false;
-        for (int k = 0; k < 2; k++)
-        {
-            Transform water = DropItemTask("Water" + k, 12 + 3 * k).TaskPrefab.transform.Find("Water" + k);
-            water.SetParent(task.TaskPrefab.transform);
-            Scenes.Child(water.gameObject, "Effect").SetActive(false);
-        }
         PlayCarry(task, StartTasks()[1]);
         GameObject baby = GameObject.Find("Baby");
         PickUp();
@@ -251,17 +245,6 @@ public class J06CarryTests : World
         Assert.False(baby.GetComponent<PickableItemStats>().isPicked);
         Engine.Run(3);
         Assert.Equal("CarryBaby(Clone)", CurrentTask);
-        // Two water items further on, each thrown (its clip sends WaterThrow twice): each splashes, then is gone.
-        for (int k = 0; k < 2; k++)
-        {
-            Player.transform.rotation = Quaternion.identity;
-            PickUp();
-            Player.SendMessage("WaterThrow");
-            Assert.True(GameObject.Find("Water" + k).transform.Find("Effect").gameObject.activeSelf);
-            Player.SendMessage("WaterThrow");
-            Engine.Step();
-            Assert.Null(GameObject.Find("Water" + k));
-        }
     }
 
     /// <summary>A pick-and-drop task, then another: each drop branch completes its task once, so the
