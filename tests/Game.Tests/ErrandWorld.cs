@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The base of the J32-J38 tests: the gameplay scene with the player's hand set, walking to a
+/// <summary>The base of the errand tests: the gameplay scene with the player's hand set, walking to a
 /// place, picking up an item as its clip would, and what the quest system shows.</summary>
 public abstract class ErrandWorld : World
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scene helpers for the kitchen and party jobs (J20-J25): a task prefab whose objects
+/// <summary>Scene helpers for the kitchen and party jobs: a task prefab whose objects
 /// stand along the player's path, and the player's walk, pick, drop and use steps.</summary>
 public abstract class Kitchen : World
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J01 start of the game and J02 level flow.</summary>
+/// <summary>Start of the game and level flow.</summary>
 public class LevelFlowTests : World
 {
     [Fact]
