@@ -16,8 +16,8 @@ public class AnimalBehaviour : MonoBehaviour
     float initSpeed;
     private void Start()
     {
-        _agent = GetComponent<NavMeshAgent>() as NavMeshAgent;
-        _anim = GetComponent<Animator>() as Animator;
+        _agent = GetComponent<NavMeshAgent>();
+        _anim = GetComponent<Animator>();
         // The walking Speed is saved so SetWalk can restore it after each pause.
         initSpeed = _anim.GetFloat("Speed");
         if (Walking)
