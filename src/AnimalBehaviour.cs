@@ -90,8 +90,8 @@ public class AnimalBehaviour : MonoBehaviour
         Dialouges.Data dialog = SingletonForScripts<ChatManager>.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
         // Result is 0, 1 or 2: one chance in three of a negative reply, two in three of the
         // positive reply the player chose.
-        int istrue = Random.Range(0, 3);
-        if (istrue.Equals(0))
+        int roll = Random.Range(0, 3);
+        if (roll.Equals(0))
         {
             Count = dialog.Greet_Negative_Replies.Count;
             index = Random.Range(0, Count);
