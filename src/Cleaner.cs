@@ -51,7 +51,7 @@ public class Cleaner {
 			
 				// At strength 1 the pixel becomes fully transparent, and values in between blend
 				// toward it.
-				cols[(int)j*(int)w+i]=mag_strict>0?Color.Lerp(cols[(int)j*(int)w+i],Color.black*0,mag_strict):cols[(int)j*(int)w+i];
+				cols[j*(int)w+i]=mag_strict>0?Color.Lerp(cols[j*(int)w+i],Color.black*0,mag_strict):cols[j*(int)w+i];
 				
 			}	
 		}
@@ -105,9 +105,9 @@ public class Cleaner {
 				
 				mag_strict=Mathfx.GaussFalloff(Mathf.Sqrt(mag_strict),size.y)*hardness;
 				
-				cols[(int)j*(int)w+i]=mag_strict>0  ? 
-					new Color(cols[(int)j*(int)w+i].r,cols[(int)j*(int)w+i].g,cols[(int)j*(int)w+i].b,0.45f*ref_cols[(int)j*(int)w+i].a) : 
-					new Color(cols[(int)j*(int)w+i].r,cols[(int)j*(int)w+i].g,cols[(int)j*(int)w+i].b,cols[(int)j*(int)w+i].a);
+				cols[j*(int)w+i]=mag_strict>0  ? 
+					new Color(cols[j*(int)w+i].r,cols[j*(int)w+i].g,cols[j*(int)w+i].b,0.45f*ref_cols[j*(int)w+i].a) : 
+					new Color(cols[j*(int)w+i].r,cols[j*(int)w+i].g,cols[j*(int)w+i].b,cols[j*(int)w+i].a);
 			}	
 		}
 	
@@ -147,7 +147,7 @@ public class Cleaner {
 				mag_strict=Mathfx.GaussFalloff(Mathf.Sqrt(mag_strict),size.y)*hardness;	//to smoothly clean them
 
 				//pixels son this position set to zero 
-				cols[(int)j*(int)w+i]=Color.Lerp(cols[(int)j*(int)w+i],Color.black*0,mag_strict);
+				cols[j*(int)w+i]=Color.Lerp(cols[j*(int)w+i],Color.black*0,mag_strict);
 				
 			}	
 		}
