@@ -26,7 +26,7 @@ public class DropMeat : MonoBehaviour
             GetComponent<BoxCollider>().enabled = false;
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetBool("holdBag", false);
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetTrigger("pickBag");
-            GameObject go = Instantiate(meat) as GameObject;
+            GameObject go = Instantiate(meat);
             go.transform.parent = transform;
             go.transform.localPosition = new Vector3(0, 0, 0);
             go.transform.localEulerAngles = new Vector3(90, 0, 0);
