@@ -119,13 +119,13 @@ public class BusController : MonoBehaviour {
         SingeltonBase<SoundManager>.Instance.StopSoundLoop();
         SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BUSENGINESOUND);
     }
-    void RotateTyre(float speed)
+    void RotateTyre(float angle)
     {
         for (int i = 0; i < tyres.Length; i++)
         {
             // The rotation is applied on the world X axis before the current rotation, so the
             // angle adds up every frame.
-            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right * speed) * tyres[i].transform.rotation;
+            tyres[i].transform.rotation = Quaternion.Euler(Vector3.right * angle) * tyres[i].transform.rotation;
             
         }
     }
