@@ -115,7 +115,7 @@ public class DoorOpener : MonoBehaviour
             float time = 0;
 
             Vector3 startPosition = targetMesh.position;
-            Vector3 closePosition = OpenPosition.position;
+            Vector3 openPosition = OpenPosition.position;
 
             // time grows by deltaTime * speed each frame, so speed 1 takes about one second and
             // speed 2 about half a second. Lerp clamps at 1, so the last frame lands exactly on
@@ -123,7 +123,7 @@ public class DoorOpener : MonoBehaviour
             while (time < 1)
             {
                 time += Time.deltaTime * speed;
-                targetMesh.position = Vector3.Lerp(startPosition, closePosition, time);
+                targetMesh.position = Vector3.Lerp(startPosition, openPosition, time);
                 yield return null;
             }
             if (onDoorOpen != null)
@@ -141,12 +141,12 @@ public class DoorOpener : MonoBehaviour
                 targetMesh = GameObject.Find(targetName).transform;
             }
             Quaternion startRotation = targetMesh.rotation;
-            Quaternion closeRotation = OpenPosition.rotation;
+            Quaternion openRotation = OpenPosition.rotation;
 
             while (time < 1)
             {
                 time += Time.deltaTime * speed;
-                targetMesh.rotation = Quaternion.Lerp(startRotation, closeRotation, time);
+                targetMesh.rotation = Quaternion.Lerp(startRotation, openRotation, time);
                 yield return null;
             }
             if (onDoorOpen != null)
