@@ -119,11 +119,11 @@ public class BallLauncher : MonoBehaviour {
 					while(temp.x == tennisGameManager.NPC_Controller.targetX){
 						temp.x = Random.Range(-1,2)*2 + 81;
 					}
-				}else if(tennisGameManager.NPC_Controller.targetX == 79){
+				}else if(tennisGameManager.NPC_Controller.targetX == XRange.x){
 					
-					temp.x = 83;
+					temp.x = XRange.y;
 				}else{
-					temp.x = 79;
+					temp.x = XRange.x;
 				}
 				
 				//setting height for gravity case 1
