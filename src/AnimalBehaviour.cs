@@ -16,8 +16,8 @@ public class AnimalBehaviour : MonoBehaviour
     float initSpeed;
     private void Start()
     {
-        _agent = GetComponent<NavMeshAgent>() as NavMeshAgent;
-        _anim = GetComponent<Animator>() as Animator;
+        _agent = GetComponent<NavMeshAgent>();
+        _anim = GetComponent<Animator>();
         // The walking Speed is saved so SetWalk can restore it after each pause.
         initSpeed = _anim.GetFloat("Speed");
         if (Walking)
@@ -90,8 +90,8 @@ public class AnimalBehaviour : MonoBehaviour
         Dialouges.Data dialog = SingletonForScripts<ChatManager>.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
         // Result is 0, 1 or 2: one chance in three of a negative reply, two in three of the
         // positive reply the player chose.
-        int istrue = Random.Range(0, 3);
-        if (istrue.Equals(0))
+        int roll = Random.Range(0, 3);
+        if (roll.Equals(0))
         {
             Count = dialog.Greet_Negative_Replies.Count;
             index = Random.Range(0, Count);
