@@ -108,15 +108,15 @@ public class MakeFoodTask : MonoBehaviour
             // gives -1. The first test wins where ranges overlap, so 0.65 gives 0.
             if (SingletonForScripts<References>.Instance.TimerImage.fillAmount < 0.663f && SingletonForScripts<References>.Instance.TimerImage.fillAmount > 0.335f)
             {
-                cookedStatus = (int)Mathf.Round(0f);
+                cookedStatus = 0;
             }
             else if (SingletonForScripts<References>.Instance.TimerImage.fillAmount > 0.634f)
             {
-                cookedStatus = (int)Mathf.Round(1f);
+                cookedStatus = 1;
             }
             else if (SingletonForScripts<References>.Instance.TimerImage.fillAmount < 0.336f)
             {
-                cookedStatus = (int)Mathf.Round(-1f);
+                cookedStatus = -1;
             }
         }
     }
