@@ -73,10 +73,10 @@ public class MenuItemInteraction : MonoBehaviour
                 GameObject.FindWithTag("Player").GetComponent<HandPosition>().PickAnimate();
                 break;
             case "help":
-                TalkingBehaviour Temp = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
+                TalkingBehaviour helpTalk = GameObject.FindWithTag("Player").GetComponent<TalkingBehaviour>();
                 EventSystem.current.currentSelectedGameObject.SetActive(false);
-                Temp.Set_CurrentTalkType("help");
-                Temp.Talk_To_NPC();
+                helpTalk.Set_CurrentTalkType("help");
+                helpTalk.Talk_To_NPC();
                 break;
             // Unlike "help", the talk button stays visible after it is pressed.
             case "talk":
@@ -337,10 +337,10 @@ public class MenuItemInteraction : MonoBehaviour
         if (ItManager.ToUse.name.Contains("orphan_home"))
         {
             SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Hello Sir! I Brought this for kids");
-            GameObject temp = GameObject.Find("orphan_home");
-            temp.GetComponent<BoxCollider>().enabled = false;
-            temp.transform.GetChild(0).gameObject.SetActive(false);
-            temp.transform.GetChild(1).gameObject.SetActive(false);
+            GameObject orphanHome = GameObject.Find("orphan_home");
+            orphanHome.GetComponent<BoxCollider>().enabled = false;
+            orphanHome.transform.GetChild(0).gameObject.SetActive(false);
+            orphanHome.transform.GetChild(1).gameObject.SetActive(false);
             FindObjectOfType<chocolate_box_handling>().handover_box();
             Debug.Log("Assign");
             FindObjectOfType<LevelTargets>().AssignTarget();
