@@ -69,12 +69,12 @@ public class Level18Manager : MonoBehaviour {
 
 	void ActiveUI()
 	{
-		LevelTargets go=FindObjectOfType<LevelTargets> ();
-		if (go) {
+		LevelTargets levelTargets=FindObjectOfType<LevelTargets> ();
+		if (levelTargets) {
 			// This flag keeps later EnableTarget calls from showing the arrow while the car UI is
 			// up.
-			go.dontEnableTarget = true;
-			go.DisableTarget ();
+			levelTargets.dontEnableTarget = true;
+			levelTargets.DisableTarget ();
 		}
 		CarUI.SetActive(true);
 		SingletonForScripts<References> .Instance.ShowHideButton(ButtonType.ExitFromCar,false);
