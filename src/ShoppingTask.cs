@@ -11,7 +11,7 @@ public class ShoppingTask : MonoBehaviour
     GameObject player;
 
     public GameObject Dad;
-    NavMeshAgent womanNavMeshAgent;
+    NavMeshAgent dadNavMeshAgent;
     public GameObject pos1;
     public GameObject pos2;
     public GameObject tvSwitch;
@@ -24,11 +24,11 @@ public class ShoppingTask : MonoBehaviour
         // The TV state is flipped here, so it ends up on only if it started off.
         FindObjectOfType<TvTask>().SwitchOnOrOff();
         player = GameObject.FindWithTag("Player");
-        // Dad must have a NavMeshAgent. Otherwise womanNavMeshAgent stays null and every later use
+        // Dad must have a NavMeshAgent. Otherwise dadNavMeshAgent stays null and every later use
         // of it throws.
         if(Dad.GetComponent<NavMeshAgent>())
         {
-            womanNavMeshAgent = Dad.GetComponent<NavMeshAgent>();
+            dadNavMeshAgent = Dad.GetComponent<NavMeshAgent>();
         }
     }
 
@@ -44,7 +44,7 @@ public class ShoppingTask : MonoBehaviour
         {
             // The walk animation follows the agent's actual speed, and the agent re-aims at the
             // player every frame.
-            if (womanNavMeshAgent.velocity.magnitude != 0)
+            if (dadNavMeshAgent.velocity.magnitude != 0)
             {
                 Dad.GetComponent<Animator>().SetBool("ToWalking", true);
             }
@@ -52,7 +52,7 @@ public class ShoppingTask : MonoBehaviour
             {
                 Dad.GetComponent<Animator>().SetBool("ToWalking", false);
             }
-            womanNavMeshAgent.destination = player.transform.position;
+            dadNavMeshAgent.destination = player.transform.position;
         }
     }
 
@@ -69,8 +69,8 @@ public class ShoppingTask : MonoBehaviour
         // The agent is enabled before SetDestination, which needs an active agent placed on a
         // NavMesh.
         Dad.GetComponent<NavMeshAgent>().enabled = true;
-        womanNavMeshAgent.SetDestination(pos1.transform.position);
-        womanNavMeshAgent.Resume();
+        dadNavMeshAgent.SetDestination(pos1.transform.position);
+        dadNavMeshAgent.Resume();
     }
 
     void playFireAlarmSound() {
@@ -85,8 +85,8 @@ public class ShoppingTask : MonoBehaviour
         yield return new WaitForSeconds(2f);
         Dad.GetComponent<Animator>().SetBool("ToWalking", true);
         pos2.SetActive(true);
-        womanNavMeshAgent.SetDestination(pos2.transform.position);
-        womanNavMeshAgent.Resume();
+        dadNavMeshAgent.SetDestination(pos2.transform.position);
+        dadNavMeshAgent.Resume();
     }
 
     public IEnumerator StartFinalBehavior()
