@@ -21,15 +21,15 @@ public class trigger_arrow : MonoBehaviour
         GameObject.FindWithTag("Player").transform.localEulerAngles = pos.localEulerAngles;
         GameObject.FindWithTag("Player").GetComponent<Animator>().SetFloat("motion", 0);
 
-        CharacterIK k = GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterIK>();
+        CharacterIK characterIK = GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterIK>();
         
         // Only the right hand is aimed at the handle, and weight starts at 0 so the reach blends
         // in.
-        k.Hand_Target_L = null;
-        k.Hand_Target_R = handle;
-        k.weight = 0;
-        k.LevelNo = 3;
-        k.isActiveIK = true;
+        characterIK.Hand_Target_L = null;
+        characterIK.Hand_Target_R = handle;
+        characterIK.weight = 0;
+        characterIK.LevelNo = 3;
+        characterIK.isActiveIK = true;
         Invoke("DoorOpen", 0.5f);
     }
 
