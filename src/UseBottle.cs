@@ -69,7 +69,7 @@ public class UseBottle : MonoBehaviour
         if (FindObjectOfType<MakeFoodTask>())
         {
             // The bottle's object name is passed as the item id.
-            FindObjectOfType<MakeFoodTask>().addItemsInPan(gameObject.name.ToString());
+            FindObjectOfType<MakeFoodTask>().addItemsInPan(gameObject.name);
         }
         else if (FindObjectOfType<BoilWater>())
         {
