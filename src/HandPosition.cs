@@ -135,7 +135,7 @@ public class HandPosition : MonoBehaviour
 		case AnimationType.Int:
 			// Integer parameters are rounded, so 1.5 becomes 2 and 2.5 becomes 2 under
 			// Mathf.RoundToInt's even rounding.
-			int val=(int)Mathf.RoundToInt(value);
+			int val=Mathf.RoundToInt(value);
 			animator.SetInteger (Key, val);
 			break;
 		case AnimationType.Bool:
@@ -234,7 +234,7 @@ public class HandPosition : MonoBehaviour
 
 				// The name is saved before itemToBePicked is cleared, since the MakeCake branches
 				// below still need it.
-				string itemName = itemToBePicked.transform.name.ToString ();
+				string itemName = itemToBePicked.transform.name;
 
 				// A "Remote" keeps its parent on drop, unless a Purchasing object is present,
 				// which unparents it anyway.
