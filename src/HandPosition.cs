@@ -77,17 +77,17 @@ public class HandPosition : MonoBehaviour
 					PickableItemStats item=GetComponent<InteractionManager> ().ToPickUp.GetComponent<PickableItemStats> ();
 
 
-					Vector3 target;
+					Vector3 lookTarget;
 					if (item.isPicked){
-						target=item.groundPosition;
+						lookTarget=item.groundPosition;
 					}
 					else{
-						target = GetComponent<InteractionManager> ().ToPickUp.transform.position;
+						lookTarget = GetComponent<InteractionManager> ().ToPickUp.transform.position;
 					}
 
 					// Turning toward groundPosition while the item is held makes the character
 					// face the drop spot rather than the item sitting in its own hand.
-					Vector3 direction = target - transform.position;
+					Vector3 direction = lookTarget - transform.position;
 
 					Quaternion lookRotation = Quaternion.LookRotation (direction);
 
