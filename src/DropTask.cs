@@ -235,7 +235,7 @@ public class DropTask : MonoBehaviour
                 }
                 else if (FindObjectOfType<MakeFoodTask>())
                 {
-                    FindObjectOfType<MakeFoodTask>().addItemsInPan((gameObject.name).ToString());
+                    FindObjectOfType<MakeFoodTask>().addItemsInPan(gameObject.name);
                     Destroy(gameObject);
                     // The item is gone, so no EndTask of its own would free the player.
                     return;
@@ -250,7 +250,7 @@ public class DropTask : MonoBehaviour
                     }
                     else if (gameObject.name.Contains("bottle"))
                     {
-                        FindObjectOfType<decorate_cake>().placeLayers((gameObject.name).ToString());
+                        FindObjectOfType<decorate_cake>().placeLayers(gameObject.name);
                     }
                     else if (gameObject.name == ("cake_plate_Bowl"))
                     {
@@ -280,7 +280,7 @@ public class DropTask : MonoBehaviour
                         }
                         else
                         {
-                            FindObjectOfType<MakeCake>().addItemsInPan((gameObject.name).ToString());
+                            FindObjectOfType<MakeCake>().addItemsInPan(gameObject.name);
                         }
                     }
                     Destroy(gameObject);
@@ -307,13 +307,13 @@ public class DropTask : MonoBehaviour
                 }
                 else if (FindObjectOfType<FixPipe>())
                 {
-                    FindObjectOfType<FixPipe>().OnFixedPipeUsed((gameObject.name).ToString());
+                    FindObjectOfType<FixPipe>().OnFixedPipeUsed(gameObject.name);
                     Destroy(gameObject);
                     return;
                 }
                 else if (FindObjectOfType<Level9Manager>())
                 {
-                    FindObjectOfType<Level9Manager>().OnGiftDropped((gameObject.name).ToString());
+                    FindObjectOfType<Level9Manager>().OnGiftDropped(gameObject.name);
                 }
                 else if ((gameObject.name).Contains("Deco"))
                 {
