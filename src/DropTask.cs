@@ -252,7 +252,7 @@ public class DropTask : MonoBehaviour
                     {
                         FindObjectOfType<decorate_cake>().placeLayers(gameObject.name);
                     }
-                    else if (gameObject.name == ("cake_plate_Bowl"))
+                    else if (gameObject.name == "cake_plate_Bowl")
                     {
                         gameObject.transform.localPosition = new Vector3(0, 0, 0);
 
@@ -273,7 +273,7 @@ public class DropTask : MonoBehaviour
                     }
                     else
                     {
-                        if ((gameObject.name).Contains("Candles"))
+                        if (gameObject.name.Contains("Candles"))
                         {
                             GameObject.Find("candles_pos").transform.GetChild(0).gameObject.SetActive(false);
                             FindObjectOfType<decorate_cake>().lightCandles();
@@ -315,42 +315,42 @@ public class DropTask : MonoBehaviour
                 {
                     FindObjectOfType<Level9Manager>().OnGiftDropped(gameObject.name);
                 }
-                else if ((gameObject.name).Contains("Deco"))
+                else if (gameObject.name.Contains("Deco"))
                 {
                     GameObject.Find("Positions").GetComponent<DropPlaceTargets>().ActivateGlow(gameObject.name, false);
-                    if (gameObject.name == ("Deco1"))
+                    if (gameObject.name == "Deco1")
                     {
                         transform.localPosition = new Vector3(-0.6f, 0.65f, -0.35f);
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.Find("Deco2").GetComponent<BoxCollider>().enabled = true;
                     }
-                    else if (gameObject.name == ("Deco2"))
+                    else if (gameObject.name == "Deco2")
                     {
                         transform.localPosition = new Vector3(0.05f, 0.6f, 0);
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         GameObject.Find("Deco3").GetComponent<BoxCollider>().enabled = true;
                     }
-                    else if (gameObject.name == ("Deco3"))
+                    else if (gameObject.name == "Deco3")
                     {
                         transform.localPosition = new Vector3(-0.45f, 1f, -0.3f);
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
                         SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
                         GameObject.Find("Deco4").GetComponent<BoxCollider>().enabled = true;
                     }
-                    else if (gameObject.name == ("Deco4"))
+                    else if (gameObject.name == "Deco4")
                     {
                         transform.localPosition = new Vector3(0.5f, -0.5f, 0.25f);
                         transform.localEulerAngles = new Vector3(0, 0, 0);
                         GameObject.Find("Deco5").GetComponent<BoxCollider>().enabled = true;
                     }
-                    else if (gameObject.name == ("Deco5"))
+                    else if (gameObject.name == "Deco5")
                     {
                         transform.localPosition = new Vector3(0.2f, -0.5f, 0.3f);
                         transform.localEulerAngles = new Vector3(0, 90, 0);
                         SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
                         GameObject.Find("Deco6").GetComponent<BoxCollider>().enabled = true;
                     }
-                    else if (gameObject.name == ("Deco6"))
+                    else if (gameObject.name == "Deco6")
                     {
                         transform.localPosition = new Vector3(-0.45f, 0.6f, -0.3f);
                         transform.localEulerAngles = new Vector3(-90, 0, 0);
@@ -363,7 +363,7 @@ public class DropTask : MonoBehaviour
 
             // Runs after the branch chain, so the soup bowl also gets whichever branch above
             // matched before ending the task at once.
-            if ((gameObject.name == "SoupBowl"))
+            if (gameObject.name == "SoupBowl")
             {
                 // BabyPlace waits hidden in the task's prefab, where GameObject.Find cannot see it.
                 FindObjectOfType<LevelTargets>().transform.Find("BabyPlace").gameObject.SetActive(true);
