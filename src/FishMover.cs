@@ -59,10 +59,10 @@ public class FishMover : MonoBehaviour {
     {
         // The copy is parented to the hook so it rides back with it, and it becomes the hook's
         // child 1 that FishingController counts.
-        GameObject a = Instantiate(capturedFish, transform.position, transform.rotation);
-        a.transform.parent = hook;
-        a.transform.localPosition = new Vector3(0, -0.1f, -0.7f);
-        a.transform.localEulerAngles = new Vector3(180, 180, 180);
+        GameObject fishCopy = Instantiate(capturedFish, transform.position, transform.rotation);
+        fishCopy.transform.parent = hook;
+        fishCopy.transform.localPosition = new Vector3(0, -0.1f, -0.7f);
+        fishCopy.transform.localEulerAngles = new Vector3(180, 180, 180);
         moveFish = false;
         // The live fish jumps back to its spawn point and waits five seconds, so the same fish
         // cannot be hooked again right away.
