@@ -77,17 +77,17 @@ public class HandPosition : MonoBehaviour
 					PickableItemStats item=GetComponent<InteractionManager> ().ToPickUp.GetComponent<PickableItemStats> ();
 
 
-					Vector3 target;
+					Vector3 lookTarget;
 					if (item.isPicked){
-						target=item.groundPosition;
+						lookTarget=item.groundPosition;
 					}
 					else{
-						target = GetComponent<InteractionManager> ().ToPickUp.transform.position;
+						lookTarget = GetComponent<InteractionManager> ().ToPickUp.transform.position;
 					}
 
 					// Turning toward groundPosition while the item is held makes the character
 					// face the drop spot rather than the item sitting in its own hand.
-					Vector3 direction = target - transform.position;
+					Vector3 direction = lookTarget - transform.position;
 
 					Quaternion lookRotation = Quaternion.LookRotation (direction);
 
@@ -135,7 +135,7 @@ public class HandPosition : MonoBehaviour
 		case AnimationType.Int:
 			// Integer parameters are rounded, so 1.5 becomes 2 and 2.5 becomes 2 under
 			// Mathf.RoundToInt's even rounding.
-			int val=(int)Mathf.RoundToInt(value);
+			int val=Mathf.RoundToInt(value);
 			animator.SetInteger (Key, val);
 			break;
 		case AnimationType.Bool:
@@ -234,7 +234,7 @@ public class HandPosition : MonoBehaviour
 
 				// The name is saved before itemToBePicked is cleared, since the MakeCake branches
 				// below still need it.
-				string itemName = itemToBePicked.transform.name.ToString ();
+				string itemName = itemToBePicked.transform.name;
 
 				// A "Remote" keeps its parent on drop, unless a Purchasing object is present,
 				// which unparents it anyway.
