@@ -29,7 +29,7 @@ public class PipeTaskCompletion : MonoBehaviour
 		// example, a 2340x1080 screen against a 1920x1080 reference gives 1.22.
 		float a = (float)Screen.width * refRes.y / (refRes.x * (float)Screen.height);
 		puzzleBg.localScale = new Vector3(a, 1f, 1f);
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		if (GameObject.FindWithTag("MenuBar"))
 		{
 			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
 			component.alpha = 0f;
@@ -70,12 +70,12 @@ public class PipeTaskCompletion : MonoBehaviour
 				connectedCount++;
 			}
 		}
-		if ((bool)progressFill)
+		if (progressFill)
 		{
 			// If no pipe is on the path, PathPipeCount is 0 and this divides by zero.
 			progressFill.fillAmount = (float)connectedCount / (float)PathPipeCount;
 		}
-		if ((bool)timeFill)
+		if (timeFill)
 		{
 			timeFill.fillAmount = timeRemain / TotalTime;
 		}
@@ -118,7 +118,7 @@ public class PipeTaskCompletion : MonoBehaviour
 
 	private void EndWon()
 	{
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
 			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
@@ -129,11 +129,11 @@ public class PipeTaskCompletion : MonoBehaviour
 		// The object is deactivated before the handoff, and whichever level controller is present
 		// receives the result.
 		base.gameObject.SetActive(false);
-		if ((bool)FindObjectOfType<FixPipe>())
+		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskWon();
 		}
-		else if ((bool)FindObjectOfType<Level15_Electricity>())
+		else if (FindObjectOfType<Level15_Electricity>())
 		{
 			FindObjectOfType<Level15_Electricity>().EndTaskWon();
 		}
@@ -141,7 +141,7 @@ public class PipeTaskCompletion : MonoBehaviour
 
 	private void EndLost()
 	{
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
 			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
@@ -150,11 +150,11 @@ public class PipeTaskCompletion : MonoBehaviour
 			component.blocksRaycasts = true;
 		}
 		base.gameObject.SetActive(false);
-		if ((bool)FindObjectOfType<FixPipe>())
+		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskLost();
 		}
-		else if ((bool)FindObjectOfType<Level15_Electricity>())
+		else if (FindObjectOfType<Level15_Electricity>())
 		{
 			FindObjectOfType<Level15_Electricity>().EndTaskLost();
 		}
