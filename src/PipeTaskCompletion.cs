@@ -27,7 +27,7 @@ public class PipeTaskCompletion : MonoBehaviour
 	{
 		// Widens the background by the screen aspect relative to the reference resolution. For
 		// example, a 2340x1080 screen against a 1920x1080 reference gives 1.22.
-		float a = (float)Screen.width * refRes.y / (refRes.x * (float)Screen.height);
+		float a = Screen.width * refRes.y / (refRes.x * Screen.height);
 		puzzleBg.localScale = new Vector3(a, 1f, 1f);
 		if (GameObject.FindWithTag("MenuBar"))
 		{
@@ -73,7 +73,7 @@ public class PipeTaskCompletion : MonoBehaviour
 		if (progressFill)
 		{
 			// If no pipe is on the path, PathPipeCount is 0 and this divides by zero.
-			progressFill.fillAmount = (float)connectedCount / (float)PathPipeCount;
+			progressFill.fillAmount = (float)connectedCount / PathPipeCount;
 		}
 		if (timeFill)
 		{
