@@ -27,14 +27,14 @@ public class PipeTaskCompletion : MonoBehaviour
 	{
 		// Widens the background by the screen aspect relative to the reference resolution. For
 		// example, a 2340x1080 screen against a 1920x1080 reference gives 1.22.
-		float a = Screen.width * refRes.y / (refRes.x * Screen.height);
-		puzzleBg.localScale = new Vector3(a, 1f, 1f);
+		float widthScale = Screen.width * refRes.y / (refRes.x * Screen.height);
+		puzzleBg.localScale = new Vector3(widthScale, 1f, 1f);
 		if (GameObject.FindWithTag("MenuBar"))
 		{
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 0f;
-			component.interactable = false;
-			component.blocksRaycasts = false;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 0f;
+			menuBar.interactable = false;
+			menuBar.blocksRaycasts = false;
 			_Debug.LogError("Disable Canvas groupr ... ");
 		}
 		// TotalTime is entered in minutes and converted to seconds here.
@@ -121,10 +121,10 @@ public class PipeTaskCompletion : MonoBehaviour
 		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 1f;
-			component.interactable = true;
-			component.blocksRaycasts = true;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 1f;
+			menuBar.interactable = true;
+			menuBar.blocksRaycasts = true;
 		}
 		// The object is deactivated before the handoff, and whichever level controller is present
 		// receives the result.
@@ -144,10 +144,10 @@ public class PipeTaskCompletion : MonoBehaviour
 		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 1f;
-			component.interactable = true;
-			component.blocksRaycasts = true;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 1f;
+			menuBar.interactable = true;
+			menuBar.blocksRaycasts = true;
 		}
 		base.gameObject.SetActive(false);
 		if (FindObjectOfType<FixPipe>())
