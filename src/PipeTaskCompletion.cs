@@ -99,8 +99,7 @@ public class PipeTaskCompletion : MonoBehaviour
 	private void EndMiniGame(bool won)
 	{
 		// Disabling the pipe components does not stop their button listeners.
-		PipeObject[] pipes = FindObjectsOfType<PipeObject>();
-		foreach (PipeObject pipeObject in pipes)
+		foreach (PipeObject pipeObject in FindObjectsOfType<PipeObject>())
 		{
 			pipeObject.enabled = false;
 		}
