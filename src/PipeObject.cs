@@ -31,7 +31,7 @@ public class PipeObject : MonoBehaviour
 		// Tiles whose name contains "house" stay fixed and are not clickable.
 		if (!gameObject.name.Contains("house"))
 		{
-			transform.localEulerAngles = (float)(Random.Range(0, 4) * 90) * Vector3.forward;
+			transform.localEulerAngles = Random.Range(0, 4) * 90 * Vector3.forward;
 			button = GetComponent<Button>();
 			if (button)
 			{
