@@ -82,7 +82,7 @@ public class PipeObject : MonoBehaviour
 		if (type == PipeType.straight)
 		{
 			// A straight pipe looks the same at 0 and 180 degrees, so only |cos| is compared.
-			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * (Mathf.PI / 180f))) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * (Mathf.PI / 180f)))) < 0.1f));
+			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * Mathf.Deg2Rad)) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * Mathf.Deg2Rad))) < 0.1f));
 		}
 		else
 		{
