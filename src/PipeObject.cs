@@ -71,8 +71,7 @@ public class PipeObject : MonoBehaviour
 		while (time < 1f)
 		{
 			time += Time.deltaTime;
-			Quaternion rotation = Quaternion.Lerp(startRotation, targetRotation, time);
-			transform.rotation = rotation;
+			transform.rotation = Quaternion.Lerp(startRotation, targetRotation, time);
 			yield return null;
 		}
 	}
