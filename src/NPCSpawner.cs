@@ -7,20 +7,20 @@ public class NPCSpawner : MonoBehaviour
     /// </summary>
     void OnTriggerExit(Collider other)
     {
-        NPCPopulation hide = other.GetComponent<NPCPopulation>();
-        if (hide)
+        NPCPopulation population = other.GetComponent<NPCPopulation>();
+        if (population)
         {
-            hide.DisableNPC();
+            population.DisableNPC();
         }
     }
 
      
     void OnTriggerEnter(Collider other)
     {
-        NPCPopulation hide = other.GetComponent<NPCPopulation>();
-        if (hide)
+        NPCPopulation population = other.GetComponent<NPCPopulation>();
+        if (population)
         {
-            hide.EnableNPC();
+            population.EnableNPC();
         }
     }
 
