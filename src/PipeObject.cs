@@ -31,7 +31,7 @@ public class PipeObject : MonoBehaviour
 		// Tiles whose name contains "house" stay fixed and are not clickable.
 		if (!gameObject.name.Contains("house"))
 		{
-			transform.localEulerAngles = (float)(Random.Range(0, 4) * 90) * Vector3.forward;
+			transform.localEulerAngles = Random.Range(0, 4) * 90 * Vector3.forward;
 			button = GetComponent<Button>();
 			if (button)
 			{
@@ -71,8 +71,7 @@ public class PipeObject : MonoBehaviour
 		while (time < 1f)
 		{
 			time += Time.deltaTime;
-			Quaternion rotation = Quaternion.Lerp(startRotation, targetRotation, time);
-			transform.rotation = rotation;
+			transform.rotation = Quaternion.Lerp(startRotation, targetRotation, time);
 			yield return null;
 		}
 	}
@@ -82,7 +81,7 @@ public class PipeObject : MonoBehaviour
 		if (type == PipeType.straight)
 		{
 			// A straight pipe looks the same at 0 and 180 degrees, so only |cos| is compared.
-			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * (Mathf.PI / 180f))) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * (Mathf.PI / 180f)))) < 0.1f));
+			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * Mathf.Deg2Rad)) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * Mathf.Deg2Rad))) < 0.1f));
 		}
 		else
 		{

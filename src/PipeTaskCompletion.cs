@@ -27,14 +27,14 @@ public class PipeTaskCompletion : MonoBehaviour
 	{
 		// Widens the background by the screen aspect relative to the reference resolution. For
 		// example, a 2340x1080 screen against a 1920x1080 reference gives 1.22.
-		float a = (float)Screen.width * refRes.y / (refRes.x * (float)Screen.height);
-		puzzleBg.localScale = new Vector3(a, 1f, 1f);
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		float widthScale = Screen.width * refRes.y / (refRes.x * Screen.height);
+		puzzleBg.localScale = new Vector3(widthScale, 1f, 1f);
+		if (GameObject.FindWithTag("MenuBar"))
 		{
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 0f;
-			component.interactable = false;
-			component.blocksRaycasts = false;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 0f;
+			menuBar.interactable = false;
+			menuBar.blocksRaycasts = false;
 			_Debug.LogError("Disable Canvas groupr ... ");
 		}
 		// TotalTime is entered in minutes and converted to seconds here.
@@ -70,12 +70,12 @@ public class PipeTaskCompletion : MonoBehaviour
 				connectedCount++;
 			}
 		}
-		if ((bool)progressFill)
+		if (progressFill)
 		{
 			// If no pipe is on the path, PathPipeCount is 0 and this divides by zero.
-			progressFill.fillAmount = (float)connectedCount / (float)PathPipeCount;
+			progressFill.fillAmount = (float)connectedCount / PathPipeCount;
 		}
-		if ((bool)timeFill)
+		if (timeFill)
 		{
 			timeFill.fillAmount = timeRemain / TotalTime;
 		}
@@ -99,8 +99,7 @@ public class PipeTaskCompletion : MonoBehaviour
 	private void EndMiniGame(bool won)
 	{
 		// Disabling the pipe components does not stop their button listeners.
-		PipeObject[] pipes = FindObjectsOfType<PipeObject>();
-		foreach (PipeObject pipeObject in pipes)
+		foreach (PipeObject pipeObject in FindObjectsOfType<PipeObject>())
 		{
 			pipeObject.enabled = false;
 		}
@@ -118,22 +117,22 @@ public class PipeTaskCompletion : MonoBehaviour
 
 	private void EndWon()
 	{
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 1f;
-			component.interactable = true;
-			component.blocksRaycasts = true;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 1f;
+			menuBar.interactable = true;
+			menuBar.blocksRaycasts = true;
 		}
 		// The object is deactivated before the handoff, and whichever level controller is present
 		// receives the result.
 		base.gameObject.SetActive(false);
-		if ((bool)FindObjectOfType<FixPipe>())
+		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskWon();
 		}
-		else if ((bool)FindObjectOfType<Level15_Electricity>())
+		else if (FindObjectOfType<Level15_Electricity>())
 		{
 			FindObjectOfType<Level15_Electricity>().EndTaskWon();
 		}
@@ -141,20 +140,20 @@ public class PipeTaskCompletion : MonoBehaviour
 
 	private void EndLost()
 	{
-		if ((bool)GameObject.FindWithTag("MenuBar"))
+		if (GameObject.FindWithTag("MenuBar"))
 		{
 			_Debug.LogError("Enable Canvas groupr ... ");
-			CanvasGroup component = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
-			component.alpha = 1f;
-			component.interactable = true;
-			component.blocksRaycasts = true;
+			CanvasGroup menuBar = GameObject.FindWithTag("MenuBar").GetComponent<CanvasGroup>();
+			menuBar.alpha = 1f;
+			menuBar.interactable = true;
+			menuBar.blocksRaycasts = true;
 		}
 		base.gameObject.SetActive(false);
-		if ((bool)FindObjectOfType<FixPipe>())
+		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskLost();
 		}
-		else if ((bool)FindObjectOfType<Level15_Electricity>())
+		else if (FindObjectOfType<Level15_Electricity>())
 		{
 			FindObjectOfType<Level15_Electricity>().EndTaskLost();
 		}
