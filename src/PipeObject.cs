@@ -81,12 +81,12 @@ public class PipeObject : MonoBehaviour
 		if (type == PipeType.straight)
 		{
 			// A straight pipe looks the same at 0 and 180 degrees, so only |cos| is compared.
-			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * Mathf.Deg2Rad)) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * Mathf.Deg2Rad))) < 0.1f));
+			isConnected = !isPartOfPath || Mathf.Abs(Mathf.Abs(Mathf.Cos(targetRotation.z * Mathf.Deg2Rad)) - Mathf.Abs(Mathf.Cos(transform.localEulerAngles.z * Mathf.Deg2Rad))) < 0.1f;
 		}
 		else
 		{
 			// A curve must match within 15 degrees; DeltaAngle reads 0 and 360 as the same angle.
-			isConnected = ((!isPartOfPath) ? true : (Mathf.Abs(Mathf.DeltaAngle(targetRotation.z, transform.localEulerAngles.z)) < 15f));
+			isConnected = !isPartOfPath || Mathf.Abs(Mathf.DeltaAngle(targetRotation.z, transform.localEulerAngles.z)) < 15f;
 		}
 	}
 }
