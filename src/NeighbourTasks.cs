@@ -26,15 +26,15 @@ public class NeighbourTasks : MonoBehaviour
 	{
 		gotItem = 0;
 		itemRequired = Random.Range(0, items.Length);
-		print(base.gameObject.name + " wants " + items[itemRequired]);
+		print(gameObject.name + " wants " + items[itemRequired]);
 	}
 
 	private void Update()
 	{
 		// Served neighbours hide once the player is more than 20 units away.
-		if (gotItem != 0 && Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, base.transform.position) > 20f)
+		if (gotItem != 0 && Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, transform.position) > 20f)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -49,7 +49,7 @@ public class NeighbourTasks : MonoBehaviour
 		else
 		{
 			// Untagging prevents a second handoff to the same neighbour.
-			base.gameObject.tag = "Untagged";
+			gameObject.tag = "Untagged";
 			// The match is a substring test on the held object's name against the item word.
 			if (FindObjectOfType<InteractionManager>().ToPickUp.name.Contains(items[itemRequired]))
 			{

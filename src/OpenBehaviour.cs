@@ -27,9 +27,9 @@ public class OpenBehaviour : MonoBehaviour
 	{
 		if (!canOpen && !open)
 		{
-			if (base.gameObject.transform.GetComponentInParent<FridgeTask>())
+			if (GetComponentInParent<FridgeTask>())
 			{
-				base.gameObject.transform.GetComponentInParent<FridgeTask>().Open();
+				GetComponentInParent<FridgeTask>().Open();
 			}
 			// An Invoke with zero delay runs Trigger on a later frame. Meanwhile canOpen blocks
 			// repeat calls, and Trigger clears it again.

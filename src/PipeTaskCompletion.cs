@@ -103,7 +103,7 @@ public class PipeTaskCompletion : MonoBehaviour
 		{
 			pipeObject.enabled = false;
 		}
-		base.enabled = false;
+		enabled = false;
 		if (won)
 		{
 			Invoke("EndWon", 4f);
@@ -127,7 +127,7 @@ public class PipeTaskCompletion : MonoBehaviour
 		}
 		// The object is deactivated before the handoff, and whichever level controller is present
 		// receives the result.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskWon();
@@ -148,7 +148,7 @@ public class PipeTaskCompletion : MonoBehaviour
 			menuBar.interactable = true;
 			menuBar.blocksRaycasts = true;
 		}
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		if (FindObjectOfType<FixPipe>())
 		{
 			FindObjectOfType<FixPipe>().EndTaskLost();
