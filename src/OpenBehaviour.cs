@@ -7,7 +7,7 @@ using DG.Tweening;
 public class OpenBehaviour : MonoBehaviour
 {
 	public bool open;
-	bool canOpen;
+	bool openPending;
 
 	public Transform Target;
 
@@ -25,16 +25,16 @@ public class OpenBehaviour : MonoBehaviour
 
 	public void OpenDoor()
 	{
-		if (!canOpen && !open)
+		if (!openPending && !open)
 		{
 			if (GetComponentInParent<FridgeTask>())
 			{
 				GetComponentInParent<FridgeTask>().Open();
 			}
-			// An Invoke with zero delay runs Trigger on a later frame. Meanwhile canOpen blocks
+			// An Invoke with zero delay runs Trigger on a later frame. Meanwhile openPending blocks
 			// repeat calls, and Trigger clears it again.
 			Invoke("Trigger", 0f);
-			canOpen = true;
+			openPending = true;
 		}
 	}
 
@@ -42,7 +42,7 @@ public class OpenBehaviour : MonoBehaviour
 	{
 		open = true;
         SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.DOOR_OPENING_SOUND);
-        canOpen = false;
+        openPending = false;
 	}
 
 	void Update()
