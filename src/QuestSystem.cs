@@ -406,8 +406,8 @@ public class QuestSystem : MonoBehaviour
             Menubar.interactable = false;
             Menubar.blocksRaycasts = false;
         }
-        // Re-shows the task at the current taskNumber. After a failure, line 320 has already moved
-        // it back to the failed task.
+        // Re-shows the task at the current taskNumber. After a failure, CheckMissionComplete has
+        // already moved it back to the failed task.
         ShowNextTask();
     }
 
