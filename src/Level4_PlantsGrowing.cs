@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plant growth cutscene. size is the stage: -1 waits, 0 scales the stems, 1 grows child 0, 2 grows
+/// Plant growth cutscene, by stage: -1 waits, 0 scales the stems, 1 grows child 0, 2 grows
 /// child 1, 3 finishes, and 4 is done.
 /// </summary>
 public class Level4_PlantsGrowing : MonoBehaviour
@@ -9,10 +9,10 @@ public class Level4_PlantsGrowing : MonoBehaviour
 	public Transform endPos;
 	public Transform[] plants;
 	GameObject hud;
-	int size;
+	int stage;
 	void Start ()
 	{
-		size = -1;
+		stage = -1;
 		SingletonForScripts<References>.Instance.ShoHideMiniMap(false);
 		hud = GameObject.Find("GamePlayUI");
 		hud.SetActive(false);
@@ -25,26 +25,26 @@ public class Level4_PlantsGrowing : MonoBehaviour
 
 	void StartScalling()
 	{
-		size = 0;
+		stage = 0;
 	}
 
 	void Update()
 	{
 		// The stage advances as soon as any one plant reaches its limit, so the plants after it in
 		// the array may not finish that stage.
-		if(size > -1 && size < 4)
+		if(stage > -1 && stage < 4)
 		{
 			foreach (var item in plants)
 			{
-				if(size == 0)
+				if(stage == 0)
 				{
 					// Steps of 0.5 per frame toward 50, so from 0 this takes about 100 frames.
 					if(item.localScale.x < 50)
 						item.localScale += new Vector3(0.5f,0.5f,0.5f);
 					else
-						size++;
+						stage++;
 				}
-				else if(size == 1)
+				else if(stage == 1)
 				{
 					if(!item.GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled)
 						item.GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled = true;
@@ -55,9 +55,9 @@ public class Level4_PlantsGrowing : MonoBehaviour
 						item.GetChild(0).localScale += new Vector3(0.00001f,0.00001f,0.00001f);
 					}
 					else
-						size++;
+						stage++;
 				}
-				else if(size == 2)
+				else if(stage == 2)
 				{
 					if(!item.GetChild(1).gameObject.GetComponent<MeshRenderer>().enabled)
 						item.GetChild(1).gameObject.GetComponent<MeshRenderer>().enabled = true;
@@ -66,14 +66,14 @@ public class Level4_PlantsGrowing : MonoBehaviour
 						item.GetChild(1).localScale += new Vector3(0.000005f,0.000005f,0.000005f);
 					}
 					else
-						size++;
+						stage++;
 				}
 
                 // break stops further plants from running in the same frame after End has been
-                // scheduled; size 4 stops Update.
-                if (size == 3)
+                // scheduled; stage 4 stops Update.
+                if (stage == 3)
                 {
-                    size++;
+                    stage++;
                     Invoke("End", 2);
                     break;
                 }
