@@ -9,7 +9,7 @@ using UnityEngine;
 public class MakeBabyFood : MonoBehaviour
 {
     public bool CheckTimer;
-    bool CheckTimer2;
+    bool timerStarted;
 
     public int counterForItems;
     int counterForItems2 = 0;
@@ -151,11 +151,11 @@ public class MakeBabyFood : MonoBehaviour
     }
     void Update()
     {
-        // CheckTimer2 latches so setting CheckTimer starts the countdown only once.
-        if(((CheckTimer) && (!CheckTimer2)))
+        // timerStarted latches, so setting CheckTimer starts the countdown only once.
+        if(((CheckTimer) && (!timerStarted)))
         {
             StartCoroutine(TimerStart());
-            CheckTimer2 = true;
+            timerStarted = true;
         }
         // Runs every frame; once both of the last two items are hidden, LastItem is shown (for the
         // plate only at step 3, also hiding its first three children).
