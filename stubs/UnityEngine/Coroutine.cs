@@ -104,8 +104,7 @@ namespace UnityEngine
 
         bool Ready(Engine.Phase phase)
         {
-            object w = waitingFor;
-            switch (w)
+            switch (waitingFor)
             {
                 case WaitForSeconds _: return phase == Engine.Phase.AfterUpdate && Time.frameCount > waitStartFrame && Time.time >= resumeAt - 1e-5f;
                 case WaitForEndOfFrame _: return phase == Engine.Phase.EndOfFrame;
