@@ -101,7 +101,7 @@ public static class Scenes
 
         var refs = new GameObject("References").AddComponent<References>();
         refs.players = new GameObject[4];
-        for (int i = 0; i < 4; i++) refs.players[i] = Player(((PlayerTypes)i).ToString());
+        for (int i = 0; i < refs.players.Length; i++) refs.players[i] = Player(((PlayerTypes)i).ToString());
         var start = new GameObject("PlayerPosition0");
         refs.playerPositions = new[] { start.transform };
         refs.familyManager = new GameObject("FamilyManager");
